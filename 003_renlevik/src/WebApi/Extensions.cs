@@ -1,7 +1,7 @@
 /*
  * Extension helpers for the forms code. They parse ddMMyyyy and d/m/yyyy strings and millisecond
  * timestamps into dates, convert null or empty values to empty strings or zero, and cut strings to
- * a length. They also round-trip text through Deflate plus Base64, where the output of Compress is
+ * a length or to its digits. They also round-trip text through Deflate plus Base64, where the output of Compress is
  * the input of Decompress. Finally, they turn lists into a DataSet or a BindingList by reflection
  * for grid binding.
  */
@@ -98,6 +98,17 @@ namespace renlevik.WebApi
         public static string LimitLength(this string source, int maxLength)
         {
             return (source.Length > maxLength) ? source.Substring(0, maxLength) : source;
+        }
+
+        /// <summary>
+        /// Keeps only the digits, so "itemName12" becomes "12".
+        /// </summary>
+        public static string CleanNonDigits(this string source)
+        {
+            var sb = new StringBuilder();
+            foreach (var c in source)
+                if (char.IsDigit(c)) sb.Append(c);
+            return sb.ToString();
         }
 
         public static string Compress(this string uncompressedString)
