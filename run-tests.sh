@@ -7,7 +7,7 @@ export MONO_IOMAP=all LANG=C.UTF-8 MONO_ENV_OPTIONS=--debug
 dotnet build IncomeTaxTools.slnx -v q -nologo || { echo "0 passed, 1 failed"; exit 1; }
 XUNIT="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 OUT=$(mktemp -d); trap 'rm -rf "$OUT"' EXIT
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$XUNIT" tests/bin/Debug/net48/Tests.dll -nologo -parallel none -xml "$OUT/results.xml" "$@"
+stubs/Portal/run-with-portal.sh xvfb-run -a -s "-screen 0 1280x1024x24" mono "$XUNIT" tests/bin/Debug/net48/Tests.dll -nologo -parallel none -xml "$OUT/results.xml" "$@"
 rc=$?
 if [ -f "$OUT/results.xml" ]; then
   python3 - "$OUT/results.xml" <<'PY'
