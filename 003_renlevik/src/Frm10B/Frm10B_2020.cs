@@ -7,8 +7,6 @@
  * and wires the Load handler, so the form must be shown before the report renders. Errors raised
  * while filling the report appear in a message box and are not rethrown.
  */
-using renlevik.Classes;
-using renlevik.DAL;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -14,10 +14,6 @@ using System.Windows.Forms;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using renlevik.WebApi;
-using renlevik.PdfFiller;
-using renlevik.PdfFiller.PdfDocument;
-using renlevik.PdfFiller.Models;
-using renlevik.Forms;
 using System.Drawing;
 using Newtonsoft.Json;
 using System.ComponentModel;
@@ -765,7 +761,7 @@ namespace renlevik.Frm10B
                     // example, a stored " Acme Ltd" matches a clicked "ACME LTD", because both
                     // become "acme ltd". Only the first match is used.
                     var invstmtHeldObj = invstmtHeldList
-                        .FirstOrDefault(x => x.concern_name.Trim().ToLower()
+                        .FirstOrDefault(x => x.ConcernName.Trim().ToLower()
                             .Equals(concernName.ToLower()));
                     
                     if (invstmtHeldObj != null)
