@@ -13,7 +13,7 @@ using Microsoft.AspNetCore.Http;
 
 namespace Portal.Hosts
 {
-    public class Eportal : IHostRoutes
+    public partial class Eportal : IHostRoutes
     {
         public const string Password = "Portal@123";
         public string[] Hosts => new[] { "eportal.incometax.gov.in" };
@@ -32,14 +32,58 @@ namespace Portal.Hosts
             public string Service => Body.Str("serviceName");
         }
 
+        // The route table. Endpoints that take a serviceName (or metadata.sn) dispatch on it.
         public void Map(WebApplication app)
         {
             var g = app.MapGroup("/iec").RequireHost(Hosts);
             g.MapPost("/loginapi/login", (Func<HttpContext, Task<IResult>>)Login);
             g.MapPost("/itrweb/auth/v0.1/returns/getPrefillCurrentYr", Authed(PreFill));
-            g.MapPost("/servicesapi/auth/getEntity", Authed(c => Dispatch(c, GetEntity)));
-            g.MapPost("/servicesapi/auth/saveEntity", Authed(c => Dispatch(c, SaveEntity)));
+            g.MapPost("/itrweb/auth/v0.1/returns/pdf", Authed(ItrV));
+            g.MapPost("/itrweb/auth/v0.1/returns/itrv", Authed(ItrV));
+            g.MapPost("/itrweb/auth/v0.1/returns/downloadfile", Authed(DownloadFile));
+            g.MapPost("/itrweb/auth/v0.1/returns/preview", Authed(Preview));
+            g.MapPost("/itrweb/auth/v0.1/returns/verification", Authed(c => Json.Reply(Verification(c.Body))));
+            g.MapPost("/itrweb/v0.1/returns/verification", Open(Verification));
+            g.MapPost("/document/intimation", Authed(Intimation));
+            g.MapPost("/servicesapi/auth/getEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
+            {
+                ["itrStatusService"] = c => Returns(c.Body.Str("entityNum")),
+                ["eVerifyReturnPostLoginService"] = EvcPendingList,
+                ["everifyReturnPostLoginRevisedValidation"] = c => new { messages = new object[0], errors = new object[0] },
+            })));
+            g.MapPost("/servicesapi/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
+            {
+                ["viewFiledForms"] = FiledForms,
+            })));
+            g.MapPost("/verificationservices/auth/getEntity", Authed(c => Json.Reply(AadhaarOtpCheck(c.Body))));
+            g.MapPost("/verificationservices/auth/saveEntity", Authed(c => Json.Reply(AadhaarOtpSend(c.Body))));
+            g.MapPost("/verificationservices/auth/validateOTP", Authed(c => Json.Reply(AadhaarOtpValidate(c.Body))));
+            g.MapPost("/itfweb/auth/invoke", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
+            {
+                ["viewFiledFormService"] = FiledForm,
+                ["listService"] = ListService,
+            }, c.Body.Str("metadata", "sn"))));
+            g.MapPost("/pdfweb/pdf", Authed(FormPdf));
+
+            // before login (pre-login e-verification, PAN-Aadhaar link status)
+            g.MapPost("/servicesapi/getEntity", Open(b => b.Str("serviceName") switch
+            {
+                "eVerifyReturnPreLoginValidationService" => PreLoginValidate(b),
+                "eVerifyReturnPreLoginService" => PreLoginEverify(b),
+                _ => Unknown(b),
+            }));
+            g.MapPost("/servicesapi/saveEntity", Open(PreLoginOtpSend));
+            g.MapPost("/servicesapi/validateOTP", Open(PreLoginOtpValidate));
+            g.MapPut("/servicesapi/updateEntity", Open(PreLoginUpdate));
+            g.MapPost("/verificationservices/getEntity", Open(AadhaarOtpCheck));
+            g.MapPost("/verificationservices/saveEntity", Open(AadhaarOtpSend));
+            g.MapPost("/verificationservices/validateOTP", Open(AadhaarOtpValidate));
         }
+
+        static object Unknown(JsonObject b) => new { messages = new[] { Json.Msg("ERROR", "Unknown service " + b.Str("serviceName")) } };
+
+        static Delegate Open(Func<JsonObject, object> handler) => (Func<HttpContext, Task<IResult>>)(async ctx =>
+            Json.Reply(handler(await Json.Body(ctx.Request))));
 
         static Delegate Authed(Func<Call, IResult> handler) => (Func<HttpContext, Task<IResult>>)(async ctx =>
         {
@@ -51,19 +95,14 @@ namespace Portal.Hosts
             return handler(new Call { Ctx = ctx, Body = await Json.Body(ctx.Request), User = user });
         });
 
-        static IResult Dispatch(Call c, Dictionary<string, Func<Call, object>> services) =>
-            c.Service != null && services.TryGetValue(c.Service, out var f)
-                ? Json.Reply(f(c))
-                : Json.Reply(new { messages = new[] { Json.Msg("ERROR", "Unknown service " + c.Service) } }, 400);
-
-        static readonly Dictionary<string, Func<Call, object>> GetEntity = new Dictionary<string, Func<Call, object>>
+        static IResult Dispatch(Call c, Dictionary<string, Func<Call, object>> services, string name = null)
         {
-            ["itrStatusService"] = c => Returns(c.Body.Str("entityNum")),
-        };
-
-        static readonly Dictionary<string, Func<Call, object>> SaveEntity = new Dictionary<string, Func<Call, object>>
-        {
-        };
+            name ??= c.Service;
+            if (name == null || !services.TryGetValue(name, out var f))
+                return Json.Reply(new { messages = new[] { Json.Msg("ERROR", "Unknown service " + name) } }, 400);
+            var r = f(c);
+            return r is Zipped z ? z.ToResult() : r as IResult ?? Json.Reply(r);
+        }
 
         // ---- login / logout ----
 
@@ -183,65 +222,5 @@ namespace Portal.Hosts
             return d.Substring(0, n);
         }
 
-        // ---- filed returns of a PAN ----
-        // AY 2023: processed (efileStatus 62), verified; AY 2024: verified, under processing;
-        // AY 2025: filed, not verified. No other year has a return.
-
-        public static long Ms(int y, int m, int d) => new DateTimeOffset(y, m, d, 10, 30, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
-
-        public static string AckNum(string pan, string ay) => Digits(pan + ay, 13) + "01";
-
-        static List<object> Returns(string pan)
-        {
-            var list = new List<object>();
-            if (string.IsNullOrEmpty(pan)) return list;
-            foreach (var (ay, status, ver, desc) in new[]
-            {
-                ("2023", "62", "Y", "ITR processed"),
-                ("2024", "45", "Y", "Successfully e-Verified"),
-                ("2025", "12", "N", "Submitted and pending for e-Verification"),
-            })
-            {
-                var y = int.Parse(ay) - 1;
-                list.Add(new
-                {
-                    header = (object)null, messages = new object[0], errors = new object[0],
-                    assmentYear = ay, formTypeCd = "ITR-1", filingTypeCd = "O", submitUserId = pan,
-                    ackNum = AckNum(pan, ay), ackDt = Ms(y, 7, 20), incmTaxSecCd = "11",
-                    efileStatus = status, verStatus = ver, rtrnFiledFlg = "Y",
-                    demandAmt = "0", refundAmt = "0", transactionNo = Digits(pan + ay + "tx", 9),
-                    submitBy = pan, submitTmstmp = Ms(y, 7, 20),
-                    itrPanDetlList = new[]
-                    {
-                        new { header = (object)null, messages = new object[0], errors = new object[0],
-                              itrActivityCd = status, activityDt = Ms(y, 9, 1), activityTxt = desc, statusDesc = desc },
-                    },
-                    computedRefndAmt = "0", computedDemndAmt = "0", refndDmndComputeFlag = "N",
-                });
-            }
-            return list;
-        }
-
-        // ---- returns ----
-
-        static IResult PreFill(Call c)
-        {
-            var pan = c.Body.Str("pan");
-            var ay = c.Body.Str("assessmentYear");
-            if (string.IsNullOrEmpty(pan) || string.IsNullOrEmpty(ay) || !int.TryParse(ay, out var y))
-                return Json.Reply(new { responseCode = "1", responseDesc = "Failure", content = (object)null });
-            return Json.Reply(new
-            {
-                responseCode = "0",
-                responseDesc = "Success",
-                content = new
-                {
-                    personalInfo = new { pan, assesseeName = new { surNameOrOrgName = "Assessee " + pan.Substring(0, Math.Min(5, pan.Length)) }, dob = "1980-01-01" },
-                    assessmentYear = ay,
-                    financialYear = (y - 1) + "-" + (y % 100).ToString("D2"),
-                    tdsOnSalary = new[] { new { tan = "MUMA" + Digits(pan, 5) + "A", grossSalary = 900000, taxDeducted = 45000 } },
-                },
-            });
-        }
     }
 }
