@@ -484,6 +484,8 @@ namespace renlevik.Frm10B
                     // message matches the command that ran.
                     if (status == "insert")
  MessageBox.Show("Data Added Successfully"); else MessageBox.Show("Data Updated Successfully");
+                    // The row now exists, so a further save updates it rather than adding another.
+                    status = "update";
                 }
 
                 // Serialized a second time with indentation for the file. The same ".0" removal is

@@ -639,6 +639,8 @@ namespace renlevik.Frm10B
                         MessageBox.Show("Data Added Successfully");
                     else
                         MessageBox.Show("Data Updated Successfully");
+                    // The row now exists, so a further save updates it rather than adding another.
+                    this.status = "update";
                 }
             }
             catch (Exception ex)

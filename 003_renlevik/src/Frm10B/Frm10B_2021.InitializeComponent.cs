@@ -149,7 +149,7 @@ namespace renlevik.Frm10B
                 this.dataGridViewMaskedTextColumn10 = MaskedCol("Amount invested", "InvstAmount"),
                 this.income = MaskedCol("Income from investment", "IncomeInvstAmount"));
             this.btnAnx3AddNew = Btn(AnnexureIII, "Add New", 10, y);
-            this.btnSaveInvestmentDetails = Btn(AnnexureIII, "Save", 120, y);
+            this.btnSaveInvestmentDetails = Btn(AnnexureIII, "Save Investment", 120, y);
             this.btnAnx3Update = Btn(AnnexureIII, "Update", 230, y);
             this.btnAnx3Delete = Btn(AnnexureIII, "Delete", 340, y);
             this.btnRevert = Btn(AnnexureIII, "Revert", 450, y);
