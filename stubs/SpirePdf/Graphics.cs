@@ -6,6 +6,7 @@ namespace Spire.Pdf.Graphics
 {
     public enum PdfGraphicsUnit { Centimeter, Inch, Millimeter, Pixel, Point }
 
+    /// <summary>Page margins in points.</summary>
     public class PdfMargins
     {
         public float Left { get; set; }
@@ -16,11 +17,27 @@ namespace Spire.Pdf.Graphics
 
     public class PdfUnitConvertor
     {
-        public float ConvertUnits(float value, PdfGraphicsUnit from, PdfGraphicsUnit to) { throw new NotImplementedException(); }
+        public float ConvertUnits(float value, PdfGraphicsUnit from, PdfGraphicsUnit to)
+        {
+            return value * PointsPer(from) / PointsPer(to);
+        }
+
+        static float PointsPer(PdfGraphicsUnit unit)
+        {
+            switch (unit)
+            {
+                case PdfGraphicsUnit.Centimeter: return 72f / 2.54f;
+                case PdfGraphicsUnit.Millimeter: return 72f / 25.4f;
+                case PdfGraphicsUnit.Inch: return 72f;
+                case PdfGraphicsUnit.Pixel: return 72f / 96f;
+                default: return 1f;
+            }
+        }
     }
 
     public class PdfCanvas
     {
+        /// <summary>The page size less its margins, in points.</summary>
         public SizeF ClientSize { get; internal set; }
     }
 }
