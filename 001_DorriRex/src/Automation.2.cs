@@ -7,15 +7,12 @@
  * the detail view. All of them rely on the shared _browser and on a session id already present in
  * the page, so login must come first.
  */
-using ChilkatDotNet4;
 using Ionic.Zip;
 using iTextSharp.text.pdf;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Firefox;
 using OpenQA.Selenium.Remote;
 using OpenQA.Selenium.Support.UI;
-using SmartDownloaderPdfITRV_ACK;
-using SmartEfiling_ITR;
 using System;
 using System.Collections.Generic;
 using System.IO;

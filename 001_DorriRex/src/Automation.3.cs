@@ -1,4 +1,3 @@
-using ChilkatExample;
 using iTextSharp.text.pdf;
 using Microsoft.Win32;
 using OpenQA.Selenium;

@@ -20,11 +20,8 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Chrome;
 using OpenQA.Selenium.Firefox;
 using OpenQA.Selenium.Interactions;
-using OpenQA.Selenium.PhantomJS;
 using OpenQA.Selenium.Remote;
 using OpenQA.Selenium.Support.UI;
-using Spire.Pdf;
-using Spire.Pdf.Fields;
 using System.Security.Cryptography.X509Certificates;
 using OpenQA.Selenium.Interactions.Internal;
 
@@ -40,6 +37,12 @@ namespace DorriRex
         /// Static, so one reference is shared by every Automation instance; it starts null.
         /// </summary>
         private static FrmAutomationStatus _frmStatus = null;
+        internal static RemoteWebDriver _browser = null;
+
+        public Automation()
+        {
+        }
+
         private static int _browserVer = 97;
         public enum Browser
         {

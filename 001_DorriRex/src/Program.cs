@@ -62,9 +62,10 @@ namespace DorriRex
 
                 // Compares the standard name of the current zone by substring, so any zone whose
                 // standard name contains India passes. Windows names the target zone India
-                // Standard Time, which is the value tzutil is given below.
+                // Standard Time, which is the value tzutil is given below; elsewhere the zone is
+                // known by its IANA id, Asia/Kolkata, whose standard name is only IST.
                 var timeZone = TimeZone.CurrentTimeZone.StandardName;
-                if (!timeZone.Contains("India"))
+                if (!timeZone.Contains("India") && TimeZoneInfo.Local.Id != "Asia/Kolkata")
                 {
                     // The user is told about the mismatch before the change is attempted, so this
                     // box appears even if setting the zone later fails.
@@ -156,7 +157,7 @@ namespace DorriRex
                         // Shows the gathered lines and ends the process at once with code 0. This
                         // sits inside the using block, so it runs whether or not the framework key
                         // was found.
-                        MessageBox.Show("Info\\n" + sb1);
+                        MessageBox.Show("Info\n" + sb1);
                         Environment.Exit(0);
                         return;
                     }
@@ -790,8 +791,8 @@ namespace DorriRex
                 if (args[0] == "CloseProcesses")
                 {
                     // Names are given without .exe, the form GetProcessesByName expects.
-                    // DorriRex matches this program too if its executable bears that name,
-                    // so the loop can end the current process.
+                    // DorriRex matches this program too if its executable bears that name;
+                    // the current process is skipped, so javaw and sf are still reached.
                     List<string> processes = new List<string>
                                              {
                                                  "chromedriver",
@@ -811,6 +812,7 @@ namespace DorriRex
                             // Kill throws if a process has already exited or cannot be ended. That
                             // exception leaves both loops, so the remaining names are not
                             // processed, and the outer catch shows the message.
+                            if (p.Id == Process.GetCurrentProcess().Id) continue;
                             p.Kill();
                         }
                     }

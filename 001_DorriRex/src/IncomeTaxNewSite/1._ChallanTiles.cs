@@ -23,6 +23,7 @@ namespace DorriRex.IncomeTaxNewSite
 
     public class TileDetail
     {
+        public string tileName { get; set; }
         public int tileId { get; set; }
         public string tileDesc { get; set; }
     }

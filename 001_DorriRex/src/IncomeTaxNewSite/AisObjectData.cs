@@ -36,6 +36,10 @@ namespace DorriRex.IncomeTaxNewSite
 
     public class ActivityhistoryArr
     {
+        public string formType { get; set; }
+        public string statusInformation { get; set; }
+        public string financialYear { get; set; }
+        public string fileName { get; set; }
 
         private string _createDate;
         private string _time;

@@ -206,6 +206,7 @@ namespace DorriRex.IncomeTaxNewSite
     /// </summary>
     public class Formreqlist
     {
+        public string transactionId { get; set; }
 
         /// <summary>
         /// processId is an int, so an entry without one reads 0.

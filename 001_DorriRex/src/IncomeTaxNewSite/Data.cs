@@ -10,10 +10,6 @@ using System.CodeDom;
 using System.Collections.Generic;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Chrome;
-using SEF_Auto_NoGui;
-using DorriRex.Login_Creation;
-using DorriRex.ScrutinyTasks;
-using DorriRex.Tasks_Navigator;
 
 namespace DorriRex.IncomeTaxNewSite
 {
@@ -222,20 +218,20 @@ namespace DorriRex.IncomeTaxNewSite
             /// empty list before iterating or adding. Nothing here ties a list to the flag of the
             /// same declaration.
             /// </summary>
-            public List<Form10binvestmentdetails> form10bInvestmentDetails { get; set; }
-            public List<Form10bapplnincmeligexmptincmdetails> form10bApplnIncmEligexmptincmDetails { get; set; }
-            public List<Form10bapplnincmprevlentdetails> form10bApplnIncmPrevlentDetails { get; set; }
-            public List<Form10bapplnincmcompchgdetails> form10bApplnIncmCompchgDetails { get; set; }
-            public List<Form10bapplnincmpymtdetails> form10bApplnIncmPymtDetails { get; set; }
-            public List<Form10bapplnincmremcompdetails> form10bApplnIncmRemcompDetails { get; set; }
-            public List<Form10bapplnincmconpaiddetails> form10bApplnIncmConpaidDetails { get; set; }
-            public List<Form10bapplnincmconrecvdetails> form10bApplnIncmConrecvDetails { get; set; }
-            public List<Form10bapplnincmdivdetails> form10bApplnIncmDivDetails { get; set; }
-            public List<Form10bapplnincmincmpropappdetails> form10bApplnIncmIncmpropappDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BInvestmentDetails10B> form10bInvestmentDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmEligexmptincmDetails10B> form10bApplnIncmEligexmptincmDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmPrevlentDetails10B> form10bApplnIncmPrevlentDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmCompchgDetails10B> form10bApplnIncmCompchgDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmPymtDetails10B> form10bApplnIncmPymtDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmRemcompDetails10B> form10bApplnIncmRemcompDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmConpaidDetails10B> form10bApplnIncmConpaidDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmConrecvDetails10B> form10bApplnIncmConrecvDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmDivDetails10B> form10bApplnIncmDivDetails { get; set; }
+            public List<renlevik.Frm10B.Form10BApplnIncmIncmpropappDetails10B> form10bApplnIncmIncmpropappDetails { get; set; }
             /// <summary>
             /// Attachment entries are kept separately from the docId string properties above, and
             /// the class does not check that they match.
             /// </summary>
-            public List<AttachmentdocumentForm10B> attachmentDocument { get; set; }
+            public List<Attachmentdocument> attachmentDocument { get; set; }
         }
 }

@@ -45,6 +45,7 @@ namespace DorriRex.IncomeTaxNewSite
 
     public class Formpendingacceptancereqlist
     {
+        public string secCode { get; set; }
         /// <summary>
         /// The same processId field also appears on every FormpendingacceptancereqlistProcesslist
         /// step; the classes hold both copies independently.

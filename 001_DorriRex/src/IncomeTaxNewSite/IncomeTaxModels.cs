@@ -885,6 +885,7 @@ namespace DorriRex.IncomeTaxNewSite
     /// </summary>
     public class ViewFiledItrReturns
     {
+        public string rtrnFiledFlg { get; set; }
         private Header header_Renamed;
         /// <summary>
         /// Unlike the response types above, messages and errors here are object arrays, and

@@ -798,7 +798,7 @@ namespace DorriRex.IncomeTaxNewSite
                 var fullDet = ViewFiledFormDetails(userName, password, returnName, "", true);
                 // `refYear` must equal `assttYr` exactly as text. A null list throws here, and the
                 // catch rethrows it after closing the browser.
-                fullDet = fullDet.Where(c => c.refYear == assttYr).ToList();
+                fullDet = fullDet.Where(c => c.refYear.ToString() == assttYr).ToList();
                 if (fullDet.Count > 0)
                 {
                     var sb = new System.Text.StringBuilder();

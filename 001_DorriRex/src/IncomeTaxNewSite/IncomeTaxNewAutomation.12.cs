@@ -11,7 +11,6 @@ using Chilkat;
 using Microsoft.VisualBasic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DorriRex.IncomeTaxAuto;
 using System;
 using System.Collections.Generic;
 using System.IO;

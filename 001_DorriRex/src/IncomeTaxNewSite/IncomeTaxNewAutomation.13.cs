@@ -18,7 +18,6 @@ namespace DorriRex.IncomeTaxNewSite
     using System.IO;
     using System.Drawing.Printing;
     using System.Threading;
-    using Spire.Pdf;
     using Ionic.Zip;
     using Microsoft.VisualBasic;
     using Newtonsoft.Json;

@@ -19,9 +19,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
-using Spire.Pdf;
-using Spire.Pdf.Graphics;
-using Spire.Pdf.Widget;
 using WebDriver = OpenQA.Selenium.IWebDriver;
 using System.Windows.Forms;
 

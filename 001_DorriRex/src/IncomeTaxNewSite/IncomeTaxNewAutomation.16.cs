@@ -17,8 +17,6 @@ using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Newtonsoft.Json;
 using OpenQA.Selenium;
-using DorriRex.Properties;
-using DorriRex.JaldaVexWebsite;
 
 namespace DorriRex.IncomeTaxNewSite
 {

@@ -15,8 +15,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
-using DorriRex.Models;
-using DorriRex.Models.DTO.ITRFiling;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +25,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using System.Security.AccessControl;
-using DorriRex.ItrFilling;
 using Ionic.Zip;
 
 #endregion Using

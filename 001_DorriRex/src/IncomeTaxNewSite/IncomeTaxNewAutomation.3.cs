@@ -23,9 +23,6 @@ using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Interactions;
 using OpenQA.Selenium.Support.UI;
-using Spire.Pdf;
-using Spire.Pdf.XfaForms;
-using DorriRex.Forms;
 
 namespace DorriRex.IncomeTaxNewSite
 {
@@ -271,7 +268,7 @@ namespace DorriRex.IncomeTaxNewSite
 
                 // InputBox returns an empty string when the user cancels or leaves the box blank.
                 // Both cases log out and exit.
-                string evc = Interaction.InputBox("Pl provide the Aadhaar OTP received on phone???", "Enter EVC", "");
+                string evc = Microsoft.VisualBasic.Interaction.InputBox("Pl provide the Aadhaar OTP received on phone???", "Enter EVC", "");
                 if (string.IsNullOrEmpty(evc))
                 {
                     MessageBox.Show("Error in getting OTP...Try again...");

@@ -22,8 +22,6 @@ using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.Extensions;
 using OpenQA.Selenium.Support.UI;
-using DorriRex.Models;
-using Spire.Pdf;
 
 
 namespace DorriRex.IncomeTaxNewSite
@@ -32,7 +30,7 @@ namespace DorriRex.IncomeTaxNewSite
     /// Uses AutomationHelpers for the shared http object, _agent, _browser and the status, login,
     /// cookie, navigation and click helpers that both methods call.
     /// </summary>
-    public class IncomeTaxNewAutomation : AutomationHelpers
+    public partial class IncomeTaxNewAutomation : AutomationHelpers
     {
         /// <summary>
         /// Counts DownloadAis download replies that did not contain the text PDF; the download loop

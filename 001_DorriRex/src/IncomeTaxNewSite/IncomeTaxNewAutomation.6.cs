@@ -21,8 +21,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
-using DorriRex.IncomeTax;
-using DorriRex.IncomeTax.ITR;
 
 
 namespace DorriRex.IncomeTaxNewSite

@@ -8,12 +8,10 @@
  * ever returns to the caller on failure.
  */
 using Chilkat;
-using Excel;
 using Ionic.Zip;
 using Microsoft.VisualBasic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DorriRex.IncomeTaxNewSite.Forms;
 using System;
 using System.Data;
 using System.IO;

@@ -9,10 +9,8 @@
  * Environment.Exit.
  */
 using Chilkat;
-using ExtensionMethods;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DorriRex.DorriRex;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

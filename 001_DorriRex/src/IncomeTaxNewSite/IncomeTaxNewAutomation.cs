@@ -19,14 +19,10 @@ using OpenQA.Selenium.IE;
 using OpenQA.Selenium.Support.UI;
 using OpenQA.Selenium.Firefox;
 using OpenQA.Selenium.Support.Events;
-using OfficeOpenXml;
 using Chilkat;
-using Spire.Pdf;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using DorriRex.Helpers;
 using DorriRex;
-using DorriRex.TallyLogic;
 
 namespace DorriRex.IncomeTaxNewSite
 {

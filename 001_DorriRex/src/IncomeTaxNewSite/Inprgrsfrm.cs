@@ -7,6 +7,7 @@ namespace DorriRex.IncomeTaxNewSite
 {
     public class Inprgrsfrm
     {
+        public string assttYr { get; set; }
     	private string _formName;
     
     	private string _formShortName;

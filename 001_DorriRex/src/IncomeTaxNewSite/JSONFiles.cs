@@ -20,6 +20,7 @@ namespace DorriRex.IncomeTaxNewSite
     /// </summary>
     public class Processlist
     {
+        public string rcmTransId { get; set; }
         
         /// <summary>
         /// Integer ids default to 0 when never assigned, so an unset taskId reads exactly like an

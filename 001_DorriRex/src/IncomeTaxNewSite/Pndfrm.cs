@@ -10,6 +10,7 @@ namespace DorriRex.IncomeTaxNewSite
     /// </summary>
     public class Pndfrm
     {
+        public string assttYr { get; set; }
 		private string _formName;
 
 		private string _formShortName;

@@ -17,6 +17,7 @@ namespace DorriRex.IncomeTaxNewSite
     /// </summary>
     public class ViewFiledItrForms
     {
+        public string status { get; set; }
         public int formPanId { get; set; }
         public string entityNum { get; set; }
         public string fillingMode { get; set; }

@@ -5,7 +5,6 @@
  * the input of Decompress. Finally, they turn lists into a DataSet or a BindingList by reflection
  * for grid binding.
  */
-using renlevik.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
