@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests.Renlevik
+{
+    /// <summary>
+    /// renlevik.exe 10B &lt;parameter file&gt;, driven from outside through the Form 10B window.
+    /// </summary>
+    public class Form10BEditorTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "f10b-" + Guid.NewGuid().ToString("N"));
+        readonly string db = Path.Combine(ProgramRunner.BinDir, "Data", "renlevik.sdf");
+        GuiProcess app;
+
+        public Form10BEditorTests()
+        {
+            Directory.CreateDirectory(dir);
+            File.Delete(db);
+        }
+
+        public void Dispose()
+        {
+            app?.Ended(0);
+            Directory.Delete(dir, true);
+        }
+
+        string ParamFile(string originalRevised = "O", string trustName = "Sunrise Charitable Trust")
+        {
+            string path = Path.Combine(dir, "param.txt");
+            File.WriteAllLines(path, new[]
+            {
+                "101", "2021-22", originalRevised, "We", trustName, "AAATS1234K", "", "Ravi Kumar", "123456", "001234N",
+                "12 MG Road, Pune", Path.Combine(dir, "out10b.json"), "Pune", "15/07/2021", "Kumar & Co", "Partner", "21123456AAAAAA1234"
+            });
+            return path;
+        }
+
+        /// <summary>
+        /// Starts the editor; on a new database UpdateDb's two boxes come first and are answered.
+        /// </summary>
+        string Open(string paramFile, bool newDatabase)
+        {
+            app = Gui.Start("renlevik.exe", "10B", paramFile);
+            if (newDatabase)
+            {
+                Gui.ClickButton("OK");   // Updating Database
+                Gui.ClickButton("OK");   // Db Updated
+            }
+            return Gui.WaitWindow("^Form 10B$");
+        }
+
+        /// <summary>
+        /// The written JSON file's top-level values by key, as text.
+        /// </summary>
+        Func<string, string> GenerateJson(string message = "OK")
+        {
+            Gui.ClickButton("Generate JSON");
+            Gui.ClickButton("OK");       // Data Added / Updated Successfully
+            Gui.ClickButton(message);    // validated successfully, or the errors
+            string text = File.ReadAllText(Path.Combine(dir, "out10b.json"));
+            return key => Regex.Match(text, "\n  \"" + key + "\": \"?([^\"\\n]*?)\"?,?\r?\n").Groups[1].Value;
+        }
+
+        void CloseWithoutSaving()
+        {
+            Gui.ClickButton("Close");
+            Gui.ClickButton("No");
+            Assert.True(app.Ended(20000), app.Output);
+        }
+
+        [Fact]
+        public void OpensWithTheValuesOfItsParameterFileAndGeneratesValidJson()
+        {
+            string err = Path.Combine(ProgramRunner.BinDir, "errForm10BJson.txt");
+            File.Delete(err);
+            Open(ParamFile(), true);
+            var json = GenerateJson();
+            Assert.False(File.Exists(err));
+            Assert.Equal("Sunrise Charitable Trust", json("trustName"));
+            Assert.Equal("AAATS1234K", json("trustPan"));
+            Assert.Equal("Ravi Kumar", json("verName"));
+            Assert.Equal("123456", json("verRegNum"));
+            Assert.Equal("001234N", json("verFirmRegNum"));
+            Assert.Equal("2021-07-15", json("auditDt"));
+            Assert.Equal("2021", json("plaDt"));
+            Assert.Equal("We", json("verSalut1"));
+            CloseWithoutSaving();
+        }
+
+        [Fact]
+        public void SaveThenReopeningTheSameYearShowsTheSavedValues()
+        {
+            string param = ParamFile();
+            string win = Open(param, true);
+            Gui.Click(win, 400, 520);                 // Comments box on the General page
+            Gui.Type("Checked");
+            Gui.ClickButton("Save");
+            Gui.ClickButton("OK");                    // Data Added Successfully
+            Gui.Click(win, 400, 520);
+            Gui.Key("End");
+            Gui.Type(" by the test");
+            Gui.ClickButton("Save");
+            Gui.ClickButton("OK");                    // Data Updated Successfully
+            CloseWithoutSaving();
+
+            Open(param, false);
+            var json = GenerateJson();
+            Assert.Equal("Checked by the test", json("comments"));
+            CloseWithoutSaving();
+        }
+
+        [Fact]
+        public void AnInvalidFormWritesItsSchemaErrors()
+        {
+            string err = Path.Combine(ProgramRunner.BinDir, "errForm10BJson.txt");
+            File.Delete(err);
+            Open(ParamFile(trustName: ""), true);
+            Gui.ClickButton("Generate JSON");
+            Gui.ClickButton("OK");                    // Data Added Successfully
+            Gui.ClickButton("OK");                    // Error in JSON
+            Assert.True(File.Exists(err));
+            Assert.Contains("trustName", File.ReadAllText(err));
+            if (Gui.Appears("^OK$", 3000))            // "Cannot find the specified file" where no folder opener (xdg-open) is installed
+                Gui.ClickButton("OK");
+            CloseWithoutSaving();
+        }
+
+        [Fact]
+        public void UpdateDbCreatesItsTablesOnceAndRecordsTheVersion()
+        {
+            string param = ParamFile();
+            Open(param, true);
+            CloseWithoutSaving();
+            Assert.True(File.Exists(db));
+
+            // The recorded version is current: the second start goes straight to the form.
+            app = Gui.Start("renlevik.exe", "10B", param);
+            Assert.False(Gui.Appears("^OK$", 5000), "UpdateDb ran again");
+            Gui.WaitWindow("^Form 10B$");
+            CloseWithoutSaving();
+        }
+
+        [Fact]
+        public void AWrongOriginalRevisedLineEndsTheProgramWithItsMessage()
+        {
+            app = Gui.Start("renlevik.exe", "10B", ParamFile(originalRevised: "X"));
+            Gui.ClickButton("OK");                    // Updating Database
+            Gui.ClickButton("OK");                    // Db Updated
+            Gui.ClickButton("OK");                    // Invalid Original Revised Param
+            Assert.True(app.Ended(20000), app.Output);
+            Assert.Equal(0, app.ExitCode);
+            Assert.False(Gui.Appears("^Form 10B$", 1000));
+        }
+    }
+}
