@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using Spire.Pdf.HtmlConverter;
-using Spire.Pdf.Widget;
 using System.Drawing;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
@@ -61,10 +60,10 @@ namespace DorriRex
             {
                 // Signs whatever page is last in the document, not the page variable from above.
                 page = pdf.Pages[pdf.Pages.Count - 1];
-                // The StoreLocation-only constructor opens the current user's personal (My) store.
+                // Opens the current user's personal (My) store.
                 // If the picker is cancelled, the collection is empty and collection[0] throws,
                 // leaving the method before anything is saved.
-                X509Store store = new X509Store(StoreLocation.CurrentUser);
+                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Select a certificate from the local store
@@ -173,7 +172,7 @@ namespace DorriRex
                 // The last page of the merged document belongs to the second RTF when there is
                 // one, otherwise to the first.
                 page = finalPdf.Pages[finalPdf.Pages.Count - 1];
-                X509Store store = new X509Store(StoreLocation.CurrentUser);
+                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Select a certificate from the local store
@@ -223,7 +222,7 @@ namespace DorriRex
             // file.
             if (signDocument.Equals("true", StringComparison.CurrentCultureIgnoreCase))
             {
-                X509Store store = new X509Store(StoreLocation.CurrentUser);
+                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Select a certificate from the local store
@@ -326,7 +325,7 @@ namespace DorriRex
 
             if (signDocument.Equals("true", StringComparison.CurrentCultureIgnoreCase))
             {
-                X509Store store = new X509Store(StoreLocation.CurrentUser);
+                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Select a certificate from the local store
@@ -398,7 +397,7 @@ namespace DorriRex
             {
                 try
                 {
-                    X509Store store = new X509Store(StoreLocation.CurrentUser);
+                    X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                     // OpenExistingOnly without a write flag still opens read-only, because
                     // ReadOnly is the zero flag; it also fails if the store does not exist.
                     store.Open(OpenFlags.OpenExistingOnly);
@@ -485,7 +484,7 @@ namespace DorriRex
 
             try
             {
-                X509Store store = new X509Store(StoreLocation.CurrentUser);
+                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.OpenExistingOnly);
 
                 // Select a certificate from the local store
@@ -552,7 +551,7 @@ namespace DorriRex
 
             if (signDocument.Equals("true", StringComparison.CurrentCultureIgnoreCase))
             {
-                X509Store store = new X509Store(StoreLocation.CurrentUser);
+                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Select a certificate from the local store
@@ -645,6 +644,42 @@ namespace DorriRex
             pdf.SaveToFile(finalXlsPath, FileFormat.DOC);
 
             Environment.Exit(0);
+        }
+
+        /// <summary>
+        /// Mono has no certificate picker (its X509Certificate2UI.SelectFromCollection throws), so there the
+        /// certificates are listed in a small dialog; the chosen one is returned, or an empty collection when the
+        /// dialog is cancelled. Elsewhere the system picker is used.
+        /// </summary>
+        static class X509Certificate2UI
+        {
+            internal static X509Certificate2Collection SelectFromCollection(X509Certificate2Collection certificates, string title, string message, X509SelectionFlag selectionFlag)
+            {
+                if (Type.GetType("Mono.Runtime") == null)
+                    return System.Security.Cryptography.X509Certificates.X509Certificate2UI.SelectFromCollection(certificates, title, message, selectionFlag);
+                ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = selectionFlag == X509SelectionFlag.MultiSelection };
+                list.Columns.Add("Issued to", 170);
+                list.Columns.Add("Issued by", 170);
+                list.Columns.Add("Expiration date", 100);
+                foreach (X509Certificate2 cert in certificates)
+                    list.Items.Add(new ListViewItem(new[] { cert.GetNameInfo(X509NameType.SimpleName, false), cert.GetNameInfo(X509NameType.SimpleName, true), cert.NotAfter.ToShortDateString() }) { Tag = cert });
+                if (list.Items.Count > 0)
+                    list.Items[0].Selected = true;
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+                Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
+                buttons.Controls.Add(ok);
+                buttons.Controls.Add(cancel);
+                Form form = new Form { Text = title ?? "Select a certificate", Width = 470, Height = 280, StartPosition = FormStartPosition.CenterScreen, AcceptButton = ok, CancelButton = cancel };
+                form.Controls.Add(list);
+                form.Controls.Add(new Label { Text = message ?? "Select a certificate", Dock = DockStyle.Top });
+                form.Controls.Add(buttons);
+                X509Certificate2Collection selected = new X509Certificate2Collection();
+                if (form.ShowDialog() == DialogResult.OK)
+                    foreach (ListViewItem item in list.SelectedItems)
+                        selected.Add((X509Certificate2)item.Tag);
+                return selected;
+            }
         }
     }
 }
