@@ -19,7 +19,7 @@ namespace renlevik.Form35DAL
         {
             // The database file is looked for under a Files folder inside the folder given by
             // Imp().Dirvalue.
-            DataContext = new Teldelix35DbEntities("data source=" + new Imp().Dirvalue + "\\Files\\Teldelix35Db.sdf;password=DB_PASSWORD_PLACEHOLDER;persist security info=True;");
+            DataContext = new Teldelix35DbEntities("data source=" + System.IO.Path.Combine(new Imp().Dirvalue, "Files", "Teldelix35Db.sdf") + ";persist security info=True;");
             Table = DataContext.Set<T>();
         }
 

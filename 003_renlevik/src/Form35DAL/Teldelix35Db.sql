@@ -1,0 +1,27 @@
+-- Creates the Form 35 database (Teldelix35Db.sdf) on first use; the lookup rows follow the tables.
+CREATE TABLE AppealFilingDetails (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, WhetherDelayFilingAppeal TEXT, GroundsOfCondonationDelay TEXT, FlatNo TEXT, NameOfPremises TEXT, Road TEXT, Area TEXT, City TEXT, State TEXT, Country TEXT, Pincode TEXT, MobileNo TEXT, Email TEXT);
+CREATE TABLE AppealInformations (OrderId INTEGER PRIMARY KEY AUTOINCREMENT, Subcode INTEGER NOT NULL, Ayid TEXT, FormName TEXT, SignaturePath TEXT, State TEXT, City TEXT, Cita TEXT, WhetherNoticesSentOnEmail TEXT, AssesessmentYear TEXT, FinancialYear TEXT, SectionIncomeTaxAct TEXT, DateOfOrder TEXT, DateOfNoticeOfDemand TEXT, IncomeTaxAuthorityPassingAppealedAgainst TEXT, DateOfCreation TEXT);
+CREATE TABLE AssttYrs (Id INTEGER PRIMARY KEY NOT NULL, Name TEXT);
+CREATE TABLE CitaLists (CityKey TEXT, CitaKey TEXT PRIMARY KEY NOT NULL, Value TEXT);
+CREATE TABLE CityLists (StateKey TEXT, CityKey TEXT PRIMARY KEY NOT NULL, Value TEXT);
+CREATE TABLE Countries (Id INTEGER PRIMARY KEY NOT NULL, Name TEXT);
+CREATE TABLE DetailsOfAppealFees (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, BsrCode TEXT, DateOfPayment TEXT, SerialNo TEXT, Amount TEXT, Count INTEGER);
+CREATE TABLE DetailsOfTaxPaids (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, WhetherReturnFiled TEXT, AckNo TEXT, DateOfFiling TEXT, TotalTaxPaid TEXT, WhetherNoReturnFiled TEXT);
+CREATE TABLE GroundsOfAppeals (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, RelevantSection TEXT, Issue TEXT, GroundOfAppeal TEXT, Count INTEGER);
+CREATE TABLE MasterDetails (Subcode INTEGER PRIMARY KEY NOT NULL, UserId TEXT, Password TEXT, Dob TEXT, NameOfEntity TEXT, Pan TEXT, Tan TEXT, BlockNo TEXT, NameOfPremises TEXT, Road TEXT, Area TEXT, City TEXT, State TEXT, Country TEXT, Pincode TEXT, MobileNo TEXT, StdCode TEXT, PhoneNo TEXT, Email TEXT);
+CREATE TABLE PendingAppeals (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, WhetherAppeal TEXT, CommissionerName TEXT, AppealNo TEXT, DateOfAppealFiling TEXT, YearType TEXT, Year TEXT, IncomeTaxAuthority TEXT, SectionAppealAgainst TEXT, OrderDate TEXT);
+CREATE TABLE PendingAppealDetails (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, IfAppealRelatesToAsmtYr TEXT, AmtIncomeAssessed TEXT, TotalAdditionToIncome TEXT, TotalDisallowanceLoss TEXT, AdditionLoss TEXT, AmtDisputedDemand TEXT, IfAppealRelatesToPenalty TEXT, PenaltyPerOrder TEXT, PeanltyDisputed TEXT);
+CREATE TABLE Sections (Id TEXT PRIMARY KEY NOT NULL, Name TEXT);
+CREATE TABLE StateLists (StateKey TEXT PRIMARY KEY NOT NULL, Value TEXT);
+CREATE TABLE StatementOfFacts (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, FactsInBrief TEXT, ListOfDocumentryEvidence TEXT, WhetherAnyOtherDocEvidence TEXT, OtherDocEvidenceList TEXT);
+CREATE TABLE States (Id INTEGER PRIMARY KEY NOT NULL, Name TEXT);
+CREATE TABLE TaxDepositedUnder195 (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, BsrCode TEXT, DateOfPayment TEXT, SerialNo TEXT, Amount TEXT, Count INTEGER);
+CREATE TABLE TaxPayments (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, BsrCode TEXT, DateOfPayment TEXT, SerialNo TEXT, Amount TEXT, Count INTEGER);
+CREATE TABLE VerificationAndAttachments (Id INTEGER PRIMARY KEY AUTOINCREMENT, OrderId INTEGER NOT NULL, Place TEXT, OrderAppealedFilePath TEXT, NoticeDemandFilePath TEXT, OtherAttachmentFilePath TEXT, AppellantName TEXT);
+INSERT INTO States (Id, Name) VALUES (1, 'Andhra Pradesh'), (2, 'Delhi'), (3, 'Gujarat'), (4, 'Karnataka'), (5, 'Maharashtra'), (6, 'Tamil Nadu'), (7, 'West Bengal');
+INSERT INTO Countries (Id, Name) VALUES (91, 'India'), (44, 'United Kingdom'), (1, 'United States of America');
+INSERT INTO AssttYrs (Id, Name) VALUES (2016, '2016-17'), (2017, '2017-18'), (2018, '2018-19'), (2019, '2019-20'), (2020, '2020-21'), (2021, '2021-22'), (2022, '2022-23'), (2023, '2023-24'), (2024, '2024-25'), (2025, '2025-26');
+INSERT INTO Sections (Id, Name) VALUES ('-1', 'Select'), ('143(3)', '143(3) Scrutiny assessment'), ('144', '144 Best judgment assessment'), ('147', '147 Income escaping assessment'), ('154', '154 Rectification of mistake'), ('195', '195 Tax deducted from payments to non-residents'), ('271(1)(c)', '271(1)(c) Penalty for concealment of income');
+INSERT INTO StateLists (StateKey, Value) VALUES ('-1', 'Select State'), ('07', 'Delhi'), ('27', 'Maharashtra');
+INSERT INTO CityLists (StateKey, CityKey, Value) VALUES ('07', 'DEL', 'Delhi'), ('27', 'MUM', 'Mumbai'), ('27', 'PUN', 'Pune');
+INSERT INTO CitaLists (CityKey, CitaKey, Value) VALUES ('DEL', 'DEL-1', 'CIT(A)-1, Delhi'), ('MUM', 'MUM-1', 'CIT(A)-1, Mumbai'), ('MUM', 'MUM-2', 'CIT(A)-2, Mumbai'), ('PUN', 'PUN-1', 'CIT(A)-1, Pune');
