@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using NJsonSchema.Validation;
 
 namespace Newtonsoft.Json.Schema
 {
@@ -25,10 +26,24 @@ namespace Newtonsoft.Json.Schema
         /// </summary>
         public static bool IsValid(this JToken source, JSchema schema, out IList<string> errorMessages)
         {
-            errorMessages = schema.Schema.Validate(source)
+            errorMessages = Leaves(schema.Schema.Validate(source))
                 .Select(e => (string.IsNullOrEmpty(e.Path) ? "#" : e.Path) + ": " + e.Kind + " (line " + e.LineNumber + ", position " + e.LinePosition + ")")
                 .ToList();
             return errorMessages.Count == 0;
+        }
+
+        /// <summary>
+        /// An error inside an array item or a nested object comes wrapped in its parent's error; each one
+        /// is reported at its own path.
+        /// </summary>
+        static IEnumerable<ValidationError> Leaves(IEnumerable<ValidationError> errors)
+        {
+            foreach (var e in errors)
+            {
+                var children = (e as ChildSchemaValidationError)?.Errors.SelectMany(kv => kv.Value).ToList();
+                if (children == null || children.Count == 0) yield return e;
+                else foreach (var c in Leaves(children)) yield return c;
+            }
         }
     }
 }

@@ -21,7 +21,7 @@ namespace renlevik.Frm10B
         {
             this.components = new Container();
             this.errorProvider1 = new ErrorProvider(this.components);
-            this.tabControl1 = new TabControl { Location = new Point(0, 0), Size = new Size(1000, 610), Name = "tabControl1" };
+            this.tabControl1 = new TabControl { Location = new Point(0, 0), Size = new Size(1200, 610), Name = "tabControl1" };
             this.General = Page("General");
             this.AnnexureIa = Page("Annexure I (a)");
             this.AnnexureIb = Page("Annexure I (b)");
@@ -150,10 +150,11 @@ namespace renlevik.Frm10B
                 this.income = MaskedCol("Income from investment", "IncomeInvstAmount"));
             this.btnAnx3AddNew = Btn(AnnexureIII, "Add New", 10, y);
             this.btnSaveInvestmentDetails = Btn(AnnexureIII, "Save Investment", 120, y);
-            this.btnAnx3Update = Btn(AnnexureIII, "Update", 230, y);
-            this.btnAnx3Delete = Btn(AnnexureIII, "Delete", 340, y);
-            this.btnRevert = Btn(AnnexureIII, "Revert", 450, y);
-            this.gpAnnexure3Form = new GroupBox { Text = "Investment", Location = new Point(10, y + 35), Size = new Size(960, 390), Name = "gpAnnexure3Form" };
+            this.btnSaveInvestmentDetails.Width = 130;
+            this.btnAnx3Update = Btn(AnnexureIII, "Update", 260, y);
+            this.btnAnx3Delete = Btn(AnnexureIII, "Delete", 370, y);
+            this.btnRevert = Btn(AnnexureIII, "Revert", 480, y);
+            this.gpAnnexure3Form = new GroupBox { Text = "Investment", Location = new Point(10, y + 35), Size = new Size(1170, 390), Name = "gpAnnexure3Form" };
             AnnexureIII.Controls.Add(this.gpAnnexure3Form);
             y = 20;
             this.txtAmx3ConcernName = Field(gpAnnexure3Form, ref y, "Name of the concern", new TextBox(), 400);
@@ -171,14 +172,14 @@ namespace renlevik.Frm10B
             this.txtAnx3IncomeInvstAmount = Field(gpAnnexure3Form, ref y, "Income from the investment", Amount());
             this.cmbAnx3PrevExcFlag = Field(gpAnnexure3Form, ref y, "Investment exceeds 5% of the capital", List("YES", "NO"));
             this.cmbAnx3ConcernCompFlag = Field(gpAnnexure3Form, ref y, "The concern is a company", List("YES", "NO"));
-            this.groupBox1 = new GroupBox { Text = "Shares held", Location = new Point(FieldX + 170, 20), Size = new Size(450, 250), Name = "groupBox1" };
+            this.groupBox1 = new GroupBox { Text = "Shares held", Location = new Point(FieldX + 420, 20), Size = new Size(410, 250), Name = "groupBox1" };
             this.gpAnnexure3Form.Controls.Add(this.groupBox1);
             int sy = 20;
             this.gvAnx3SharesInfo = Grid(groupBox1, ref sy, "gvAnx3SharesInfo",
                 this.dataGridViewNoOfShares = MaskedCol("Number of shares", "SharesNum"),
                 this.dataGridViewTextBoxColumn13 = TextCol("Class of shares", "SharesClass"));
             this.gvAnx3SharesInfo.Left = 10;
-            this.gvAnx3SharesInfo.Width = 430;
+            this.gvAnx3SharesInfo.Width = 390;
             this.txtAnx3NoOfShares = Amount();
             this.cmbAnx3ClassShares = List("Equity", "Preference", "Sweat equity");
             this.btnAnx3Add = new Button();
@@ -194,7 +195,7 @@ namespace renlevik.Frm10B
             this.btnViewReport = Btn(this, "View Report", 230, 620);
             this.button23 = Btn(this, "Close", 340, 620);
 
-            this.ClientSize = new Size(1000, 660);
+            this.ClientSize = new Size(1200, 660);
             this.Controls.Add(this.tabControl1);
             this.Name = "Frm10B_2021";
             this.StartPosition = FormStartPosition.Manual;
