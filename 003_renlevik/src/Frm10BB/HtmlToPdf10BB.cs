@@ -4,8 +4,8 @@
  * placeholder with a value taken from the FORM10BB object. It writes the result as UTF-16 HTML to
  * a relative path in the current directory, then starts the converter executable with that file
  * and pdfFilename. StringBuilder.Replace swaps every occurrence, so the first call for a given
- * placeholder decides its value. The converter runs as a separate process that is not awaited, so
- * the PDF may not exist yet when genPdf returns.
+ * placeholder decides its value. genPdf waits for the converter to end, so the PDF is complete when
+ * genPdf returns.
  */
 using System;
 using System.Linq;
@@ -185,7 +185,7 @@ namespace renlevik.Frm10BB
             File.WriteAllText("Form10BFile.html", builder10BB.ToString(), Encoding.Unicode);
 
             //Create pdf from generated HTML
-            Process.Start(@"C:\wkhtmltopdf.exe", "-n Form10BFile.html \"" + pdfFilename + "\"");
+            Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ? "wkhtmltopdf" : @"C:\wkhtmltopdf.exe", "-n Form10BFile.html \"" + pdfFilename + "\"").WaitForExit();
         }
 
         /// <summary>
