@@ -38,7 +38,11 @@ namespace Tests.DorriRex
             Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
             Environment.SetEnvironmentVariable("TZ", indianZone ? "Asia/Kolkata" : "UTC");
             var stop = new ManualResetEvent(false);
-            var clicker = new Thread(() => { while (!stop.WaitOne(300)) ClickOk(); }) { IsBackground = true };
+            var clicker = new Thread(() =>
+            {
+                while (!stop.WaitOne(300))
+                    try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
+            }) { IsBackground = true };
             clicker.Start();
             RunResult r;
             try
@@ -58,12 +62,6 @@ namespace Tests.DorriRex
                 .Cast<Match>().Select(m => m.Groups[1].Value.Replace("\r", "")).ToList();
             Assert.False(r.TimedOut, r.Output);
             return r;
-        }
-
-        private static void ClickOk()
-        {
-            foreach (var id in Tool("xdotool", "search --onlyvisible --name \"^OK$\"").Split('\n').Where(s => s.Trim().Length > 0))
-                Tool("xdotool", "mousemove --window " + id.Trim() + " 10 5 click 1");
         }
 
         private static string Tool(string file, string arguments)
