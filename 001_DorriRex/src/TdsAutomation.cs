@@ -1777,7 +1777,7 @@ namespace DorriRex
             try
             {
                 // Create an Excel app instance
-                Excel.Application excelApp = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                Excel.Application excelApp = (Excel.Application)Activator.CreateInstance(typeof(Excel.ApplicationClass));
                 // Open the macro workbook
                 Excel.Workbook wb = excelApp.Workbooks.Open(_folderLoc + "\\Justi_27.xls");
 
