@@ -117,7 +117,8 @@ namespace Spire.Pdf
                         i++;
                     }
                 }
-                EndParagraph(false);
+                if (_text.Length > 0 || _runs.Count > 0)
+                    EndParagraph(false);
                 FlushTable();
             }
 
@@ -140,7 +141,7 @@ namespace Spire.Pdf
                         case '~': AddText("\u00a0"); break;
                         case '_': AddText("-"); break;
                         case '\\': case '{': case '}': AddText(c.ToString()); break;
-                        case '\r': case '\n': ParagraphEnd(); break;
+                        case '\r': case '\n': if (!_state.Skip) ParagraphEnd(); break;
                     }
                     return i + 1;
                 }
@@ -236,8 +237,9 @@ namespace Spire.Pdf
             {
                 string name = _text.ToString().Trim().TrimEnd(';').Trim();
                 _text.Clear();
-                if (!_fonts.ContainsKey(_fontNumber) || _fonts[_fontNumber] == "modern" && !IsFixed(name))
-                    _fonts[_fontNumber] = _fonts.ContainsKey(_fontNumber) ? "modern" : name;
+                // A font marked \fmodern (fixed pitch) keeps that mark in place of its name.
+                if (!_fonts.ContainsKey(_fontNumber))
+                    _fonts[_fontNumber] = name;
             }
 
             void AddText(string text)
