@@ -12,6 +12,13 @@ namespace JThomas.Controls
 
         [DefaultValue("")]
         public string Mask { get; set; } = "";
+
+        public override object Clone()
+        {
+            var column = (DataGridViewMaskedTextColumn)base.Clone();
+            column.Mask = Mask;
+            return column;
+        }
     }
 
     public class DataGridViewMaskedTextCell : DataGridViewTextBoxCell
