@@ -23,7 +23,7 @@ ip link set lo up
 T=$(mktemp -d /tmp/portal.XXXXXX)
 cleanup() {
   [ -n "${PORTAL_PID:-}" ] && kill "$PORTAL_PID" 2>/dev/null && wait "$PORTAL_PID" 2>/dev/null
-  for m in /usr/lib/chromium/chromium "$T/chromium/chromium" /usr/share/.mono /etc/hosts; do umount "$m" 2>/dev/null; done
+  for m in /usr/lib/chromium/chromium "$T/chromium/chromium" "${MONO_STORE:-}" /etc/hosts; do umount "$m" 2>/dev/null; done
   rm -rf "$T"
 }
 trap cleanup EXIT
@@ -31,7 +31,7 @@ mapfile -t HOSTS < <(dotnet "$DLL" --hosts)
 
 # certificate: a CA of our own, and a server certificate for every host, signed by it
 san=$(printf 'DNS:%s,' "${HOSTS[@]}"); san=${san%,}
-openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=Portal stand-in CA" \
+openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=Portal stand-in CA $(basename "$T")" \
   -keyout "$T/ca.key" -out "$T/ca.pem" -addext "basicConstraints=critical,CA:TRUE" \
   -addext "keyUsage=critical,keyCertSign,cRLSign" 2>/dev/null
 openssl req -newkey rsa:2048 -nodes -subj "/CN=${HOSTS[0]}" -keyout "$T/server.key" -out "$T/server.csr" 2>/dev/null
@@ -44,9 +44,10 @@ openssl x509 -req -in "$T/server.csr" -CA "$T/ca.pem" -CAkey "$T/ca.key" -CAcrea
 mount --bind "$T/hosts" /etc/hosts
 
 # Mono: a private copy of the machine trust store with the CA added
-if [ -d /usr/share/.mono ]; then
-  cp -a /usr/share/.mono "$T/mono"
-  mount --bind "$T/mono" /usr/share/.mono
+MONO_STORE=$(readlink -f /usr/share/.mono)      # Debian: a link to /etc/mono/certstore
+if [ -d "$MONO_STORE" ]; then
+  mkdir "$T/mono" && cp -a "$MONO_STORE/." "$T/mono/"
+  mount --bind "$T/mono" "$MONO_STORE"
   cat /etc/ssl/certs/ca-certificates.crt "$T/ca.pem" > "$T/bundle.pem" 2>/dev/null || cp "$T/ca.pem" "$T/bundle.pem"
   cert-sync --quiet "$T/bundle.pem" >/dev/null
 fi
