@@ -1,0 +1,167 @@
+// DorriRex.exe's jobs whose code was missing from the first commit, run as their users start them
+// (`DorriRex.exe Hello.123 <task> ...` from bin/, inside the portal stand-in). Each message box is
+// answered with OK (xdotool); the texts of the boxes are read from Mono's call trace of
+// MessageBox.Show.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Tests.Portal;
+using Xunit;
+
+namespace Tests.DorriRex
+{
+    public class MissingJobsTests : IDisposable
+    {
+        private readonly string _dir = PortalJob.TempDir();
+        private readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
+
+        // The program first checks that the machine runs on Indian time; its users' machines do.
+        public MissingJobsTests()
+        {
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("TZ", _oldTz);
+            try { Directory.Delete(_dir, true); } catch { }
+        }
+
+        // Runs DorriRex.exe Hello.123 args..., clicking OK on every box; otp (when given) is typed
+        // into the OTP prompt. Returns the texts of the boxes shown, in order.
+        private static List<string> Run(int timeoutMs, string otp, params string[] args)
+        {
+            var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
+            var stop = new ManualResetEvent(false);
+            var clicker = new Thread(() =>
+            {
+                while (!stop.WaitOne(300))
+                {
+                    try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
+                    if (otp != null && Gui.Appears("^Enter EVC$", 1))
+                    {
+                        Gui.Type(otp);
+                        Gui.Key("Return");
+                        otp = null;
+                    }
+                }
+            }) { IsBackground = true };
+            clicker.Start();
+            RunResult r;
+            try
+            {
+                r = ProgramRunner.Run("DorriRex.exe", null, timeoutMs, new[] { "Hello.123" }.Concat(args).ToArray());
+            }
+            finally
+            {
+                stop.Set();
+                clicker.Join();
+                Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", oldOptions);
+            }
+            Assert.False(r.TimedOut, r.Output);
+            return Regex.Matches(r.Output,
+                    @"ENTER: System\.Windows\.Forms\.MessageBox:Show \([^)]*\)\(\[STRING:0x[0-9a-f]+:(.*?)\](?:, |\)\r?\n)",
+                    RegexOptions.Singleline)
+                .Cast<Match>().Select(m => m.Groups[1].Value.Replace("\r", "")).ToList();
+        }
+
+        private string WriteFile(string name, string text)
+        {
+            var path = Path.Combine(_dir, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        // A one-page PDF whose page shows the given lines (Helvetica), with a correct xref table.
+        private string MakePdf(string name, params string[] lines)
+        {
+            var content = new StringBuilder("BT /F1 12 Tf 50 750 Td 16 TL");
+            foreach (var l in lines) content.Append(" (" + l + ") Tj T*");
+            content.Append(" ET");
+            var objects = new[]
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>",
+                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+            };
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var offsets = new int[objects.Length];
+            for (int i = 0; i < objects.Length; i++)
+            {
+                offsets[i] = pdf.Length;
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            var xref = pdf.Length;
+            pdf.Append("xref\n0 ").Append(objects.Length + 1).Append("\n0000000000 65535 f \n");
+            foreach (var o in offsets) pdf.Append(o.ToString("D10")).Append(" 00000 n \n");
+            pdf.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            return WriteFile(name, pdf.ToString());
+        }
+
+        private static string ZipEntry(string zip, string entry)
+        {
+            var psi = new ProcessStartInfo("python3", "-c \"import sys,zipfile; sys.stdout.write(zipfile.ZipFile(sys.argv[1]).read(sys.argv[2]).decode())\" \"" + zip + "\" " + entry)
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+            {
+                var text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit(10000);
+                return text;
+            }
+        }
+
+        [Fact]
+        public void JsonSchemaValidatorPassesAValidFileAndListsTheErrorsOfAnInvalidOne()
+        {
+            var schema = WriteFile("schema.json",
+                "{\"type\":\"object\",\"required\":[\"PAN\"],\"properties\":{\"PAN\":{\"type\":\"string\",\"pattern\":\"^[A-Z]{5}[0-9]{4}[A-Z]$\"},\"Amount\":{\"type\":\"integer\"}}}");
+            var errFile = Path.Combine(_dir, "errors.txt");
+
+            var good = WriteFile("good.json", "{\"PAN\":\"ABCDE1234F\",\"Amount\":120}");
+            var boxes = Run(60000, null, "JsonSchemaValidator", good, schema, errFile);
+            Assert.Contains("JSON file validated successfully", string.Join(" | ", boxes));
+            Assert.False(File.Exists(errFile));
+
+            var bad = WriteFile("bad.json", "{\"PAN\":\"abc\",\"Amount\":\"x\"}");
+            boxes = Run(60000, null, "JsonSchemaValidator", bad, schema, errFile);
+            Assert.StartsWith("Error in JSON", string.Join(" | ", boxes));
+            var errors = File.ReadAllText(errFile);
+            Assert.Contains("PAN", errors);
+            Assert.Contains("Amount", errors);
+        }
+
+        [Fact]
+        public void ConvertPdfToTextWritesThePagesText()
+        {
+            var pdf = MakePdf("statement.pdf", "Form 26AS statement", "PAN ABCDE1234F Total 12500");
+            var txt = Path.Combine(_dir, "statement.txt");
+            var boxes = Run(60000, null, "ConvertPdfToText", pdf, "", txt);
+            Assert.Empty(boxes);
+            var text = File.ReadAllText(txt);
+            Assert.Contains("Form 26AS statement", text);
+            Assert.Contains("PAN ABCDE1234F Total 12500", text);
+        }
+
+        [Fact]
+        public void WriteToExcelWritesTheCsvRowsIntoAWorkbook()
+        {
+            var csv = WriteFile("tis.csv", "Sr,Info Code,Amount\n1,'0012,12500.5\n");
+            var boxes = Run(60000, null, "WriteToExcel", csv);
+            var xlsx = Path.Combine(_dir, "tis.xlsx");
+            Assert.Contains("Excel file created", string.Join(" | ", boxes));
+            var strings = ZipEntry(xlsx, "xl/sharedStrings.xml");
+            var sheet = ZipEntry(xlsx, "xl/worksheets/sheet1.xml");
+            Assert.Contains(">Info Code<", strings);
+            Assert.Contains(">0012<", strings);          // the apostrophe keeps it text, without the apostrophe
+            Assert.Contains("<v>12500.5</v>", sheet);      // a number stays a number
+        }
+    }
+}
