@@ -257,6 +257,7 @@ namespace DorriRex.IncomeTaxNewSite
                         if (yesno != DialogResult.Yes)
                             Environment.Exit(0);
                     }
+                    l3 = JsonConvert.DeserializeObject<LoginStep1Class>(resp.BodyStr) ?? l3;
                 }
 
                 if (l3.messages != null && l3.messages.Exists(c => c.type == "INFO" && c.desc == "OK"))
