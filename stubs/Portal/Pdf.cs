@@ -33,8 +33,10 @@ namespace Portal
             }
             if (openPassword != null)
             {
+                // no owner password of its own: as the PDF rules say, the open password then stands for both
                 doc.SecuritySettings.UserPassword = openPassword;
-                doc.SecuritySettings.OwnerPassword = openPassword + "-owner";
+                doc.SecuritySettings.OwnerPassword = openPassword;
+                doc.SecurityHandler.SetEncryptionToV4UsingAES();
             }
             var ms = new MemoryStream();
             doc.Save(ms);

@@ -50,6 +50,18 @@ namespace Tests.Portal
             return f == null ? "" : File.ReadAllText(f);
         }
 
+        // The text of a PDF (poppler's pdftotext), or null when it cannot be read without a password.
+        public static string PdfText(string pdf)
+        {
+            var psi = new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var p = Process.Start(psi))
+            {
+                var o = p.StandardOutput.ReadToEnd();
+                p.WaitForExit(10000);
+                return p.ExitCode == 0 ? o : null;
+            }
+        }
+
         public static JobRun Run(int timeoutMs, params string[] args)
         {
             Assert.NotNull(Record);
