@@ -109,11 +109,16 @@ namespace Chromeapp
                 // Clicking the upload field opens the native file dialog. SendKeys types xmlfile
                 // into it, and Enter confirms after a short pause, so the Chrome dialog must have
                 // focus.
+                // On Linux chromedriver refuses to click a file input (W3C: invalid argument), so
+                // the path goes straight to the input, as it would through the dialog.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) element9.SendKeys(xmlfile);
+                else {
                 element9.Click();
                 System.Threading.Thread.Sleep(1000);
                 SendKeys.SendWait(xmlfile);
                 System.Threading.Thread.Sleep(500);
                 SendKeys.SendWait("{ENTER}");
+                }
 
                 // The browser stays open for the user to submit the form and log out.
                 Console.Clear();

@@ -120,10 +120,15 @@ namespace Chromeapp
                 // Clicking the file input opens the native file dialog, which Selenium can't
                 // drive. After one second the path is typed into the dialog, and Enter confirms
                 // it.
+                // On Linux chromedriver refuses to click a file input (W3C: invalid argument), so
+                // the path goes straight to the input, as it would through the dialog.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) element6.SendKeys(filepath);
+                else {
                 element6.Click();
                 Thread.Sleep(1000);
                 SendKeys.SendWait(filepath);
                 SendKeys.SendWait("{ENTER}");
+                }
                 // Any return type other than ITR-1, ITR-2 or ITR-3 also gets section44AB clicked.
                 // For example, ITR-4 takes this branch.
                 if (!(returntype.Equals("ITR-1") || returntype.Equals("ITR-2") || returntype.Equals("ITR-3"))){
@@ -371,10 +376,16 @@ namespace Chromeapp
                         // selects the Documents and Settings layout.
                         int versiono = System.Environment.OSVersion.Version.Major;
 
-                        string rootp = System.IO.Path.GetPathRoot(System.Environment.SystemDirectory);
+                        string rootp = Environment.OSVersion.Platform == PlatformID.Unix ? null : System.IO.Path.GetPathRoot(System.Environment.SystemDirectory);
                         string source = null;
 
-                        if (versiono == 6)
+                        // On Linux the browser saves into the Downloads folder of the home directory.
+                        if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        {
+                            var directory = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads"));
+                            source = directory.GetFiles(searchPattern).OrderByDescending(f => f.LastWriteTime).First().FullName;
+                        }
+                        else if (versiono == 6)
                         {
                             var directory = new DirectoryInfo(rootp + @"Users\" + user_name + @"\Downloads");
                             // The newest .pdf by last write time is treated as the download. First
