@@ -1,7 +1,8 @@
 // Runs a DorriRex job against the portal stand-in (the tests run inside stubs/Portal/run-with-portal.sh)
 // and answers its dialogs as a user would, from outside the process with xdotool: each message box
 // is copied with Ctrl+C (Mono's message box puts its text on the clipboard), kept, and closed by a click
-// on its button; an OTP prompt gets the OTP the stand-in issued (PORTAL_RECORD/otp.txt).
+// on its button; an OTP prompt gets the OTP the stand-in issued (PORTAL_RECORD/otp.txt); a list to
+// pick from gets its first entry.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -103,6 +104,11 @@ namespace Tests.Portal
                     Xdo("windowfocus", otpWin); Xdo("type", otp); Thread.Sleep(300); Xdo("key", "Return");
                     Thread.Sleep(1000);
                     continue;
+                }
+                var select = Find("^Select$");           // a list to pick from: take the first entry
+                if (select != null)
+                {
+                    Xdo("windowfocus", select); Xdo("key", "Down"); Thread.Sleep(300);
                 }
                 var btn = Find("^(OK|Yes)$");
                 if (btn == null) continue;

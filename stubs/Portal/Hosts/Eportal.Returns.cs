@@ -27,6 +27,7 @@ namespace Portal.Hosts
         // The PAN and year whose return has this ack number, or null.
         static (string pan, string ay)? FindAck(string ack, params string[] pans)
         {
+            lock (Gate) if (ack != null && Filed.TryGetValue(ack, out var f)) return f;
             foreach (var pan in pans.Where(p => !string.IsNullOrEmpty(p)))
                 foreach (var ay in Years)
                     if (AckNum(pan, ay) == ack) return (pan, ay);

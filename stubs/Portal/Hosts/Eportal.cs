@@ -49,19 +49,39 @@ namespace Portal.Hosts
             {
                 ["itrStatusService"] = c => Returns(c.Body.Str("entityNum")),
                 ["eVerifyReturnPostLoginService"] = EvcPendingList,
+                ["principalContactDetailService"] = PrincipalGet,
+                ["myBankAccountService"] = BankAccounts,
+                ["myCaService"] = MyCa,
                 ["everifyReturnPostLoginRevisedValidation"] = c => new { messages = new object[0], errors = new object[0] },
             })));
             g.MapPost("/servicesapi/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
             {
                 ["viewFiledForms"] = FiledForms,
+                ["userProfileService"] = UserProfile,
+                ["jurisdictionDetailsService"] = Jurisdiction,
+                ["principalContactDetailService"] = PrincipalSave,
+                ["myCaService"] = MyCaSave,
+                ["fileIncomeTaxUploadService"] = FormsInProgress,
+                ["caWorklist"] = CaWorklist,
+                ["worklistInfoCa"] = CaWorklist,
             })));
             g.MapPost("/verificationservices/auth/getEntity", Authed(c => Json.Reply(AadhaarOtpCheck(c.Body))));
-            g.MapPost("/verificationservices/auth/saveEntity", Authed(c => Json.Reply(AadhaarOtpSend(c.Body))));
+            g.MapPost("/verificationservices/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
+            {
+                ["verifyOtpUsingAadhar"] = c => AadhaarOtpSend(c.Body),
+                ["everifyLater"] = VerifyLater,
+                ["verifyThroughITRV"] = VerifyLater,
+            })));
+            g.MapPost("/itrweb/auth/v0.1/returns/submit/wzrd/xml", Authed(UploadReturn));
+            g.MapPost("/itrweb/auth/v0.1/returns/submit/wzrd", Authed(SubmitReturn));
+            g.MapPost("/master/getDetails", Open(MasterDetails));
+            g.MapPost("/master/getDetails/join", Open(MasterJoin));
             g.MapPost("/verificationservices/auth/validateOTP", Authed(c => Json.Reply(AadhaarOtpValidate(c.Body))));
             g.MapPost("/itfweb/auth/invoke", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
             {
                 ["viewFiledFormService"] = FiledForm,
                 ["listService"] = ListService,
+                ["assignFormToCAServiceImpl"] = AssignFormToCa,
             }, c.Body.Str("metadata", "sn"))));
             g.MapPost("/pdfweb/pdf", Authed(FormPdf));
 
@@ -70,6 +90,7 @@ namespace Portal.Hosts
             {
                 "eVerifyReturnPreLoginValidationService" => PreLoginValidate(b),
                 "eVerifyReturnPreLoginService" => PreLoginEverify(b),
+                "linkAadhaarPreLoginService" => AadhaarLinkStatus(b),
                 _ => Unknown(b),
             }));
             g.MapPost("/servicesapi/saveEntity", Open(PreLoginOtpSend));

@@ -1,0 +1,119 @@
+// DorriRex jobs on the user's profile, CA links and return upload, against the stand-in.
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Tests.Portal
+{
+    public class ProfileJobsTests
+    {
+        static void Ended(JobRun run) => Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
+
+        static string ItrJson(string pan, string ay) =>
+            "{\"ITR\":{\"ITR1\":{\"Form_ITR1\":{\"FormName\":\"ITR-1\",\"AssessmentYear\":\"" + ay + "\"},\"PersonalInfo\":{\"PAN\":\"" + pan + "\"}}}}";
+
+        [Fact]
+        public void UploadItrOiginalNonEvc_FilesTheReturnAndSavesItsItrV()
+        {
+            var dir = PortalJob.TempDir();
+            var json = Path.Combine(dir, "itr.json");
+            File.WriteAllText(json, ItrJson("AAAPU4001A", "2025"));
+            var result = Path.Combine(dir, "result.txt");
+            var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4001A", PortalJob.Password, "ITR-1", "2025", "AAAPU4001A", "11", "N", "everifyLater", json, result);
+            Ended(run);
+            var ack = File.ReadAllText(result);
+            Assert.Equal(15, ack.Length);
+            Assert.Contains(run.Messages, m => m.StartsWith("Return Filed Successfully. TransactionNo:"));
+            Assert.Contains("\"formData\":\"{\\\"ITR\\\"", PortalJob.LastBody(run, "/returns/submit/wzrd/xml"));
+            Assert.Contains("Acknowledgement Number: " + ack, PortalJob.PdfText(Path.ChangeExtension(json, ".pdf")));
+        }
+
+        [Fact]
+        public void UploadItrOiginalNonEvc_RejectedFileShowsTheErrorTextFromTheUpdateHost()
+        {
+            var dir = PortalJob.TempDir();
+            var json = Path.Combine(dir, "itr.json");
+            File.WriteAllText(json, "{\"NotAReturn\":1}");
+            var result = Path.Combine(dir, "result.txt");
+            var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4002A", PortalJob.Password, "ITR-1", "2025", "AAAPU4002A", "11", "N", "everifyLater", json, result);
+            Ended(run);
+            Assert.Contains(run.Messages, m => m.Contains("Invalid return file: the JSON could not be read"));
+            Assert.Contains(run.Requests, r => r.EndsWith("http://updates.example/updates/ItrErrList.zip"));
+            Assert.False(File.Exists(result));
+        }
+
+        [Fact]
+        public void UploadItrOiginalNonEvcWithSubmittedBy_SendsWhoSubmits()
+        {
+            var dir = PortalJob.TempDir();
+            var json = Path.Combine(dir, "itr.json");
+            File.WriteAllText(json, ItrJson("AAAPU4003A", "2024"));
+            var result = Path.Combine(dir, "result.txt");
+            var run = PortalJob.Run(180000, "UploadItrOiginalNonEvcWithSubmittedBy", "None", "AAAPU4003A", PortalJob.Password, "ITR-1", "2024", "AAAPU4003A", "11", "N", "ERI", "verifyThroughITRV", json, result);
+            Ended(run);
+            Assert.Equal(15, File.ReadAllText(result).Length);
+            Assert.Contains("\"submittedBy\":\"ERI\"", PortalJob.LastBody(run, "/returns/submit/wzrd"));
+        }
+
+        [Fact]
+        public void GetMasterData_WritesProfileJurisdictionAndBankLines()
+        {
+            var outFile = Path.Combine(PortalJob.TempDir(), "master.txt");
+            var run = PortalJob.Run(120000, "GetMasterData", "None", "AAAPU4004A", PortalJob.Password, outFile);
+            Ended(run);
+            var lines = File.ReadAllLines(outFile);
+            Assert.Contains("pinCd^560001", lines);
+            Assert.Contains("aoNo^3", lines);
+            Assert.Contains(lines, l => l.StartsWith("BankAccount^5010") && l.Contains("^HDFC0000001^"));
+        }
+
+        [Fact]
+        public void GetJurisdictionDetails_WritesTheAssessingOfficer()
+        {
+            var outFile = Path.Combine(PortalJob.TempDir(), "jd.txt");
+            var run = PortalJob.Run(120000, "GetJurisdictionDetails", "None", "AAAPU4005A", PortalJob.Password, outFile);
+            Ended(run);
+            var text = File.ReadAllText(outFile);
+            Assert.Contains("WARD 3(2)(1), BENGALURU", text);
+        }
+
+        [Fact]
+        public void AddPrincipalContact_AddsThePersonAfterConfirmation()
+        {
+            var run = PortalJob.Run(120000, "AddPrincipalContact", "None", "AAAFU4006A", PortalJob.Password, "AAAPU4006B");
+            Ended(run);
+            Assert.Contains(run.Messages, m => m.StartsWith("PAN: AAAPU4006B") && m.EndsWith("Are you sure you want to add this person as Principal Contact"));
+            Assert.Contains(run.Messages, m => m.StartsWith("Principal contact details updated successfully"));
+            Assert.Contains("\"contactFlag\":\"Y\"", PortalJob.LastBody(run, "/servicesapi/auth/saveEntity"));
+        }
+
+        [Fact]
+        public void AadhaarStatus_New_WritesTheStatusOfEachPair()
+        {
+            var file = Path.Combine(PortalJob.TempDir(), "pairs.txt");
+            File.WriteAllLines(file, new[] { "AAAPU4007A,111122224007", "AAAPU4008A,111122229999" });
+            var run = PortalJob.Run(120000, "AadhaarStatus_New", file);
+            Ended(run);
+            var lines = File.ReadAllLines(file);
+            Assert.StartsWith("AAAPU4007A,111122224007,Your PAN AAAPU4007A is already linked", lines[0]);
+            Assert.StartsWith("AAAPU4008A,111122229999,PAN AAAPU4008A is not linked", lines[1]);
+        }
+
+        [Fact]
+        public void LinkNewCa_ThenSendRequestToCa_ThenTheCaSeesItInGetCaWorkList()
+        {
+            var run = PortalJob.Run(120000, "LinkNewCa", "AAAPU4009A", PortalJob.Password, "400009");
+            Ended(run);
+            Assert.Contains("CA Linked successfully !!!", run.Messages);
+
+            run = PortalJob.Run(120000, "SendRequestToCa", "AAAPU4009A", PortalJob.Password, "AAAPU4009A", "2025", "O", "3CA");
+            Ended(run);
+            Assert.Contains("\"caUserId\":\"ARCA400009\"", PortalJob.LastBody(run, "/itfweb/auth/invoke"));
+
+            var csv = Path.Combine(PortalJob.TempDir(), "work.csv");
+            run = PortalJob.Run(120000, "GetCaWorkList", "ARCA400009", PortalJob.Password, "2025", csv);
+            Ended(run);
+            Assert.StartsWith("3CA,AAAPU4009A,O,PEND,", File.ReadAllLines(csv).Single());
+        }
+    }
+}
