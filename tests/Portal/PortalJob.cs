@@ -97,7 +97,7 @@ namespace Tests.Portal
             while (!done())
             {
                 Thread.Sleep(500);
-                var otpWin = Find("^Enter OTP$");
+                var otpWin = Find("^Enter (OTP|EVC)$");
                 if (otpWin != null)
                 {
                     var otp = File.ReadAllText(Path.Combine(Record, "otp.txt")).Trim();

@@ -82,6 +82,8 @@ namespace Portal.Hosts
                 ["viewFiledFormService"] = FiledForm,
                 ["listService"] = ListService,
                 ["assignFormToCAServiceImpl"] = AssignFormToCa,
+                ["filedFormVerificationService"] = FiledFormCheck,
+                ["manageForm"] = ManageForm,
             }, c.Body.Str("metadata", "sn"))));
             g.MapPost("/pdfweb/pdf", Authed(FormPdf));
 

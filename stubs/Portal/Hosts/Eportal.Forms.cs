@@ -1,0 +1,69 @@
+// Part of the portal stand-in (e-filing portal): forms filled online through itfweb invoke
+// (manageForm get / save / preview / submit, filedFormVerificationService), kept per user, form
+// and year; submitting needs the Aadhaar OTP validated for the form's ack id.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace Portal.Hosts
+{
+    public partial class Eportal
+    {
+        static readonly Dictionary<string, JsonObject> FormData = new Dictionary<string, JsonObject>();
+        static readonly Dictionary<string, string> FormAckId = new Dictionary<string, string>();
+        static readonly Dictionary<string, (string arn, string date)> FormFiled = new Dictionary<string, (string, string)>();
+
+        static string FormKey(Call c) => c.User + "|" + c.Body.Str("metadata", "formName") + "|" + c.Body.Str("metadata", "refYear");
+
+        // filedFormVerificationService: the ARN and date of a form already filed, else invalidData
+        static object FiledFormCheck(Call c)
+        {
+            lock (Gate)
+                if (FormFiled.TryGetValue(FormKey(c), out var f))
+                    return new { allOk = true, data = new { arn = f.arn, submittedDate = f.date } };
+            return new { allOk = true, data = new { invalidData = true } };
+        }
+
+        // The form as the portal pre-fills it from the profile.
+        static JsonObject NewForm(string user) => new JsonObject
+        {
+            ["entityFirstName"] = "ASSESSEE", ["entityMidName"] = null, ["entityLastName"] = user, ["entityNumber"] = user,
+            ["userRoleCd"] = Role(user), ["userPan"] = user, ["pcPan"] = null, ["pcFirstName"] = null, ["pcLastName"] = null, ["pcDesig"] = null,
+            ["entityDesig"] = "Self", ["entityTaxPayerCatgCd"] = Role(user),
+            ["entityAddrLine1Txt"] = "12 MG Road", ["entityAddrLine2Txt"] = "Ashok Nagar", ["entityPostofficeDesc"] = "Bangalore GPO",
+            ["entityLocalityDesc"] = "Ashok Nagar", ["entityDistrictDesc"] = "BENGALURU", ["entityPinCd"] = "560001",
+            ["entityStateDesc"] = "KARNATAKA", ["entityCountryName"] = "INDIA", ["form10ieSectorDetails"] = new JsonArray(),
+        };
+
+        static object ManageForm(Call c)
+        {
+            var key = FormKey(c);
+            var op = c.Body.Str("metadata", "operation");
+            if (op == "get")
+                lock (Gate) return new { allOk = true, messages = new object[0], data = (FormData.TryGetValue(key, out var d) ? d : NewForm(c.User)).DeepClone() };
+            if (op == "save")
+            {
+                if (c.Body["data"] is not JsonObject data) return new { allOk = false, messages = new[] { Json.Msg("ERROR", "No form data") } };
+                lock (Gate) FormData[key] = (JsonObject)data.DeepClone();
+                if (c.Body.Str("metadata", "preview") != "Y") return new { allOk = true, messages = new object[0], data = new { } };
+                var ackId = Digits(key + DateTime.UtcNow.Ticks, 13) + "31";
+                lock (Gate) FormAckId[key] = ackId;
+                return new { allOk = true, messages = new object[0], data = new { ackId } };
+            }
+            if (op == "submit")
+            {
+                var ackId = c.Body.Str("metadata", "ackId");
+                lock (Gate)
+                {
+                    if (!FormAckId.TryGetValue(key, out var issued) || issued != ackId)
+                        return new { allOk = false, messages = new[] { Json.Msg("ERROR", "Form not previewed") }, data = new { formStatus = "D", txId = "" } };
+                    if (!AadhaarOtpValidated.Contains(ackId))
+                        return new { allOk = false, messages = new[] { Json.Msg("ERROR", "Form not verified") }, data = new { formStatus = "P", txId = "" } };
+                    FormFiled[key] = (ackId, DateTime.UtcNow.ToString("dd-MMM-yyyy"));
+                }
+                return new { allOk = true, messages = new object[0], data = new { formStatus = "S", txId = Digits(ackId + "tx", 9) } };
+            }
+            return new { allOk = false, messages = new[] { Json.Msg("ERROR", "Unknown operation " + op) } };
+        }
+    }
+}
