@@ -122,7 +122,7 @@ namespace Tests.Renlevik
             Gui.ClickButton("OK");                    // Error in JSON
             Assert.True(File.Exists(err));
             Assert.Contains("trustName", File.ReadAllText(err));
-            if (Gui.Appears("^OK$", 3000))            // "Cannot find the specified file" where no folder opener (xdg-open) is installed
+            if (Gui.Appears("^OK$", 3000))            // the folder cannot be opened where no xdg-open is installed: its message
                 Gui.ClickButton("OK");
             CloseWithoutSaving();
         }

@@ -527,7 +527,8 @@ namespace renlevik.Frm10B
                         MessageBox.Show("Error in JSON:\n" + input_str);
 
                         string dir = Path.GetDirectoryName(file_path);
-                        if (dir != null) Process.Start(dir);
+                        // A folder is not a program outside Windows: there the desktop opener shows it.
+                        if (dir != null) { if (Path.DirectorySeparatorChar == '/') Process.Start("xdg-open", "\"" + dir + "\""); else Process.Start(dir); }
 
                         return;
                     }
