@@ -143,6 +143,33 @@ namespace Tests.Renlevik
         }
 
         [Fact]
+        public void ThePincodeButtonFillsTheInvestmentAddressFromThePortal()
+        {
+            Assert.NotNull(Environment.GetEnvironmentVariable("PORTAL_RECORD"));   // runs inside stubs/Portal/run-with-portal.sh
+            string win = Open(ParamFile(), true);
+            Gui.Click(win, 590, 10);                  // Annexure III tab
+            Gui.ClickButton("Add New");
+            Gui.Click(win, 400, 212);                 // Name of the concern
+            Gui.Type("Acme Ltd");
+            Gui.Click(win, 400, 268);                 // Address line 1
+            Gui.Type("1 Main St");
+            Gui.Click(win, 370, 324);                 // Pincode
+            Gui.Type("560001");
+            Gui.ClickButton("Get Pincode Data");
+            Gui.ClickButton("OK");                    // the HTTP component's licence message
+            Gui.WaitWindow("^Save Investment$");
+            System.Threading.Thread.Sleep(3000);
+            Gui.ClickButton("Save Investment");
+            GenerateJson();
+            string text = File.ReadAllText(Path.Combine(dir, "out10b.json"));
+            Assert.Contains("\"pincode\": 560001", text);
+            Assert.Contains("\"state\": 15", text);
+            Assert.Contains("\"district\": 572", text);
+            Assert.Contains("\"postOffice\": 56000101", text);
+            CloseWithoutSaving();
+        }
+
+        [Fact]
         public void AWrongOriginalRevisedLineEndsTheProgramWithItsMessage()
         {
             app = Gui.Start("renlevik.exe", "10B", ParamFile(originalRevised: "X"));
