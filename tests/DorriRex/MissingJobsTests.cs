@@ -32,8 +32,8 @@ namespace Tests.DorriRex
             try { Directory.Delete(_dir, true); } catch { }
         }
 
-        // Runs DorriRex.exe Hello.123 args..., clicking OK on every box; otp (when given) is typed
-        // into the OTP prompt. Returns the texts of the boxes shown, in order.
+        // Runs DorriRex.exe Hello.123 args..., clicking OK on every box; the captcha the stand-in
+        // issued is typed into the captcha box, and otp (when given) into the OTP prompt. Returns the texts of the boxes shown, in order.
         private static List<string> Run(int timeoutMs, string otp, params string[] args)
         {
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
@@ -43,6 +43,23 @@ namespace Tests.DorriRex
             {
                 while (!stop.WaitOne(300))
                 {
+                    // While the status reads "Enter Captcha..." the only OK to press is the captcha
+                    // box's, once the captcha the stand-in issued is typed (as the person at the
+                    // screen reads it).
+                    if (Gui.Appears("^Status: Enter Captcha", 1))
+                    {
+                        if (Gui.Appears("^Enter Captcha$", 1))
+                        {
+                            Thread.Sleep(500);
+                            var box = Gui.WaitWindow("^Enter Captcha$", 1000);
+                            Process.Start("xdotool", "windowfocus " + box).WaitForExit();   // the browser may hold the focus
+                            Gui.Click(box, 20, 100);   // into the text box
+                            Gui.Type(File.ReadAllText(Path.Combine(PortalJob.Record, "captcha.txt")).Trim());
+                            try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
+                            Thread.Sleep(1000);
+                        }
+                        continue;
+                    }
                     try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
                     if (otp != null && Gui.Appears("^Enter EVC$", 1))
                     {
@@ -162,6 +179,38 @@ namespace Tests.DorriRex
             Assert.Contains(">Info Code<", strings);
             Assert.Contains(">0012<", strings);          // the apostrophe keeps it text, without the apostrophe
             Assert.Contains("<v>12500.5</v>", sheet);      // a number stays a number
+        }
+
+        // The driver for the installed Chromium, in the program's folder under the name the program
+        // looks for (chromedriver<major version>.exe), as it is on the users' machines.
+        private static void ChromeDriverInBin()
+        {
+            var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
+            string version;
+            using (var p = Process.Start(psi)) { version = p.StandardOutput.ReadToEnd(); p.WaitForExit(15000); }
+            var driver = Path.Combine(ProgramRunner.BinDir, "chromedriver" + Regex.Match(version, @"(\d+)\.").Groups[1].Value + ".exe");
+            if (!File.Exists(driver))
+                Process.Start("ln", "-sf /usr/bin/chromedriver \"" + driver + "\"").WaitForExit();
+        }
+
+        [Fact]
+        public void Download26AsNewRequestsTheStatementOnTracesAndDownloadsIt()
+        {
+            ChromeDriverInBin();
+            var zip = Path.Combine(_dir, "26as.zip");
+            var boxes = Run(150000, null, "Download26As_New", "ChromeI", "AAAPV2001A", PortalJob.Password, "AAAPV2001A", "2025", zip);
+            Assert.True(File.Exists(zip), string.Join(" | ", boxes));
+            Assert.Contains("Assessment Year^2025-26", ZipEntry(zip, "AAAPV2001A-2025.txt"));
+        }
+
+        [Fact]
+        public void Download26AsTxtDownloadsTheTextStatement()
+        {
+            ChromeDriverInBin();
+            var zip = Path.Combine(_dir, "26as.zip");
+            var boxes = Run(150000, null, "Download26AsTxt", "None", "AAAPV2002A", PortalJob.Password, "AAAPV2002A", "2024", zip);
+            Assert.True(File.Exists(zip), string.Join(" | ", boxes));
+            Assert.Contains("Permanent Account Number (PAN)^AAAPV2002A", ZipEntry(zip, "AAAPV2002A-2024.txt"));
         }
     }
 }
