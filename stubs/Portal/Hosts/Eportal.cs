@@ -63,6 +63,7 @@ namespace Portal.Hosts
                 ["myCaService"] = MyCaSave,
                 ["fileIncomeTaxUploadService"] = FormsInProgress,
                 ["caWorklist"] = CaWorklist,
+                ["aisIntegrationService"] = c => Insight.HandOff(c.User),
                 ["worklistInfoCa"] = CaWorklist,
             })));
             g.MapPost("/verificationservices/auth/getEntity", Authed(c => Json.Reply(AadhaarOtpCheck(c.Body))));
