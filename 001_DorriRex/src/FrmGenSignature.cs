@@ -303,7 +303,9 @@ namespace DorriRex
             // full path stored in javaPath.txt, or else from the detected home: removing "\bin"
             // and then adding "\bin\java.exe" turns both "C:\J\jre" and "C:\J\jre\bin" into
             // "C:\J\jre\bin\java.exe".
-            string fname = "sf.exe";
+            // The full path beside the executable: Windows looks there first for a bare name, Mono
+            // only on the PATH.
+            string fname = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "sf.exe");
             if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\sf.jar"))
             {
                 if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\javaPath.txt"))
