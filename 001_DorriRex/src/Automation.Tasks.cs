@@ -2,6 +2,10 @@
  * The task dispatcher: checks the marker, starts the browser and runs the task it is given.
  */
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 
 namespace DorriRex
 {
@@ -9,7 +13,332 @@ namespace DorriRex
     {
         public Automation(string p, string task, string browser, string paramFile)
         {
-            throw new NotImplementedException("Automation task is not written yet");
+            if (!p.Equals("Hello.123")) Environment.Exit(0);
+            var allowedTasks = new List<string>()
+            {
+                "EvcVerify", "EvcRequest", "linkAadhaar", "linkAadhaarBulk", "RegisterDeductor", "RegisterIndividual",
+                "RegisterNewDeductor", "RegisterNewLa", "RegisterFirm", "RegisterHuf", "DownloadItrV", "DownloadItrVReceipt",
+                "DownloadItrVEri", "TdsCpcDownloadPage", "ItdRein", "ForgotPwd", "UploadTdsEvc", "getMasterData",
+                "getMasterData1", "EvcNo", "EvcYes", "UploadReturn", "UploadForm"
+            };
+            if (!allowedTasks.Contains(task)) return;
+
+            _frmStatus = new FrmAutomationStatus();
+            _frmStatus.Show();
+            SetStatus("Initializing...");
+
+            StreamReader sr = File.OpenText(paramFile);
+            // Tasks that download a file into a folder of their own start the browser with that folder.
+            string downloadFolder = "";
+            if (task == "DownloadItrV")
+            {
+                downloadFolder = File.ReadAllLines(paramFile)[6];
+            }
+
+            switch (browser)
+            {
+                case "Chrome":
+                    Init(Browser.Chrome, downloadFolder, downloadFolder != "");
+                    break;
+                case "ChromeI":
+                    Init(Browser.ChromeI, downloadFolder, downloadFolder != "");
+                    break;
+                case "Chromexp":
+                    Init(Browser.Chromexp, downloadFolder, downloadFolder != "");
+                    break;
+                case "ChromeIxp":
+                    Init(Browser.ChromeIxp, downloadFolder, downloadFolder != "");
+                    break;
+                case "Phantom":
+                    Init(Browser.Phantom, downloadFolder, downloadFolder != "");
+                    break;
+                default:
+                    break;
+            }
+            SetStatus("Processing Automation...");
+            try
+            {
+                switch (task)
+                {
+                    case "getMasterData":
+                    case "getMasterData1":
+                        {
+                            // Lines: user id, password, date of birth, output file.
+                            LoginFromParams(sr);
+                            string filePath = sr.ReadLine();
+                            ReadMasterData(filePath);
+                            LogoutIncomeTaxSite();
+                            break;
+                        }
+                    case "linkAadhaar":
+                    case "linkAadhaarBulk":
+                        {
+                            // Lines: user id, password, date of birth, Aadhaar no., name as on the card,
+                            // year-of-birth-only flag, message file.
+                            LoginFromParams(sr);
+                            string aadhaarNo = sr.ReadLine();
+                            string name = sr.ReadLine();
+                            string onlyYr = sr.ReadLine();
+                            string filePath = sr.ReadLine();
+                            LinkAadhaarCard(aadhaarNo, name, onlyYr, filePath, true);
+                            return;
+                        }
+                    case "EvcVerify":
+                    case "EvcRequest":
+                        {
+                            // Lines: user id, password, date of birth, first four characters of the
+                            // acknowledgement no., filing type, request flag, verification method, PAN.
+                            LoginFromParams(sr);
+                            string id = sr.ReadLine();
+                            string filingType = sr.ReadLine();
+                            bool flagRequest = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                            string verificationMethod = sr.ReadLine();
+                            string pan = sr.ReadLine();
+                            EVerification(id, filingType, flagRequest, verificationMethod, pan);
+                            LogoutIncomeTaxSite();
+                            break;
+                        }
+                    case "DownloadItrV":
+                    case "DownloadItrVReceipt":
+                    case "DownloadItrVEri":
+                        {
+                            // Lines: user id (PAN), password, date of birth, assessment year, ITR form,
+                            // filing type, then the method's files: [download folder,] PDF, text file,
+                            // and the remove-password flag.
+                            string[] login = LoginFromParams(sr);
+                            string userid = login[0];
+                            string dob = login[2];
+                            string assttYr = sr.ReadLine();
+                            string itrFormName = sr.ReadLine();
+                            string filingType = sr.ReadLine();
+                            if (task == "DownloadItrV")
+                            {
+                                string tmpPdfFolder = sr.ReadLine();
+                                string pdfPath = sr.ReadLine();
+                                string txtPath = sr.ReadLine();
+                                bool remPass = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                                DownloadItrV(userid, dob, assttYr, itrFormName, filingType, tmpPdfFolder, pdfPath, txtPath, remPass);
+                            }
+                            else
+                            {
+                                string pdfPath = sr.ReadLine();
+                                string txtPath = sr.ReadLine();
+                                bool remPass = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                                if (task == "DownloadItrVReceipt")
+                                    DownloadItrVReceipt(userid, dob, assttYr, itrFormName, filingType, pdfPath, txtPath, remPass);
+                                else
+                                    DownloadItrVEri(userid, dob, assttYr, itrFormName, filingType, pdfPath, txtPath, remPass);
+                            }
+                            LogoutIncomeTaxSite();
+                            break;
+                        }
+                    case "ItdRein":
+                        {
+                            // Lines: user id, password, date of birth, zip file, signature file.
+                            LoginFromParams(sr);
+                            string zipPath = sr.ReadLine();
+                            string signPath = sr.ReadLine();
+                            ItdReinEfile(zipPath, signPath);
+                            return;
+                        }
+                    case "ForgotPwd":
+                        {
+                            // Lines: user id, signature file.
+                            string userId = sr.ReadLine();
+                            string signPath = sr.ReadLine();
+                            Goto("https://www1.incometaxindiaefiling.gov.in/e-FilingGS/ResetPassword/UserIDCapturePage.html");
+                            ResetPassword(userId, signPath);
+                            return;
+                        }
+                    case "UploadTdsEvc":
+                        {
+                            // Lines: user id (TAN), password, date of birth, FVU version, financial year,
+                            // form, quarter, upload type, zip file, token no. file, original and
+                            // previous RRR no. There is no signature: the Aadhaar OTP verifies.
+                            string userid = LoginFromParams(sr)[0];
+                            string fvuVer = sr.ReadLine();
+                            string finYr = sr.ReadLine();
+                            string frmName = sr.ReadLine();
+                            string qtr = sr.ReadLine();
+                            string uploadType = sr.ReadLine();
+                            string zipPath = sr.ReadLine();
+                            string tokenNoFilePath = sr.ReadLine();
+                            string originalRRR = sr.ReadLine();
+                            string previousRRR = sr.ReadLine();
+                            UploadTds(userid, fvuVer, finYr, frmName, qtr, uploadType, zipPath, "", tokenNoFilePath, originalRRR, previousRRR);
+                            return;
+                        }
+                    case "TdsCpcDownloadPage":
+                        {
+                            // Lines: request no., zip file. The person at the browser signs in to
+                            // TRACES on the file-download page.
+                            string reqNo = sr.ReadLine();
+                            string filePath = sr.ReadLine();
+                            SetStatus("File Status: " + CheckFileStatus(reqNo));
+                            DownloadZipFile(reqNo, filePath);
+                            break;
+                        }
+                    case "RegisterDeductor":
+                    case "RegisterIndividual":
+                    case "RegisterNewDeductor":
+                    case "RegisterNewLa":
+                    case "RegisterFirm":
+                    case "RegisterHuf":
+                        {
+                            // Lines: TAN, organisation name, then one line for each registration field
+                            // in the order RegistrationParams declares them.
+                            string tan = sr.ReadLine();
+                            string orgName = sr.ReadLine();
+                            var regParams = new RegistrationParams();
+                            foreach (var prop in typeof(RegistrationParams).GetProperties())
+                                prop.SetValue(regParams, sr.ReadLine());
+                            GotoRegistrationUrl();
+                            SetInitialPage();
+                            SelectInitialParams(tan, orgName);
+                            Registration(regParams);
+                            return;
+                        }
+                    case "EvcNo":
+                    case "EvcYes":
+                    case "UploadReturn":
+                        {
+                            // Lines as FrmGenSignature reads them: id, password, DOB, ARN, assessment
+                            // year, PAN, the two flags, mobile, OTP, Aadhaar, XML path, TAN, base path
+                            // and the ITR-V flag.
+                            string Id = sr.ReadLine();
+                            string pass = sr.ReadLine();
+                            string Dob = sr.ReadLine();
+                            string Arn = sr.ReadLine();
+                            string ass = sr.ReadLine();
+                            string pan = sr.ReadLine();
+                            bool origOrRev = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                            bool submitVarificaationLater = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                            string verificationMobNum = sr.ReadLine();
+                            string verificationMobOTPNumber = sr.ReadLine();
+                            string verificationAadharNumber = sr.ReadLine();
+                            string xmlPath = sr.ReadLine();
+                            string tanNumber = sr.ReadLine();
+                            string path = sr.ReadLine();
+                            bool itrvRequired = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                            string pdfFilePath = path + ".pdf";
+                            string evcFilePath = path + ".txt";
+                            String downloadPath2 = Path.GetDirectoryName(pdfFilePath) + "\\" + Id + "_tmp";
+
+                            GotoLoginUrl();
+                            SetStatus("Getting Captcha...");
+                            LoginAndGetCaptcha(Id, pass, Dob, "", false);
+                            SetStatus("Uploading Return...");
+                            Thread.Sleep(1000);
+                            UploadReturn(Arn, ass, origOrRev, submitVarificaationLater, verificationMobNum, verificationMobOTPNumber, verificationAadharNumber, xmlPath, tanNumber);
+                            SetStatus("Return Uploaded...");
+                            HideStatus();
+                            MessageBox.Show("Return Uploaded...");
+                            Thread.Sleep(1000);
+                            DownloadItrV(Id, Dob, ass, Arn, pan, downloadPath2, pdfFilePath, evcFilePath, itrvRequired);
+                            LogoutIncomeTaxSite();
+                            break;
+                        }
+                    case "UploadForm":
+                        {
+                            // Lines as FrmGenSignature reads them: id, password, DOB, PAN, CA PAN, form,
+                            // year, filing type, four reason flags, the reason text, XML, signature and
+                            // the attachments P1 to P7.
+                            string id = sr.ReadLine();
+                            string pass = sr.ReadLine();
+                            string dob = sr.ReadLine();
+                            string pan = sr.ReadLine();
+                            string caPan = sr.ReadLine();
+                            string formName = sr.ReadLine();
+                            string ass = sr.ReadLine();
+                            string filingType = sr.ReadLine();
+                            bool belatedInitiatedByAO = sr.ReadLine().Equals("true", StringComparison.OrdinalIgnoreCase);
+                            bool belatedOnOtherGrounds = sr.ReadLine().Equals("true", StringComparison.OrdinalIgnoreCase);
+                            bool lateFees = sr.ReadLine().Equals("true", StringComparison.OrdinalIgnoreCase);
+                            bool otherReason = sr.ReadLine().Equals("true", StringComparison.OrdinalIgnoreCase);
+                            string specify = sr.ReadLine();
+                            string xmlPath = sr.ReadLine();
+                            string signaturePath = sr.ReadLine();
+                            var attachments = new string[7];
+                            for (int i = 0; i < 7; i++) attachments[i] = sr.ReadLine();
+
+                            GotoLoginUrl();
+                            SetStatus("Getting Captcha...");
+                            LoginAndGetCaptcha(id, pass, dob, "", false);
+                            Thread.Sleep(2000);
+                            _browser.Manage().Window.Maximize();
+                            Goto("https://portal.incometaxindiaefiling.gov.in/e-Filing/OnlineForms/CommonFormsHomeLinkCA.html?ID=" +
+                                 GetFrmSessionId());
+                            TypeById("panOfAssessee", pan);
+                            TypeById("CommonFormsLinkCA_formBean_caPanNumber", caPan);
+                            DropDownById("UploadForms_formDetailsBean_formName", formName);
+                            DropDownById("formType", formName);
+                            DropDownById("mode ", "OF");
+                            DropDownById("mode", "OF");
+                            DropDownById("filingType", filingType.Substring(0, 1));
+                            DropDownById("finYear", ass);
+                            if (filingType.Substring(0, 1) == "R")
+                            {
+                                if (belatedInitiatedByAO)
+                                    ClickById("reasons-1");
+                                if (belatedOnOtherGrounds)
+                                    ClickById("reasons-2");
+                                if (lateFees)
+                                    ClickById("reasons-3");
+                                if (otherReason)
+                                {
+                                    ClickById("reasons-4");
+                                    TypeById("description", specify);
+                                }
+                            }
+                            ClickById("UpdateContactDtls_0");
+                            Thread.Sleep(1000);
+                            TypeById("UploadOfflineFormsAsyncCA_uploadFile", xmlPath);
+                            TypeById("UploadOfflineFormsAsyncCA_uploadSignature", signaturePath);
+                            switch (formName)
+                            {
+                                case "FORM3CB":
+                                case "FORM3CA":
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_balanceSheet_attachment", attachments[0]);
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_profitLossStatement_attachment", attachments[1]);
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_costAuditReport_attachment", attachments[2]);
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_otherReport_attachment", attachments[3]);
+                                    break;
+                                case "FORM10BB":
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_profitLossAccount_attachment", attachments[4]);
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_balanceSheet10BB_attachment", attachments[5]);
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_miscellaneous_attachment", attachments[6]);
+                                    break;
+                                case "FORM29B":
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_slNo9PartA_attachment", attachments[0]);
+                                    TypeById("UploadOfflineFormsAsyncCA_formAttachements_slNo10PartA_attachment", attachments[1]);
+                                    break;
+                            }
+                            return;
+                        }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                sr.Close();
+            }
+            ExitPhanthom();
+        }
+
+        // Reads the user id, password and date of birth lines, signs in to the portal with them and
+        // returns them.
+        private string[] LoginFromParams(StreamReader sr)
+        {
+            string userid = sr.ReadLine();
+            string pass = sr.ReadLine();
+            string dob = sr.ReadLine();
+            SetStatus("Getting Captcha...");
+            GotoLoginUrl();
+            LoginAndGetCaptcha(userid, pass, dob, "", false);
+            return new[] { userid, pass, dob };
         }
     }
 }

@@ -1,0 +1,151 @@
+// Part of the portal stand-in: the old e-filing portal's signed-in pages that DorriRex's Automation
+// tasks drive (see OldPortal.cs for the login, the header and the logging of submitted forms):
+// profile (PAN tab), Aadhaar link, returns pending e-verification with EVC generation and
+// submission, and the returns list with its ITR-V acknowledgement download. The EVC is issued
+// through Record.Issue("evc"), as the portal sends it to the user's phone.
+using System;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+
+namespace Portal.Hosts
+{
+    public partial class OldPortal
+    {
+        public class AutomationPages : IHostRoutes
+        {
+            public string[] Hosts => new OldPortal().Hosts;
+
+            public void Map(WebApplication app)
+            {
+                var g = app.MapGroup("/e-Filing/MyAccount").RequireHost(Hosts);
+                g.MapGet("/myProfile.html", (HttpContext ctx) => Authed(ctx, Profile));
+                g.MapGet("/LinkAadhaar.html", (HttpContext ctx) => Authed(ctx, LinkAadhaar));
+                g.MapPost("/LinkAadhaar.html", (Func<HttpContext, Task<IResult>>)(ctx => Received(ctx, "LinkAadhaar", "Aadhaar linked with PAN")));
+                g.MapGet("/ESignReturnsHome.html", (HttpContext ctx) => Authed(ctx, PendingVerification));
+                g.MapGet("/EVerifyOptions.html", (HttpContext ctx) => Authed(ctx, (c, u, s) => EvcPage(c, u, s, false)));
+                g.MapGet("/GenerateEvc.html", (HttpContext ctx) => Authed(ctx, (c, u, s) => EvcPage(c, u, s, true)));
+                g.MapPost("/SubmitEvc.html", (Func<HttpContext, Task<IResult>>)SubmitEvc);
+                g.MapGet("/ViewMyReturnsITR.html", (HttpContext ctx) => Authed(ctx, MyReturns));
+            }
+
+            static string Name(string user) => "ASSESSEE " + user;
+
+            // The header with the logout button whose onclick carries the session (class pri_btn).
+            static string Top(string user, string sid) => Header(user, sid) +
+                "<script>function go(u){location.href='/e-Filing/'+u;}</script>" +
+                "<input type='button' class='pri_btn' value='Logout' onclick=\"go('Logout.html?ID=" + sid + "')\">";
+
+            // PAN tab: table rows of td[1]/div label and td[2] value.
+            static IResult Profile(HttpContext ctx, string user, string sid)
+            {
+                var rows = new[]
+                {
+                    ("PAN", user), ("Name", Name(user)), ("Date of Birth", "01/01/1980"), ("Gender", "Male"),
+                    ("Status", Eportal.Role(user) == "HUF" ? "HUF" : "Individual"), ("Residential Status", "Resident"),
+                };
+                return Page("My Profile", Top(user, sid) +
+                    "<ul><li><a id='PanTab' href='#' onclick=\"document.getElementById('Pan').style.display='block';return false;\">PAN Details</a></li></ul>" +
+                    "<div id='Pan' style='display:none'><table><tbody>" +
+                    string.Concat(rows.Select(r => "<tr><td><div>" + H(r.Item1) + "</div></td><td>" + H(r.Item2) + "</td></tr>")) +
+                    "</tbody></table><table><tbody><tr><td>Contact</td></tr></tbody></table></div>");
+            }
+
+            // A PAN whose fourth letter is C (a company) has its Aadhaar link refused with a message.
+            static IResult LinkAadhaar(HttpContext ctx, string user, string sid)
+            {
+                if (user.Length == 10 && user[3] == 'C')
+                    return Page("Link Aadhaar", Top(user, sid) +
+                        "<div id='LinkAadhaarHome'><div><ul><li><span>Aadhaar linking is not applicable for this PAN</span></li></ul></div></div>");
+                return Page("Link Aadhaar", Top(user, sid) +
+                    "<div id='LinkAadhaarHome'><div></div><form id='ValidateAadhaar' method='post' action='/e-Filing/MyAccount/LinkAadhaar.html'>" +
+                    "PAN " + H(user) + "<br>Aadhaar Number <input type='text' id='aadhaarNo' name='aadhaarNo'><br>" +
+                    "Name as per Aadhaar <input type='text' id='ValidateAadhaar_aadhaarPanLinking_nameAsOnAadhaarCard' name='nameAsOnAadhaarCard'><br>" +
+                    "<input type='checkbox' name='aadhaarPanLinking.yearOfBirthFlag' value='Y'> Only year of birth in Aadhaar<br>" +
+                    "<input type='checkbox' id='ValidateAadhaar_aadhaarPanLinking_userconfrmnFlag' name='userconfrmnFlag' value='Y'> I agree<br>" +
+                    SubmitBar + "</form></div>");
+            }
+
+            static readonly (string ay, string type)[] Pending = { ("2019-20", "Original"), ("2020-21", "Revised") };
+
+            // Returns pending e-verification: table[2] rows 2.. with ack no. (td 2), filing type (td 5), link (td 8).
+            static IResult PendingVerification(HttpContext ctx, string user, string sid)
+            {
+                var rows = new StringBuilder("<tr><th>S.No</th><th>Ack. No</th><th>A.Y.</th><th>ITR</th><th>Filing Type</th><th>Filing Date</th><th>Status</th><th>e-Verify</th></tr>");
+                var n = 0;
+                foreach (var (ay, type) in Pending)
+                {
+                    var ack = AckNo(user, ay);
+                    rows.Append("<tr><td>" + ++n + "</td><td>" + ack + "</td><td>" + ay + "</td><td>ITR-1</td><td>" + type + "</td><td>20/07/" +
+                                ay.Substring(0, 4) + "</td><td>Pending for e-Verification</td><td><a href='/e-Filing/MyAccount/EVerifyOptions.html?ID=" +
+                                sid + "&ackNo=" + ack + "'>e-Verify</a></td></tr>");
+                }
+                return Page("e-Verify Return", Top(user, sid) +
+                    "<div id='ESignReturnLink'><table><tbody><tr><td>Returns pending for e-Verification</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>");
+            }
+
+            // The e-verify options; after "Generate EVC" the same page also offers "I already have an EVC",
+            // which opens the form the EVC is typed into.
+            static IResult EvcPage(HttpContext ctx, string user, string sid, bool generated)
+            {
+                var ack = ctx.Request.Query["ackNo"].ToString();
+                if (generated)
+                {
+                    Record.Issue("evc", 10);
+                    Record.Log("OLDPORTAL GenerateEvc user=" + user + " ackNo=" + ack);
+                }
+                return Page("e-Verify", Top(user, sid) +
+                    "<div><button type='button' id='generate_evc' onclick=\"location.href='/e-Filing/MyAccount/GenerateEvc.html?ID=" + sid + "&ackNo=" + ack + "'\">Generate EVC</button> " +
+                    "<button type='button' id='generate_aadhaar_otp' disabled>Aadhaar OTP</button> " +
+                    (generated ? "<button type='button' id='submit_evc' onclick=\"document.getElementById('SubmitGenEvcEverifyReturn').style.display='block'\">I already have an EVC</button>" : "") +
+                    "</div>" + EvcForm(sid, ack, null, false));
+            }
+
+            static string EvcForm(string sid, string ack, string message, bool shown) =>
+                (message != null ? "<div id='actionMessages'>" + H(message) + "</div>" : "") +
+                "<form id='SubmitGenEvcEverifyReturn' method='post' action='/e-Filing/MyAccount/SubmitEvc.html' style='display:" + (shown ? "block" : "none") + "'>" +
+                "<p>e-Verify Return</p><p>Acknowledgement No. " + H(ack) + ": the EVC sent to your registered mobile is valid for 72 hours.</p>" +
+                "<input type='hidden' name='ackNo' value='" + H(ack) + "'>EVC <input type='text' id='evc' name='evc'>" +
+                "<input type='submit' id='UpdateContactDtls_0' value='Submit'></form>";
+
+            static async Task<IResult> SubmitEvc(HttpContext ctx)
+            {
+                var user = SessionUser(ctx);
+                if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
+                var f = await ctx.Request.ReadFormAsync();
+                var sid = ctx.Request.Cookies["JSESSIONID"];
+                var ack = f["ackNo"].ToString();
+                if (f["evc"].ToString() != Record.Issued("evc"))
+                {
+                    Record.Log("OLDPORTAL EVerify rejected user=" + user + " ackNo=" + ack);
+                    return Page("e-Verify", Top(user, sid) + EvcForm(sid, ack, "Invalid EVC. Please enter the EVC sent to your mobile.", true));
+                }
+                Record.Log("OLDPORTAL EVerify user=" + user + " ackNo=" + ack);
+                return Page("e-Verify", Top(user, sid) + "<div id='successMessage'>Return " + H(ack) + " successfully e-Verified.</div>");
+            }
+
+            // Returns filed for the PAN and year: table[2] with 8 header cells; a row holds S.No, A.Y., ITR,
+            // filing date, filing type, the PDF cell (opens the document links), ack no. and status.
+            static IResult MyReturns(HttpContext ctx, string user, string sid)
+            {
+                var ay = ctx.Request.Query["assmtYear"].ToString();
+                var pan = ctx.Request.Query["panNo"].ToString();
+                var rows = new StringBuilder("<tr><th>S.No</th><th>A.Y.</th><th>ITR</th><th>Filing Date</th><th>Filing Type</th><th>Documents</th><th>Ack. No</th><th>Status</th></tr>");
+                if (ay != "" && pan == user)
+                {
+                    var ack = AckNo(user, ay);
+                    var shownAy = ay.Length == 4 && int.TryParse(ay, out var y) ? ay + "-" + ((y + 1) % 100).ToString("D2") : ay;
+                    rows.Append("<tr><td>1</td><td>" + H(shownAy) + "</td><td>ITR-1</td><td>20/07/" + H(ay.Split('-')[0]) + "</td><td>Original</td>" +
+                                "<td style='cursor:pointer;color:blue' onclick=\"document.getElementById('docs').style.display='block'\">PDF</td>" +
+                                "<td>" + ack + "</td><td>ITR Processed</td></tr>");
+                    rows.Append("<tr><td colspan='8'><div id='docs' style='display:none'><a href='/e-Filing/MyAccount/ViewMyDetails.html?ID=" + sid +
+                                "&ackNumber=" + ack + "'>ITR-V/Acknowledgement</a></div></td></tr>");
+                }
+                return Page("My Returns", Top(user, sid) +
+                    "<div id='ViewMyReturnsITR'><table><tbody><tr><td>Returns of " + H(pan) + "</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>");
+            }
+        }
+    }
+}

@@ -1,0 +1,181 @@
+// DorriRex.exe's old-portal tasks (`DorriRex.exe Hello.123 <task> <browser> <paramFile>`), run as
+// their users run them inside the portal stand-in: the program drives Chromium; the test, as the
+// person at the screen, types the captcha the stand-in showed into the captcha box, the EVC it sent
+// into the EVC prompt, clicks OK on the other boxes and, where the program leaves a filled form,
+// presses its Submit bar. Box texts are read from Mono's call trace of MessageBox.Show.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Tests.OldPortal;
+using Xunit;
+
+namespace Tests.DorriRex
+{
+    public class AutomationTasksTests : IDisposable
+    {
+        const string Password = "Portal@123";
+        private readonly string _dir = OldPortalUser.TempDir();
+        private readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
+
+        public AutomationTasksTests()
+        {
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+        }
+
+        public void Dispose()
+        {
+            OldPortalUser.CloseBrowser();
+            Environment.SetEnvironmentVariable("TZ", _oldTz);
+            try { Directory.Delete(_dir, true); } catch { }
+        }
+
+        private string ParamFile(params string[] lines)
+        {
+            var f = Path.Combine(_dir, "params.txt");
+            File.WriteAllLines(f, lines);
+            return f;
+        }
+
+        // Runs the task and answers its windows until it ends; returns the texts of the boxes shown.
+        private static List<string> Run(string task, string browser, string paramFile, string marker = "Hello.123")
+        {
+            ChromeDriverInBin();
+            var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--trace=M:System.Windows.Forms.MessageBox:Show");
+            var stop = new ManualResetEvent(false);
+            var clicker = new Thread(() =>
+            {
+                while (!stop.WaitOne(300))
+                {
+                    if (Gui.Appears("^Enter Captcha$", 1))
+                    {
+                        Thread.Sleep(500);
+                        var box = Gui.WaitWindow("^Enter Captcha$", 1000);
+                        Process.Start("xdotool", "windowfocus " + box).WaitForExit();
+                        Gui.Click(box, 20, 100);
+                        Gui.Type(OldPortalUser.Captcha());
+                        try { Gui.ClickButton("OK", 1000); } catch (TimeoutException) { }
+                        Thread.Sleep(1500);
+                        continue;
+                    }
+                    if (Gui.Appears("^Status: Getting Captcha", 1)) continue;   // its OK is the captcha box's
+                    if (Gui.Appears("^Enter EVC$", 1))
+                    {
+                        Thread.Sleep(500);
+                        Gui.Type(File.ReadAllText(Path.Combine(OldPortalUser.Record, "evc.txt")).Trim());
+                        Gui.Key("Return");
+                        Thread.Sleep(1000);
+                        continue;
+                    }
+                    try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
+                }
+            }) { IsBackground = true };
+            clicker.Start();
+            RunResult r;
+            try
+            {
+                r = OldPortalUser.Start("DorriRex.exe", null, 150000, marker, task, browser, paramFile).Result;
+            }
+            finally
+            {
+                stop.Set();
+                clicker.Join();
+                Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", oldOptions);
+            }
+            Assert.False(r.TimedOut, r.Output);
+            return Regex.Matches(r.Output,
+                    @"ENTER: System\.Windows\.Forms\.MessageBox:Show \([^)]*\)\(\[STRING:0x[0-9a-f]+:(.*?)\](?:, |\)\r?\n)",
+                    RegexOptions.Singleline)
+                .Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+        }
+
+        // The driver for the installed Chromium, in the program's folder under the name the program
+        // looks for (chromedriver<major version>.exe), as it is on the users' machines.
+        private static void ChromeDriverInBin()
+        {
+            var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
+            string version;
+            using (var p = Process.Start(psi)) { version = p.StandardOutput.ReadToEnd(); p.WaitForExit(15000); }
+            var driver = Path.Combine(ProgramRunner.BinDir, "chromedriver" + Regex.Match(version, @"(\d+)\.").Groups[1].Value + ".exe");
+            if (!File.Exists(driver))
+                Process.Start("ln", "-sf /usr/bin/chromedriver \"" + driver + "\"").WaitForExit();
+        }
+
+        [Fact]
+        public void GetMasterDataWritesTheProfileRows()
+        {
+            var output = Path.Combine(_dir, "master.txt");
+            var boxes = Run("getMasterData", "Chrome", ParamFile("AAAPA1001A", Password, "01/01/1980", output));
+            Assert.True(File.Exists(output), string.Join(" | ", boxes));
+            var lines = File.ReadAllLines(output);
+            Assert.Equal("PAN^AAAPA1001A", lines[0]);
+            Assert.Contains("Name^ASSESSEE AAAPA1001A", lines);
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL Logout", 5000));
+        }
+
+        [Fact]
+        public void LinkAadhaarFillsTheLinkFormForTheUserToSubmit()
+        {
+            var boxes = Run("linkAadhaar", "Chrome", ParamFile("AAAPA1002A", Password, "01/01/1980", "123412341234", "ASHA RAO", "true", Path.Combine(_dir, "msg.txt")));
+            OldPortalUser.PressSubmit("Link Aadhaar");
+            var line = OldPortalUser.WaitLogLine("OLDPORTAL LinkAadhaar user=AAAPA1002A");
+            Assert.Equal("OLDPORTAL LinkAadhaar user=AAAPA1002A aadhaarNo=123412341234 nameAsOnAadhaarCard=ASHA RAO aadhaarPanLinking.yearOfBirthFlag=Y userconfrmnFlag=Y", line);
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void LinkAadhaarWritesTheRefusalMessageWhenThePortalShowsOne()
+        {
+            var msg = Path.Combine(_dir, "msg.txt");
+            var boxes = Run("linkAadhaar", "Chrome", ParamFile("AAACA1003A", Password, "", "123412341234", "ACME LTD", "false", msg));
+            Assert.Equal(new[] { "Aadhaar linking is not applicable for this PAN" }, boxes);
+            Assert.Equal("Aadhaar linking is not applicable for this PAN", File.ReadAllText(msg).Trim());
+        }
+
+        [Fact]
+        public void EvcRequestGeneratesTheEvcAndVerifiesTheReturnWithIt()
+        {
+            const string pan = "AAAPA1004A";
+            var ack = AckNo(pan, "2020-21");
+            var boxes = Run("EvcRequest", "Chrome", ParamFile(pan, Password, "01/01/1980", ack.Substring(0, 4), "Revised", "true", "evc", pan));
+            Assert.Equal("OLDPORTAL GenerateEvc user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL GenerateEvc user=" + pan, 1000));
+            Assert.Equal("OLDPORTAL EVerify user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL EVerify user=" + pan, 1000));
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void DownloadItrVSavesTheAcknowledgementAndItsSummary()
+        {
+            const string pan = "AAAPA1005A";
+            string pdf = Path.Combine(_dir, "itrv.pdf"), txt = Path.Combine(_dir, "itrv.txt");
+            var boxes = Run("DownloadItrV", "Chrome", ParamFile(pan, Password, "01/01/1980", "2019", "ITR-1", "Original", Path.Combine(_dir, "tmp"), pdf, txt, "false"));
+            Assert.True(File.Exists(pdf), string.Join(" | ", boxes));
+            Assert.Contains("ITR-V Acknowledgement " + AckNo(pan, "2019") + " " + pan, File.ReadAllText(pdf));
+            Assert.Equal("20/07/2019," + AckNo(pan, "2019") + ",ITR Processed", File.ReadAllText(txt).Trim());
+        }
+
+        [Fact]
+        public void AWrongMarkerEndsTheProgramBeforeTheTaskStarts()
+        {
+            var output = Path.Combine(_dir, "master.txt");
+            var before = OldPortalUser.Log().Length;
+            var boxes = Run("getMasterData", "Chrome", ParamFile("AAAPA1006A", Password, "01/01/1980", output), "hello.123");
+            Assert.Empty(boxes);
+            Assert.False(File.Exists(output));
+            Assert.Equal(before, OldPortalUser.Log().Length);
+        }
+
+        // The stand-in's acknowledgement number of a user's return for a year, as the user's records show it.
+        private static string AckNo(string user, string ay)
+        {
+            ulong h = 1469598103934665603;
+            foreach (var ch in user + ay) h = (h ^ ch) * 1099511628211;
+            var d = (h % 10000000000000000000UL).ToString().PadLeft(19, '0');
+            return d.Substring(0, 15);
+        }
+    }
+}
