@@ -34,6 +34,7 @@ namespace Tests.Portal
             var dir = PortalJob.TempDir();
             var json = Path.Combine(dir, "itr.json");
             File.WriteAllText(json, "{\"NotAReturn\":1}");
+            File.Delete(Path.Combine(ProgramRunner.BinDir, "ItrErrList.txt"));   // the error list kept from an earlier run
             var result = Path.Combine(dir, "result.txt");
             var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4002A", PortalJob.Password, "ITR-1", "2025", "AAAPU4002A", "11", "N", "everifyLater", json, result);
             Ended(run);
