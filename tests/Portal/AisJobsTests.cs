@@ -8,6 +8,18 @@ namespace Tests.Portal
     public class AisJobsTests
     {
         [Fact]
+        public void DownloadAis_AsksForThePdfThenSavesItWithoutItsPassword()
+        {
+            var dir = PortalJob.TempDir();
+            var run = PortalJob.Run(180000, "DownloadAis", "AAAPA7001A", PortalJob.Password, "AAAPA7001A", "2024-2025", "PDF", Path.Combine(dir, "ais"), "aaapa7001a01011980");
+            Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
+            Assert.Contains("Request to download AIS has been placed.", run.Messages);
+            Assert.Contains("\"fileName\":\"XXXPA7001X_2024-25_AIS.pdf\"", PortalJob.LastBody(run, "/ais/data/download/activityHistoryPDF"));
+            Assert.Contains("Annual Information Statement (AIS)", PortalJob.PdfText(Path.Combine(dir, "ais.pdf")));
+            Assert.Contains("AIS report downloaded...", run.Messages);
+        }
+
+        [Fact]
         public void DownloadTisSaleDetails_WritesSalesAndDividendCsv()
         {
             var dir = PortalJob.TempDir();

@@ -55,11 +55,11 @@ namespace DorriRex.IncomeTaxNewSite
             try
             {
                 // Builds the name the portal gives the generated PDF: characters 3 to 8 of pan,
-                // and the first four and the seventh and eighth characters of assttYr. For
+                // and the first four and the eighth and ninth characters of assttYr. For
                 // example, pan PQRST6789U and assttYr ABCD-EFGH give XXXST6789X_ABCD-GH_AIS.pdf; a
-                // pan shorter than 9 characters or an assttYr shorter than 8 throws
+                // pan shorter than 9 characters or an assttYr shorter than 9 throws
                 // ArgumentOutOfRangeException.
-                var fileName = "XXX" + pan.Substring(3, 6) + "X_" + assttYr.Substring(0, 4) + "-" + assttYr.Substring(6, 2) + "_AIS.pdf";
+                var fileName = "XXX" + pan.Substring(3, 6) + "X_" + assttYr.Substring(0, 4) + "-" + assttYr.Substring(7, 2) + "_AIS.pdf";
 
                 // fileName has no folder, so this check uses the current working directory.
                 if (File.Exists(fileName))
@@ -368,7 +368,7 @@ namespace DorriRex.IncomeTaxNewSite
             {
                 // Same naming rule as in DownloadAis, ending in _TIS.pdf; for example, pan
                 // PQRST6789U and assttYr ABCD-EFGH give XXXST6789X_ABCD-GH_TIS.pdf.
-                var fileName = "XXX" + pan.Substring(3, 6) + "X_" + assttYr.Substring(0, 4) + "-" + assttYr.Substring(6, 2) + "_TIS.pdf";
+                var fileName = "XXX" + pan.Substring(3, 6) + "X_" + assttYr.Substring(0, 4) + "-" + assttYr.Substring(7, 2) + "_TIS.pdf";
 
                 if (File.Exists(fileName))
                     File.Delete(fileName);
@@ -556,7 +556,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // Builds the year label from assttYr in the same way as the file name; for
                 // example, ABCD-EFGH gives F.Y. ABCD-GH. It is compared with each button's text
                 // after trimming.
-                var fyText = "F.Y. " + assttYr.Substring(0, 4) + "-" + assttYr.Substring(6, 2);
+                var fyText = "F.Y. " + assttYr.Substring(0, 4) + "-" + assttYr.Substring(7, 2);
 
                 var menuItems = _browser.FindElementsByTagName("button").Where(c => c.Text.Trim() == fyText)
                     .ToList();

@@ -43,7 +43,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // below waits for it to appear. For a pan of "ABCDE1234F", Substring(3, 6) is
                 // "DE1234", so the name starts "XXXDE1234X_" and ends with the two year pieces and
                 // "_AIS.pdf".
-                var aisReportFileName = "XXX" + pan.Substring(3, 6) + "X_" + assttYr.Substring(0, 4) + "-" + assttYr.Substring(6, 2) + "_AIS.pdf";
+                var aisReportFileName = "XXX" + pan.Substring(3, 6) + "X_" + assttYr.Substring(0, 4) + "-" + assttYr.Substring(7, 2) + "_AIS.pdf";
                 // This only checks the bare name, which resolves against the working directory,
                 // not the output folder.
                 if (File.Exists(aisReportFileName))
@@ -207,7 +207,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // The year label is built from the same characters of assttYr as the file name, so
                 // both refer to the same year. If no button contains the label, yearsList[0]
                 // throws.
-                var fyText = "F.Y. " + assttYr.Substring(0, 4) + "-" + assttYr.Substring(6, 2);
+                var fyText = "F.Y. " + assttYr.Substring(0, 4) + "-" + assttYr.Substring(7, 2);
                 var yearsList = _browser.FindElementsByTagName("button").Where(c => c.Text.Contains(fyText)).ToList();
                 yearsList[0].Click();
 
