@@ -34,6 +34,12 @@ namespace DorriRex
             {
                 downloadFolder = File.ReadAllLines(paramFile)[6];
             }
+            else if (task == "EvcNo" || task == "EvcYes" || task == "UploadReturn")
+            {
+                // The ITR-V goes through <folder of the base path>\<Id>_tmp.
+                var lines = File.ReadAllLines(paramFile);
+                downloadFolder = Path.Combine(Path.GetDirectoryName(lines[13] + ".pdf"), lines[0] + "_tmp");
+            }
 
             switch (browser)
             {
@@ -222,7 +228,7 @@ namespace DorriRex
                             bool itrvRequired = sr.ReadLine().Equals("true", StringComparison.CurrentCultureIgnoreCase);
                             string pdfFilePath = path + ".pdf";
                             string evcFilePath = path + ".txt";
-                            String downloadPath2 = Path.GetDirectoryName(pdfFilePath) + "\\" + Id + "_tmp";
+                            String downloadPath2 = downloadFolder;
 
                             GotoLoginUrl();
                             SetStatus("Getting Captcha...");

@@ -21,14 +21,21 @@ namespace Tests.DorriRex
         private readonly string _dir = OldPortalUser.TempDir();
         private readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
 
+        // The users' desktops have a window manager, which the programs' maximised browser windows
+        // need (chromedriver cannot maximise a window on a bare X display).
+        private readonly Process _windowManager;
+
         public AutomationTasksTests()
         {
             Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            _windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
+            Thread.Sleep(500);
         }
 
         public void Dispose()
         {
             OldPortalUser.CloseBrowser();
+            try { _windowManager.Kill(); _windowManager.WaitForExit(5000); } catch { }
             Environment.SetEnvironmentVariable("TZ", _oldTz);
             try { Directory.Delete(_dir, true); } catch { }
         }
@@ -41,7 +48,10 @@ namespace Tests.DorriRex
         }
 
         // Runs the task and answers its windows until it ends; returns the texts of the boxes shown.
-        private static List<string> Run(string task, string browser, string paramFile, string marker = "Hello.123")
+        private static List<string> Run(string task, string browser, string paramFile, string marker = "Hello.123") =>
+            Run(new[] { marker, task, browser, paramFile });
+
+        private static List<string> Run(string[] args)
         {
             ChromeDriverInBin();
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
@@ -78,7 +88,7 @@ namespace Tests.DorriRex
             RunResult r;
             try
             {
-                r = OldPortalUser.Start("DorriRex.exe", null, 150000, marker, task, browser, paramFile).Result;
+                r = OldPortalUser.Start("DorriRex.exe", null, 150000, args).Result;
             }
             finally
             {
@@ -169,13 +179,67 @@ namespace Tests.DorriRex
             Assert.Equal(before, OldPortalUser.Log().Length);
         }
 
+        [Fact]
+        public void DownloadItrVReceiptWritesTheReceiptAndTheStatusHistory()
+        {
+            const string pan = "AAAPA1007A";
+            var txt = Path.Combine(_dir, "receipt.txt");
+            var ack = AckNo(pan, "2020");
+            var boxes = Run("DownloadItrVReceipt", "Chrome", ParamFile(pan, Password, "01/01/1980", "2020", "ITR-1", "Original", Path.Combine(_dir, "unused.pdf"), txt, "false"));
+            Assert.True(File.Exists(txt), string.Join(" | ", boxes));
+            var lines = File.ReadAllLines(txt);
+            Assert.Equal("20/07/2020," + ack + "," + Digits(ack, 8) + ",ITR Processed,10/09/2020", lines[0]);
+            Assert.Equal(new[] { "Return Uploaded 20/07/2020", "ITR-V Received 05/08/2020", "ITR Processed 10/09/2020" }, lines.Skip(1).Where(l => l != "").ToArray());
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL PrintITRVAck user=" + pan, 5000));
+        }
+
+        [Fact]
+        public void UploadReturnWithoutSigningUploadsTheXmlAndDownloadsTheItrV()
+        {
+            const string pan = "AAAPA1008A";
+            var xml = Path.Combine(_dir, "itr1.xml");
+            File.WriteAllText(xml, "<ITR1><PAN>" + pan + "</PAN></ITR1>");
+            var basePath = Path.Combine(_dir, pan);
+            // FrmGenSignature's line order: the ITR form sits on the ARN line, the filing type on the PAN
+            // line, the flags and the verification method on the flag/mobile/OTP lines, the XML on the TAN line.
+            var boxes = Run(new[] { "Hello.123", "UploadReturn", "false", "", "", "Chrome", ParamFile(pan, Password, "01/01/1980", "ITR-1", "2019", "Original",
+                "true", "false", "N", "ITRV", "", xml, xml, basePath, "false") });
+            Assert.Equal(new[] { "Return Uploaded..." }, boxes);
+            var line = OldPortalUser.WaitLogLine("OLDPORTAL UploadReturnWithOptedEVerification user=" + pan, 1000);
+            Assert.Equal("OLDPORTAL UploadReturnWithOptedEVerification user=" + pan + " finYear=2019 returnType=ITR-1 section44AB=Y section92E= 1192bYesNoFlag=N mode=U evcOption=ITRV uploadFile=file:itr1.xml", line);
+            Assert.Equal(File.ReadAllText(xml), File.ReadAllText(Path.Combine(OldPortalUser.Record, "oldportal", "UploadReturnWithOptedEVerification", "itr1.xml")));
+            Assert.Contains("ITR-V Acknowledgement " + AckNo(pan, "2019"), File.ReadAllText(basePath + ".pdf"));
+            Assert.Equal("20/07/2019," + AckNo(pan, "2019") + ",ITR Processed", File.ReadAllText(basePath + ".txt").Trim());
+        }
+
+        [Fact]
+        public void UploadFormWithoutSigningFillsTheCaFormUploadForTheCaToSubmit()
+        {
+            var xml = Path.Combine(_dir, "form3ca.xml");
+            var sig = Path.Combine(_dir, "form3ca.sig");
+            var bs = Path.Combine(_dir, "bs.pdf");
+            File.WriteAllText(xml, "<FORM3CA/>");
+            File.WriteAllText(sig, "sig");
+            File.WriteAllText(bs, "%PDF-1.4");
+            Run(new[] { "Hello.123", "UploadForm", "false", "", "", "Chrome", ParamFile("ARCA100901", Password, "", "AAAFA1009A", "AAAPA1009C", "FORM3CA", "2019",
+                "Revised", "false", "false", "true", "true", "filed late", xml, sig, bs, "", "", "", "", "", "") });
+            OldPortalUser.PressSubmit("Upload Form");
+            var line = OldPortalUser.WaitLogLine("OLDPORTAL UploadFormsCA user=ARCA100901");
+            Assert.StartsWith("OLDPORTAL UploadFormsCA user=ARCA100901 panOfAssessee=AAAFA1009A caPanNumber=AAAPA1009C UploadForms_formDetailsBean_formName=FORM3CA " +
+                              "formType=FORM3CA mode=OF filingType=R finYear=2019 reasons=3,4 description=filed late ", line);
+            Assert.EndsWith(" uploadFile=file:form3ca.xml uploadSignature=file:form3ca.sig formAttachements_balanceSheet_attachment=file:bs.pdf", line);
+            Assert.Equal("<FORM3CA/>", File.ReadAllText(Path.Combine(OldPortalUser.Record, "oldportal", "UploadFormsCA", "form3ca.xml")));
+        }
+
         // The stand-in's acknowledgement number of a user's return for a year, as the user's records show it.
-        private static string AckNo(string user, string ay)
+        private static string AckNo(string user, string ay) => Digits(user + ay, 15);
+
+        private static string Digits(string s, int n)
         {
             ulong h = 1469598103934665603;
-            foreach (var ch in user + ay) h = (h ^ ch) * 1099511628211;
+            foreach (var ch in s) h = (h ^ ch) * 1099511628211;
             var d = (h % 10000000000000000000UL).ToString().PadLeft(19, '0');
-            return d.Substring(0, 15);
+            return d.Substring(0, n);
         }
     }
 }

@@ -29,6 +29,13 @@ namespace Portal.Hosts
                 g.MapGet("/GenerateEvc.html", (HttpContext ctx) => Authed(ctx, (c, u, s) => EvcPage(c, u, s, true)));
                 g.MapPost("/SubmitEvc.html", (Func<HttpContext, Task<IResult>>)SubmitEvc);
                 g.MapGet("/ViewMyReturnsITR.html", (HttpContext ctx) => Authed(ctx, MyReturns));
+                g.MapGet("/PrintITRVAck.html", (HttpContext ctx) => Authed(ctx, PrintReceipt));
+                g.MapGet("/OnlineAndUploadItrLink.html", (HttpContext ctx) => Authed(ctx, ItrUploadChoices));
+                g.MapGet("/UploadReturnWithOptedEVerificationLink.html", (HttpContext ctx) => Authed(ctx, ItrUploadFiles));
+                g.MapPost("/UploadReturnWithOptedEVerification.html", (Func<HttpContext, Task<IResult>>)ItrUploaded);
+                var forms = app.MapGroup("/e-Filing/OnlineForms").RequireHost(Hosts);
+                forms.MapGet("/CommonFormsHomeLinkCA.html", (HttpContext ctx) => Authed(ctx, CaFormUpload));
+                forms.MapPost("/UploadOfflineFormsAsyncCA.html", (Func<HttpContext, Task<IResult>>)(ctx => Received(ctx, "UploadFormsCA", "Form uploaded successfully")));
             }
 
             static string Name(string user) => "ASSESSEE " + user;
@@ -139,12 +146,90 @@ namespace Portal.Hosts
                     var shownAy = ay.Length == 4 && int.TryParse(ay, out var y) ? ay + "-" + ((y + 1) % 100).ToString("D2") : ay;
                     rows.Append("<tr><td>1</td><td>" + H(shownAy) + "</td><td>ITR-1</td><td>20/07/" + H(ay.Split('-')[0]) + "</td><td>Original</td>" +
                                 "<td style='cursor:pointer;color:blue' onclick=\"document.getElementById('docs').style.display='block'\">PDF</td>" +
-                                "<td>" + ack + "</td><td>ITR Processed</td></tr>");
+                                "<td style='cursor:pointer;color:blue' onclick=\"document.getElementById('dynamicContent').style.display='block'\">" + ack + "</td><td>ITR Processed</td></tr>");
                     rows.Append("<tr><td colspan='8'><div id='docs' style='display:none'><a href='/e-Filing/MyAccount/ViewMyDetails.html?ID=" + sid +
                                 "&ackNumber=" + ack + "'>ITR-V/Acknowledgement</a></div></td></tr>");
                 }
                 return Page("My Returns", Top(user, sid) +
-                    "<div id='ViewMyReturnsITR'><table><tbody><tr><td>Returns of " + H(pan) + "</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>");
+                    "<div id='ViewMyReturnsITR'><table><tbody><tr><td>Returns of " + H(pan) + "</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>" +
+                    (ay != "" && pan == user ? ReturnDetails(sid, AckNo(user, ay), ay) : ""));
+            }
+
+            // The detail view of a return: the ITR-V receipt fields, the status history table and the print link.
+            static string ReturnDetails(string sid, string ack, string ay) =>
+                "<div id='dynamicContent' style='display:none'><div>Return details</div><div><div>" +
+                "<table><tbody><tr><td>Acknowledgement No. " + ack + "</td></tr></tbody></table>" +
+                "<table><tbody><tr><td>Return Uploaded</td><td>20/07/" + H(ay.Split('-')[0]) + "</td></tr>" +
+                "<tr><td>ITR-V Received</td><td>05/08/" + H(ay.Split('-')[0]) + "</td></tr>" +
+                "<tr><td>ITR Processed</td><td>10/09/" + H(ay.Split('-')[0]) + "</td></tr></tbody></table></div></div>" +
+                "<input type='hidden' id='printITRVAck_rcptNo' value='" + Eportal.Digits(ack, 8) + "'>" +
+                "<input type='hidden' id='printITRVAck_procDt' value='10/09/" + H(ay.Split('-')[0]) + "'>" +
+                "<div id='printITRVAck'><a href='/e-Filing/MyAccount/PrintITRVAck.html?ID=" + sid + "&ackNo=" + ack + "' target='_blank'>Print</a></div></div>";
+
+            static IResult PrintReceipt(HttpContext ctx, string user, string sid)
+            {
+                var ack = ctx.Request.Query["ackNo"].ToString();
+                Record.Log("OLDPORTAL PrintITRVAck user=" + user + " ackNo=" + ack);
+                return Page("ITR-V Receipt", "<p>ITR-V received for acknowledgement no. " + H(ack) + ", receipt no. " + Eportal.Digits(ack, 8) + "</p>");
+            }
+
+            static string Select(string id, params string[] values) =>
+                "<select id='" + id + "' name='" + id + "'>" + string.Concat(values.Select(v => "<option value='" + v + "'>" + v + "</option>")) + "</select>";
+
+            // The CA's form upload: assessee and form details; Continue (UpdateContactDtls_0) shows the
+            // file inputs (form XML, signature and the form's attachments).
+            static IResult CaFormUpload(HttpContext ctx, string user, string sid)
+            {
+                var forms = new[] { "FORM3CA", "FORM3CB", "FORM10B", "FORM10BB", "FORM29B" };
+                string File(string id) => "<input type='file' id='UploadOfflineFormsAsyncCA_" + id + "' name='" + id + "'>";
+                return Page("Upload Form", Top(user, sid) +
+                    "<form method='post' enctype='multipart/form-data' action='/e-Filing/OnlineForms/UploadOfflineFormsAsyncCA.html'>" +
+                    "PAN of assessee <input type='text' id='panOfAssessee' name='panOfAssessee'>" +
+                    "CA PAN <input type='text' id='CommonFormsLinkCA_formBean_caPanNumber' name='caPanNumber'>" +
+                    Select("UploadForms_formDetailsBean_formName", forms) + Select("formType", forms) + Select("mode", "ON", "OF") +
+                    Select("filingType", "O", "R") + Select("finYear", "2018", "2019", "2020", "2021") +
+                    string.Concat(Enumerable.Range(1, 4).Select(i => "<input type='checkbox' id='reasons-" + i + "' name='reasons' value='" + i + "'>")) +
+                    "<input type='text' id='description' name='description'>" +
+                    "<input type='button' id='UpdateContactDtls_0' value='Continue' onclick=\"document.getElementById('files').style.display='block'\">" +
+                    "<div id='files' style='display:none'>" + File("uploadFile") + File("uploadSignature") +
+                    string.Concat(new[] { "balanceSheet", "profitLossStatement", "costAuditReport", "otherReport", "profitLossAccount", "balanceSheet10BB",
+                        "miscellaneous", "slNo9PartA", "slNo10PartA" }.Select(a => File("formAttachements_" + a + "_attachment"))) +
+                    SubmitBar + "</div></form>");
+            }
+
+            // Upload of an ITR: the choices (year, form, audit flags, mode, how the return is verified),
+            // then the XML (and the signature, Aadhaar OTP or bank EVC the choice asks for).
+            static IResult ItrUploadChoices(HttpContext ctx, string user, string sid) => Page("e-File Income Tax Return", Top(user, sid) +
+                "<form method='get' action='/e-Filing/MyAccount/UploadReturnWithOptedEVerificationLink.html'>" +
+                "<input type='hidden' name='ID' value='" + sid + "'>" +
+                Select("finYear", "2018", "2019", "2020", "2021") + Select("returnType", "ITR-1", "ITR-2", "ITR-3", "ITR-4", "ITR-5", "ITR-6", "ITR-7") +
+                "<input type='checkbox' id='section44AB' name='section44AB' value='Y'><input type='checkbox' id='section92E' name='section92E' value='Y'>" +
+                Select("1192bYesNoFlag", "N", "Y") + Select("mode", "O", "U") +
+                string.Concat(new[] { "DSC", "AADHAAR", "UNUSEDEVC", "ITRV" }.Select(v => "<input type='radio' name='evcOption' value='" + v + "'>" + v)) +
+                "<input type='submit' id='UpdateContactDtls_0' value='Continue'></form>");
+
+            static IResult ItrUploadFiles(HttpContext ctx, string user, string sid)
+            {
+                var q = ctx.Request.Query;
+                string Hidden(string name) => "<input type='hidden' name='" + name + "' value='" + H(q[name]) + "'>";
+                return Page("Upload Return", Top(user, sid) +
+                    "<form id='UploadReturnWithOptedEVerification' method='post' enctype='multipart/form-data' action='/e-Filing/MyAccount/UploadReturnWithOptedEVerification.html'>" +
+                    Hidden("finYear") + Hidden("returnType") + Hidden("section44AB") + Hidden("section92E") + Hidden("1192bYesNoFlag") + Hidden("mode") + Hidden("evcOption") +
+                    "<input type='file' id='UploadReturnWithOptedEVerification_uploadFile' name='uploadFile'>" +
+                    (q["evcOption"] == "DSC" ? "<input type='file' id='UploadReturnWithOptedEVerification_uploadSignature' name='uploadSignature'>" : "") +
+                    (q["evcOption"] == "UNUSEDEVC" ? "<input type='text' id='bankEvc' name='bankEvc'>" : "") +
+                    "<input type='submit' id='UpdateContactDtls_0' value='Submit'></form>");
+            }
+
+            // Keeps the upload as Received does; the reply names the acknowledgement in a plain message.
+            static async Task<IResult> ItrUploaded(HttpContext ctx)
+            {
+                var user = SessionUser(ctx);
+                await Received(ctx, "UploadReturnWithOptedEVerification", "");
+                if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
+                var f = await ctx.Request.ReadFormAsync();
+                return Page("Upload Return", Top(user, ctx.Request.Cookies["JSESSIONID"]) +
+                    "<div id='successMessage'>Return uploaded. Acknowledgement No. " + AckNo(user, f["finYear"]) + "</div>");
             }
         }
     }
