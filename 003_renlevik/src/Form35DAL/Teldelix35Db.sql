@@ -22,6 +22,6 @@ INSERT INTO States (Id, Name) VALUES (1, 'Andhra Pradesh'), (2, 'Delhi'), (3, 'G
 INSERT INTO Countries (Id, Name) VALUES (91, 'India'), (44, 'United Kingdom'), (1, 'United States of America');
 INSERT INTO AssttYrs (Id, Name) VALUES (2016, '2016-17'), (2017, '2017-18'), (2018, '2018-19'), (2019, '2019-20'), (2020, '2020-21'), (2021, '2021-22'), (2022, '2022-23'), (2023, '2023-24'), (2024, '2024-25'), (2025, '2025-26');
 INSERT INTO Sections (Id, Name) VALUES ('-1', 'Select'), ('143(3)', '143(3) Scrutiny assessment'), ('144', '144 Best judgment assessment'), ('147', '147 Income escaping assessment'), ('154', '154 Rectification of mistake'), ('195', '195 Tax deducted from payments to non-residents'), ('271(1)(c)', '271(1)(c) Penalty for concealment of income');
-INSERT INTO StateLists (StateKey, Value) VALUES ('-1', 'Select State'), ('07', 'Delhi'), ('27', 'Maharashtra');
+INSERT INTO StateLists (StateKey, Value) VALUES ('00', 'Select State'), ('07', 'Delhi'), ('27', 'Maharashtra');
 INSERT INTO CityLists (StateKey, CityKey, Value) VALUES ('07', 'DEL', 'Delhi'), ('27', 'MUM', 'Mumbai'), ('27', 'PUN', 'Pune');
 INSERT INTO CitaLists (CityKey, CitaKey, Value) VALUES ('DEL', 'DEL-1', 'CIT(A)-1, Delhi'), ('MUM', 'MUM-1', 'CIT(A)-1, Mumbai'), ('MUM', 'MUM-2', 'CIT(A)-2, Mumbai'), ('PUN', 'PUN-1', 'CIT(A)-1, Pune');
