@@ -30,7 +30,8 @@ namespace Tests.Portal
 
         public static string TempDir()
         {
-            var d = Path.Combine(Path.GetTempPath(), "portaltest-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            // inside the run's record folder, which the start script removes at the end
+            var d = Path.Combine(Record, "test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(d);
             return d;
         }
