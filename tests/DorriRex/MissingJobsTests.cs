@@ -33,8 +33,9 @@ namespace Tests.DorriRex
         }
 
         // Runs DorriRex.exe Hello.123 args..., clicking OK on every box; the captcha the stand-in
-        // issued is typed into the captcha box, and otp (when given) into the OTP prompt. Returns the texts of the boxes shown, in order.
-        private static List<string> Run(int timeoutMs, string otp, params string[] args)
+        // issued is typed into the captcha box; step (when given) does what else the user does, and
+        // is called again and again. Returns the texts of the boxes shown, in order.
+        private static List<string> Run(int timeoutMs, Action step, params string[] args)
         {
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
             Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
@@ -61,12 +62,7 @@ namespace Tests.DorriRex
                         continue;
                     }
                     try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
-                    if (otp != null && Gui.Appears("^Enter EVC$", 1))
-                    {
-                        Gui.Type(otp);
-                        Gui.Key("Return");
-                        otp = null;
-                    }
+                    step?.Invoke();
                 }
             }) { IsBackground = true };
             clicker.Start();
@@ -211,6 +207,25 @@ namespace Tests.DorriRex
             var boxes = Run(150000, null, "Download26AsTxt", "None", "AAAPV2002A", PortalJob.Password, "AAAPV2002A", "2024", zip);
             Assert.True(File.Exists(zip), string.Join(" | ", boxes));
             Assert.Contains("Permanent Account Number (PAN)^AAAPV2002A", ZipEntry(zip, "AAAPV2002A-2024.txt"));
+        }
+
+        [Fact]
+        public void UpdateProfileAddressSendsTheAddressPickedFromThePincodeLists()
+        {
+            var clicked = false;
+            var boxes = Run(120000, () =>
+            {
+                // once the profile and the lists of the pin code are shown, the user presses Update
+                if (!clicked && Gui.Appears("^Current Address: ", 1))
+                {
+                    Thread.Sleep(500);
+                    Gui.ClickButton("Update", 1000);
+                    clicked = true;
+                }
+            }, "UpdateProfileAddress", "None", "AAAPV3001A", PortalJob.Password, "AAAPV3001A", "45 Residency Road", "400001");
+            Assert.Equal("Profile address updated successfully", boxes.Last().Trim());
+            var sent = File.ReadAllText(Directory.GetFiles(PortalJob.Record, "*-eportal.incometax.gov.in_iec_servicesapi_auth_updateEntity.body").Max());
+            Assert.Contains("\"addrLine1Txt\":\"45 Residency Road\",\"addrLine3Txt\":\"Mumbai GPO\",\"addrLine4Txt\":\"Fort\",\"pinCd\":400001,\"stateCd\":\"19\"", sent);
         }
     }
 }
