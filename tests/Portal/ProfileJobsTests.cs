@@ -57,6 +57,19 @@ namespace Tests.Portal
         }
 
         [Fact]
+        public void UploadItrOiginalNonEvc_ForAFirm_ChecksTheUserFirst()
+        {
+            var dir = PortalJob.TempDir();
+            var json = Path.Combine(dir, "itr.json");
+            File.WriteAllText(json, ItrJson("AAAFU4010A", "2025"));
+            var result = Path.Combine(dir, "result.txt");
+            var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAFU4010A", PortalJob.Password, "ITR-5", "2025", "AAAFU4010A", "11", "Y", "verifyThroughITRV", json, result);
+            Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
+            Assert.Equal(15, File.ReadAllText(result).Length);
+            Assert.Contains("userExistsService", PortalJob.LastBody(run, "/dscservices/auth/saveEntity"));
+        }
+
+        [Fact]
         public void GetMasterData_WritesProfileJurisdictionAndBankLines()
         {
             var outFile = Path.Combine(PortalJob.TempDir(), "master.txt");
