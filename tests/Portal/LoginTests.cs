@@ -1,7 +1,10 @@
 // DorriRex jobs of the e-filing portal run against the stand-in: sign-in (Auth), sign-out, and the
 // filed-return jobs that rest on them.
+using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using Xunit;
 
 namespace Tests.Portal
@@ -51,8 +54,7 @@ namespace Tests.Portal
         public void LoginWhileASessionIsActive_ContinuesWithTheForceLogin()
         {
             var dir = PortalJob.TempDir();
-            // the pre-fill download does not log out, so its session stays open on the portal
-            PortalJob.Run(120000, "DownloadPreFillJson", "None", "AAAPV1004A", PortalJob.Password, "AAAPV1004A", "2025", Path.Combine(dir, "p.json"));
+            SignInElsewhere("AAAPV1004A");
             var outFile = Path.Combine(dir, "status.txt");
             var run = PortalJob.Run(120000, "CheckItrStatus", "None", "AAAPV1004A", PortalJob.Password, "AAAPV1004A", "2024", outFile);
             Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
@@ -60,6 +62,23 @@ namespace Tests.Portal
             Assert.True(logins.Count >= 3, string.Join("\n", run.Requests));
             Assert.Contains("\"remark\":\"Continue\"", File.ReadAllText(Directory.GetFiles(PortalJob.Record, logins[2].Substring(0, 4) + "-*").Single()));
             Assert.Equal("Success", File.ReadAllText(outFile));
+        }
+
+        // The user signs in from another place (as the portal's own pages would) and leaves that session open.
+        static void SignInElsewhere(string user)
+        {
+            string Post(string body)
+            {
+                var req = (HttpWebRequest)WebRequest.Create("https://eportal.incometax.gov.in/iec/loginapi/login");
+                req.Method = "POST";
+                req.ContentType = "application/json";
+                var b = Encoding.UTF8.GetBytes(body);
+                using (var s = req.GetRequestStream()) s.Write(b, 0, b.Length);
+                using (var r = new StreamReader(req.GetResponse().GetResponseStream())) return r.ReadToEnd();
+            }
+            Post("{\"entity\":\"" + user + "\",\"serviceName\":\"loginService\"}");
+            var reply = Post("{\"entity\":\"" + user + "\",\"serviceName\":\"loginService\",\"reqId\":\"elsewhere\",\"pass\":\"" + Convert.ToBase64String(Encoding.ASCII.GetBytes(PortalJob.Password)) + "\"}");
+            Assert.Contains("\"desc\":\"OK\"", reply);
         }
 
         [Fact]
