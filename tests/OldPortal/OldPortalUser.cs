@@ -27,16 +27,27 @@ namespace Tests.OldPortal
             return d;
         }
 
-        // The program has typed the user id, password and date of birth; Tab leads to the captcha,
-        // Enter submits the login form. Without a text it types the captcha the stand-in showed.
-        public static void TypeCaptcha(string text = null)
+        // The program has typed the user id, password and date of birth; Tab leads on to the captcha
+        // (two Tabs from the password), Enter submits the login form. Without a text it types the
+        // captcha the stand-in showed.
+        public static void TypeCaptcha(string text = null, int tabs = 1)
         {
             var win = Gui.WaitWindow("^Login", 60000);
             Thread.Sleep(1500);
             var captcha = text ?? Captcha();
             Xdo("windowfocus", win);
-            Gui.Key("Tab");
+            for (int i = 0; i < tabs; i++) Gui.Key("Tab");
             Gui.Type(captcha);
+            Gui.Key("Return");
+        }
+
+        // DorriRex shows the captcha in its "Enter Captcha" window, the text box focused.
+        public static void TypeCaptchaInWindow()
+        {
+            var win = Gui.WaitWindow("^Enter Captcha$", 90000);
+            Thread.Sleep(1000);
+            Xdo("windowfocus", win);
+            Gui.Type(Captcha());
             Gui.Key("Return");
         }
 

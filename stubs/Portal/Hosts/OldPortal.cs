@@ -45,6 +45,7 @@ namespace Portal.Hosts
             g.MapGet("/e-Filing/MyAccount/ViewEfiledRecords.html", (HttpContext ctx) => Authed(ctx, EfiledRecords));
             g.MapGet("/e-Filing/MyAccount/ViewMyDetails.html", (HttpContext ctx) => Authed(ctx, ItrVPdf));
             MapSigning(g);
+            MapTds(g);
         }
 
         // ---- pages ----
@@ -158,9 +159,15 @@ namespace Portal.Hosts
             "<input type='file' id='UploadForms_uploadFile' name='uploadFile'>" + SubmitBar + "</form>");
 
         // Keeps what a form sent: one log line with the fields, the files under oldportal/<page>/.
-        static async Task<IResult> Received(HttpContext ctx, string page, string reply)
+        static async Task<IResult> Received(HttpContext ctx, string page, string reply, bool signedIn = true)
         {
-            if (SessionUser(ctx) == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
+            if (signedIn && SessionUser(ctx) == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
+            await Keep(ctx, page);
+            return Page(page, "<div id='actionMessages'>" + reply + "</div>");
+        }
+
+        static async Task<IFormCollection> Keep(HttpContext ctx, string page)
+        {
             var f = await ctx.Request.ReadFormAsync();
             var dir = Path.Combine(Record.Folder, "oldportal", page);
             Directory.CreateDirectory(dir);
@@ -174,7 +181,7 @@ namespace Portal.Hosts
                 using (var s = File.Create(Path.Combine(dir, name))) await file.CopyToAsync(s);
             }
             Record.Log(line.ToString());
-            return Page(page, "<div id='actionMessages'>" + reply + "</div>");
+            return f;
         }
 
         // ---- filed returns of the signed-in user (table rows 3, 5, 7 hold AY 2018-19 .. 2020-21) ----

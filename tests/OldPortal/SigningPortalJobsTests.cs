@@ -1,0 +1,123 @@
+// DorriRex's signing jobs that go on to the old e-filing portal: the user picks the certificate and
+// signs, types the captcha (in the browser, or in DorriRex's captcha window), and presses Submit on
+// the page the program filled; the stand-in keeps what it received.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Tests.OldPortal
+{
+    public class SigningPortalJobsTests : IClassFixture<DscCertificate>, IDisposable
+    {
+        const string Password = "Portal@123";
+        readonly DscCertificate _dsc;
+
+        public SigningPortalJobsTests(DscCertificate dsc) { _dsc = dsc; }
+
+        public void Dispose() => OldPortalUser.CloseBrowser();
+
+        static Task<RunResult> Start(params string[] args) => OldPortalUser.Start("DorriRex.exe", null, 240000, new[] { "Hello.123" }.Concat(args).ToArray());
+
+        static string Received(string page, string file) => Path.Combine(OldPortalUser.Record, "oldportal", page, file);
+
+        [Fact]
+        public async Task RegisterSignatureAtItd_UploadsTheSignatureOfThePanToTheDscPage()
+        {
+            var sig = Path.Combine(OldPortalUser.TempDir(), "reg1.sig");
+            var run = Start("RegisterSignatureAtItd", "USERREG01", DscCertificate.Pan, sig, Password, "Chrome");
+            SigningWindow.PickAndSign();
+            OldPortalUser.TypeCaptcha(tabs: 2);
+            Assert.False((await run).TimedOut, (await run).Output);
+            OldPortalUser.PressSubmit("Register Digital Signature");
+            Assert.Equal("OLDPORTAL UpdateDscDetails user=USERREG01 sigFile=file:reg1.sig", OldPortalUser.WaitLogLine("OLDPORTAL UpdateDscDetails user=USERREG01"));
+            Assert.True(_dsc.Signed(Received("UpdateDscDetails", "reg1.sig"), Encoding.UTF8.GetBytes(DscCertificate.Pan)));
+        }
+
+        [Fact]
+        public async Task RegisterSignatureAtItdPan_LogsInWithTheDateOfBirthAndUploadsTheSignature()
+        {
+            var sig = Path.Combine(OldPortalUser.TempDir(), "reg2.sig");
+            var run = Start("RegisterSignatureAtItdPan", "USERREG02", DscCertificate.Pan, "15/08/1975", sig, Password, "Chrome");
+            SigningWindow.PickAndSign();
+            OldPortalUser.TypeCaptcha();
+            Assert.False((await run).TimedOut, (await run).Output);
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL Login user=USERREG02 dob=15/08/1975"));
+            OldPortalUser.PressSubmit("Register Digital Signature");
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL UpdateDscDetails user=USERREG02 sigFile=file:reg2.sig"));
+            Assert.True(_dsc.Signed(Received("UpdateDscDetails", "reg2.sig"), Encoding.UTF8.GetBytes(DscCertificate.Pan)));
+        }
+
+        [Fact]
+        public async Task ResetPassword_FillsTheDscResetWithTheSignature()
+        {
+            var sig = Path.Combine(OldPortalUser.TempDir(), "reset.sig");
+            var run = Start("ResetPassword", "USERRST01", DscCertificate.Pan, sig, "Chrome");
+            SigningWindow.PickAndSign();
+            OldPortalUser.TypeCaptchaInWindow();
+            Assert.False((await run).TimedOut, (await run).Output);
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL ResetPassword user=USERRST01"));
+            OldPortalUser.PressSubmit("Reset Password");
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL ResetPasswordDsc user= userId=USERRST01 option=DSC dscCategory=regDSC sigFile=file:reset.sig"));
+            Assert.True(_dsc.Signed(Received("ResetPasswordDsc", "reset.sig"), Encoding.UTF8.GetBytes(DscCertificate.Pan)));
+        }
+
+        [Fact]
+        public async Task UploadZip_SignsTheFileAndFillsTheForm15GhUpload()
+        {
+            var dir = OldPortalUser.TempDir();
+            var input = Path.Combine(dir, "form15h.zip");
+            File.WriteAllBytes(input, Encoding.ASCII.GetBytes("PK form 15H batch"));
+            var param = Path.Combine(dir, "param.txt");
+            File.WriteAllText(param, "USERZIP01\n" + Password + "\n15H\n2020\nQ2\nO\n");
+            var run = Start("UploadZip", input, "USERZIP01", DscCertificate.Pan, Path.Combine(dir, "form15h.sig"), "Chrome", param);
+            SigningWindow.PickAndSign();
+            OldPortalUser.TypeCaptcha(tabs: 2);
+            Assert.False((await run).TimedOut, (await run).Output);
+            OldPortalUser.PressSubmit("Submit Form 15G/15H");
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL SubmitForm15GH user=USERZIP01 formName=15H financialYear=2020 quarter=Q2 uploadType=O zipFile=file:form15h.zip sigFile=file:form15h.sig"));
+            Assert.True(_dsc.Signed(Received("SubmitForm15GH", "form15h.sig"), File.ReadAllBytes(input)));
+        }
+    
+        [Fact]
+        public async Task UploadTds_UploadsTheSignedReturnAndKeepsTokenAndReceipt()
+        {
+            var dir = OldPortalUser.TempDir();
+            var fvu = Path.Combine(dir, "26q.zip");
+            File.WriteAllBytes(fvu, Encoding.ASCII.GetBytes("PK fvu 26Q statement"));
+            var token = Path.Combine(dir, "T26Q.txt");
+            var param = Path.Combine(dir, "param.txt");
+            File.WriteAllText(param, "MUMT12345A\n" + Password + "\n6.0\n2020\n26Q\nQ2\nR\n" + token + "\n\n\n");
+            var run = Start("UploadTds", fvu, "MUMT12345A", DscCertificate.Pan, Path.Combine(dir, "26q.sig"), "Chrome", param);
+            SigningWindow.PickAndSign();
+            OldPortalUser.TypeCaptcha(tabs: 2);
+            Gui.WaitWindow("^Upload TDS Return", 60000);
+            System.Threading.Thread.Sleep(3000);
+            OldPortalUser.PressSubmit("Upload TDS Return");
+            var r = await run;
+            Assert.False(r.TimedOut, r.Output);
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL UploadTdsReturn user=MUMT12345A fvuVersion=6.0 finYr=2020 formName=26Q period=Q2 uploadType=R orgRRR= prevRRR= zipFile=file:26q.zip sigFile=file:26q.sig"));
+            Assert.True(_dsc.Signed(Received("UploadTdsReturn", "26q.sig"), File.ReadAllBytes(fvu)));
+            var tokenNo = File.ReadAllText(token).Trim();
+            Assert.Matches("^[0-9]{15}$", tokenNo);
+            // the filed-returns row is read and its receipt fetched; the rows file is removed at the end
+            // (actualFile is never set)
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL TdsReceipt user=MUMT12345A token=" + tokenNo));
+            Assert.False(File.Exists(Path.Combine(dir, "T26Q_All.txt")));
+            Assert.Contains("Provisional Receipt token " + tokenNo, PdfText(Path.Combine(dir, "T26Q.pdf")));
+        }
+
+        static string PdfText(string pdf)
+        {
+            var psi = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = System.Diagnostics.Process.Start(psi))
+            {
+                var text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return text;
+            }
+        }
+    }
+}
