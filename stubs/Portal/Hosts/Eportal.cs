@@ -87,10 +87,6 @@ namespace Portal.Hosts
                 ["manageForm"] = ManageForm,
             }, c.Body.Str("metadata", "sn"))));
             g.MapPost("/pdfweb/pdf", Authed(FormPdf));
-            g.MapPost("/dscservices/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
-            {
-                ["userExistsService"] = c => new { messages = new object[0], errors = new object[0], registeredDataResponse = "failure", dscCommenced = false, showPopUp = false },
-            })));
 
             // before login (pre-login e-verification, PAN-Aadhaar link status)
             g.MapPost("/servicesapi/getEntity", Open(b => b.Str("serviceName") switch
