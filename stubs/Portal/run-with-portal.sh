@@ -67,10 +67,11 @@ fi
 
 export PORTAL_RECORD="${PORTAL_RECORD:-$T/record}"
 mkdir -p "$PORTAL_RECORD"
+ready=$(grep -c READY "$PORTAL_RECORD/requests.log" 2>/dev/null); ready=${ready:-0}   # a kept record folder has earlier runs
 PORTAL_CERT="$T/server.pem" PORTAL_KEY="$T/server.key" dotnet "$DLL" > "$T/portal.log" 2>&1 &
 PORTAL_PID=$!
 for i in $(seq 1 150); do
-  grep -q READY "$PORTAL_RECORD/requests.log" 2>/dev/null && break
+  [ "$(grep -c READY "$PORTAL_RECORD/requests.log" 2>/dev/null)" -gt "$ready" ] 2>/dev/null && break
   kill -0 "$PORTAL_PID" 2>/dev/null || { cat "$T/portal.log" >&2; echo "portal stand-in did not start" >&2; exit 1; }
   sleep 0.2
 done
