@@ -48,6 +48,7 @@ namespace Portal
             {
                 k.ListenAnyIP(80);
                 k.ListenAnyIP(443, o => o.UseHttps(cert));
+                k.ListenAnyIP(26769, o => o.UseHttps(cert));   // the local DSC signer (Hosts/EmBridge.cs)
                 k.Limits.MaxRequestBodySize = null;
             });
 

@@ -227,5 +227,14 @@ namespace Tests.DorriRex
             var sent = File.ReadAllText(Directory.GetFiles(PortalJob.Record, "*-eportal.incometax.gov.in_iec_servicesapi_auth_updateEntity.body").Max());
             Assert.Contains("\"addrLine1Txt\":\"45 Residency Road\",\"addrLine3Txt\":\"Mumbai GPO\",\"addrLine4Txt\":\"Fort\",\"pinCd\":400001,\"stateCd\":\"19\"", sent);
         }
+
+        [Fact]
+        public void RegisterDscSignsThePanWithTheTokenThroughTheLocalSigner()
+        {
+            var boxes = Run(120000, null, "RegisterDsc", "None", "AAAPV4001A", PortalJob.Password, "AAAPV4001A");
+            Assert.Equal("DSC registered successfully!!!", boxes.Last().Trim());
+            var log = File.ReadAllText(Path.Combine(PortalJob.Record, "requests.log"));
+            Assert.Contains("EPORTAL DSC register of AAAPV4001A with certificate ", log);   // the portal checked the signature
+        }
     }
 }
