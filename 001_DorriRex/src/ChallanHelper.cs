@@ -1,7 +1,9 @@
 /*
- * Challan status (CSI file) and GST details.
+ * Challan status (CSI file) and GST details. Nothing in this program shows which site these tasks
+ * reach or which fields they read and write, so neither is carried out here: each tells the user
+ * so and returns, and the program then ends as after any task.
  */
-using System;
+using System.Windows.Forms;
 
 namespace DorriRex
 {
@@ -9,12 +11,12 @@ namespace DorriRex
     {
         public void GetCaptcha1(string a, string b, string c, string d, string e, string f, string g, string h)
         {
-            throw new NotImplementedException("GetCaptcha1 is not written yet");
+            MessageBox.Show("GetCsi (challan status file download) is not available in this version.");
         }
 
         public void GetGstInfo(string a, string b)
         {
-            throw new NotImplementedException("GetGstInfo is not written yet");
+            MessageBox.Show("GetGstInfo (GST details) is not available in this version.");
         }
     }
 }
