@@ -1,0 +1,90 @@
+// Runs a DorriRex job that drives Chromium against the portal stand-in, as its users start it: on
+// Indian time, the driver for the installed Chromium in the program's folder under the name the
+// program looks for (chromedriver<major version>.exe), a window manager running; the browser the
+// job leaves open is closed after the test.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using System.Threading.Tasks;
+using Tests.OldPortal;
+
+namespace Tests.Traces
+{
+    public abstract class BrowserJob : IDisposable
+    {
+        readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
+        protected readonly string Dir = OldPortalUser.TempDir();
+
+        readonly Process _windowManager;
+
+        // The users' desktop has a window manager: the jobs maximize the browser, which Chromium
+        // cannot do without one. It runs for this test only (other tests' clicks assume none).
+        protected BrowserJob()
+        {
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            _windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            Thread.Sleep(500);
+            var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
+            string version;
+            using (var p = Process.Start(psi)) { version = p.StandardOutput.ReadToEnd(); p.WaitForExit(15000); }
+            var driver = Path.Combine(ProgramRunner.BinDir, "chromedriver" + Regex.Match(version, @"(\d+)\.").Groups[1].Value + ".exe");
+            if (!File.Exists(driver))
+                Process.Start("ln", "-sf /usr/bin/chromedriver \"" + driver + "\"").WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            OldPortalUser.CloseBrowser();
+            try { _windowManager.Kill(); _windowManager.WaitForExit(5000); } catch (Exception) { }
+            Environment.SetEnvironmentVariable("TZ", _oldTz);
+        }
+
+        protected readonly List<string> Messages = new List<string>();   // texts of the boxes answered, in order
+
+        // Starts the job; until it ends, every message box is read (Mono's box copies its text with
+        // Ctrl+C) and closed with OK, as the user would (the first is Chilkat's refused unlock).
+        protected Task<RunResult> Start(int timeoutMs, params string[] args)
+        {
+            var run = OldPortalUser.Start("DorriRex.exe", null, timeoutMs, new[] { "Hello.123" }.Concat(args).ToArray());
+            var watcher = new Thread(() =>
+            {
+                while (!run.IsCompleted)
+                {
+                    Thread.Sleep(300);
+                    if (!Gui.Appears("^OK$", 1)) continue;
+                    var ok = Gui.WaitWindow("^OK$", 1000);
+                    Xdo("key --window " + ok + " ctrl+c");
+                    Thread.Sleep(200);
+                    string text = null;
+                    try { text = Clipboard.GetText(); } catch { }
+                    var parts = (text ?? "").Replace("\r", "").Split(new[] { "---------------------------" }, StringSplitOptions.None);
+                    lock (Messages) Messages.Add(parts.Length > 2 ? parts[2].Trim() : (text ?? "").Trim());
+                    Gui.Click(ok, 3, 3);
+                }
+            }) { IsBackground = true };
+            watcher.SetApartmentState(ApartmentState.STA);
+            watcher.Start();
+            return run;
+        }
+
+        static void Xdo(string args)
+        {
+            using (var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
+                p.WaitForExit(5000);
+        }
+
+        protected string AllMessages { get { lock (Messages) return string.Join(" | ", Messages); } }
+
+        protected string Param(params string[] lines)
+        {
+            var f = Path.Combine(Dir, "param.txt");
+            File.WriteAllLines(f, lines);
+            return f;
+        }
+    }
+}
