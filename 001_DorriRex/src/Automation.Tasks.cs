@@ -153,6 +153,7 @@ namespace DorriRex
                             string userId = sr.ReadLine();
                             string signPath = sr.ReadLine();
                             Goto("https://www1.incometaxindiaefiling.gov.in/e-FilingGS/ResetPassword/UserIDCapturePage.html");
+                            SetStatus("Getting Captcha...");
                             ResetPassword(userId, signPath);
                             return;
                         }

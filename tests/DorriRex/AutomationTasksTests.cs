@@ -231,6 +231,30 @@ namespace Tests.DorriRex
             Assert.Equal("<FORM3CA/>", File.ReadAllText(Path.Combine(OldPortalUser.Record, "oldportal", "UploadFormsCA", "form3ca.xml")));
         }
 
+        [Fact]
+        public void ItdReinAttachesTheForm61AFilesForTheUserToSubmit()
+        {
+            string zip = Path.Combine(_dir, "f61a.zip"), sig = Path.Combine(_dir, "f61a.sig");
+            File.WriteAllText(zip, "PK");
+            File.WriteAllText(sig, "sig");
+            Run("ItdRein", "ChromeI", ParamFile("AAAPA1010A", Password, "01/01/1980", zip, sig));
+            OldPortalUser.PressSubmit("Submit Form 61A");
+            Assert.Equal("OLDPORTAL SubmitForm61A user=AAAPA1010A zipFile=file:f61a.zip sigFile=file:f61a.sig",
+                OldPortalUser.WaitLogLine("OLDPORTAL SubmitForm61A user=AAAPA1010A"));
+        }
+
+        [Fact]
+        public void ForgotPwdTakesTheDscResetUpToTheSignatureForTheUserToSubmit()
+        {
+            var sig = Path.Combine(_dir, "reset.sig");
+            File.WriteAllText(sig, "sig");
+            Run("ForgotPwd", "Chrome", ParamFile("AAAPA1011A", sig));
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL ResetPassword user=AAAPA1011A", 1000));
+            OldPortalUser.PressSubmit("Reset Password");
+            Assert.Equal("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A option=DSC dscCategory=regDSC sigFile=file:reset.sig",
+                OldPortalUser.WaitLogLine("OLDPORTAL ResetPasswordDsc"));
+        }
+
         // The stand-in's acknowledgement number of a user's return for a year, as the user's records show it.
         private static string AckNo(string user, string ay) => Digits(user + ay, 15);
 
