@@ -9,7 +9,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Windows.Forms;
 using System.Threading.Tasks;
 using Tests.OldPortal;
 
@@ -46,36 +45,12 @@ namespace Tests.Traces
 
         protected readonly List<string> Messages = new List<string>();   // texts of the boxes answered, in order
 
-        // Starts the job; until it ends, every message box is read (Mono's box copies its text with
-        // Ctrl+C) and closed with OK, as the user would (the first is Chilkat's refused unlock).
+        // Starts the job and answers its dialogs until it ends.
         protected Task<RunResult> Start(int timeoutMs, params string[] args)
         {
             var run = OldPortalUser.Start("DorriRex.exe", null, timeoutMs, new[] { "Hello.123" }.Concat(args).ToArray());
-            var watcher = new Thread(() =>
-            {
-                while (!run.IsCompleted)
-                {
-                    Thread.Sleep(300);
-                    if (!Gui.Appears("^OK$", 1)) continue;
-                    var ok = Gui.WaitWindow("^OK$", 1000);
-                    Xdo("key --window " + ok + " ctrl+c");
-                    Thread.Sleep(200);
-                    string text = null;
-                    try { text = Clipboard.GetText(); } catch { }
-                    var parts = (text ?? "").Replace("\r", "").Split(new[] { "---------------------------" }, StringSplitOptions.None);
-                    lock (Messages) Messages.Add(parts.Length > 2 ? parts[2].Trim() : (text ?? "").Trim());
-                    Gui.Click(ok, 3, 3);
-                }
-            }) { IsBackground = true };
-            watcher.SetApartmentState(ApartmentState.STA);
-            watcher.Start();
+            Dialogs.Answer(() => run.IsCompleted, Messages);
             return run;
-        }
-
-        static void Xdo(string args)
-        {
-            using (var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
-                p.WaitForExit(5000);
         }
 
         protected string AllMessages { get { lock (Messages) return string.Join(" | ", Messages); } }

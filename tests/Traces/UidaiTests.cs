@@ -1,0 +1,67 @@
+// GetAadhaarZip on the UIDAI offline e-KYC stand-in: captcha, OTP, the zip written as it came.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Diagnostics;
+using System.Linq;
+using Tests.Portal;
+using Xunit;
+
+namespace Tests.Traces
+{
+    public class UidaiTests : IDisposable
+    {
+        readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
+        readonly List<string> _messages = new List<string>();
+
+        public UidaiTests() => Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+
+        public void Dispose() => Environment.SetEnvironmentVariable("TZ", _oldTz);
+
+        RunResult Run(params string[] args)
+        {
+            var done = false;
+            var t = Dialogs.Answer(() => done, _messages);
+            try { return ProgramRunner.Run("DorriRex.exe", null, 90000, new[] { "Hello.123" }.Concat(args).ToArray()); }
+            finally { done = true; t.Join(5000); }
+        }
+
+        // "<name>\n<text>" of the zip's only entry
+        static string OnlyEntry(string zip)
+        {
+            var psi = new ProcessStartInfo("python3", "-c \"import sys,zipfile; z=zipfile.ZipFile(sys.argv[1]); n,=z.namelist(); sys.stdout.write(n+'\\n'+z.read(n).decode())\" \"" + zip + "\"")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+            {
+                var text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit(10000);
+                return text;
+            }
+        }
+
+        [Fact]
+        public void GetAadhaarZip_WritesTheEkycZipAfterCaptchaAndOtp()
+        {
+            var zip = Path.Combine(PortalJob.TempDir(), "ekyc.zip");
+            File.WriteAllText(zip, "old");
+            var r = Run("GetAadhaarZip", "999911112345", zip);
+            Assert.False(r.TimedOut, r.Output);
+            Assert.Contains("File Downloaded...", string.Join(" | ", _messages));
+            var entry = OnlyEntry(zip);
+            Assert.StartsWith("offlineaadhaar", entry);
+            Assert.Contains("referenceId=\"2345", entry);
+            Assert.Contains("UIDAI e-KYC zip uid=999911112345 shareCode=1234", File.ReadAllText(Path.Combine(PortalJob.Record, "requests.log")));
+        }
+
+        [Fact]
+        public void GetAadhaarZip_NumberWithoutMobileStopsBeforeTheOtpAndLeavesNoFile()
+        {
+            var zip = Path.Combine(PortalJob.TempDir(), "ekyc.zip");
+            File.WriteAllText(zip, "old");
+            var r = Run("GetAadhaarZip", "999911110000", zip);
+            Assert.False(r.TimedOut, r.Output);
+            Assert.Contains("Aadhaar number does not have mobile number.", _messages);
+            Assert.False(File.Exists(zip));
+        }
+    }
+}
