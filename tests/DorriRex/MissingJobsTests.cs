@@ -34,8 +34,9 @@ namespace Tests.DorriRex
 
         // Runs DorriRex.exe Hello.123 args..., clicking OK on every box; the captcha the stand-in
         // issued is typed into the captcha box; step (when given) does what else the user does, and
-        // is called again and again. Returns the texts of the boxes shown, in order.
-        private static List<string> Run(int timeoutMs, Action step, params string[] args)
+        // is called again and again; while it returns true no OK is pressed. Returns the texts of
+        // the boxes shown, in order.
+        private static List<string> Run(int timeoutMs, Func<bool> step, params string[] args)
         {
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
             Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
@@ -61,8 +62,8 @@ namespace Tests.DorriRex
                         }
                         continue;
                     }
+                    if (step != null && step()) continue;
                     try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
-                    step?.Invoke();
                 }
             }) { IsBackground = true };
             clicker.Start();
@@ -149,6 +150,11 @@ namespace Tests.DorriRex
             var errors = File.ReadAllText(errFile);
             Assert.Contains("PAN", errors);
             Assert.Contains("Amount", errors);
+
+            var notJson = WriteFile("truncated.json", "{\"PAN\":\"ABCDE1234F\",");   // a file cut short is reported, not a crash
+            boxes = Run(60000, null, "JsonSchemaValidator", notJson, schema, errFile);
+            Assert.StartsWith("Error in JSON", string.Join(" | ", boxes));
+            Assert.NotEqual("", File.ReadAllText(errFile).Trim());
         }
 
         [Fact]
@@ -222,6 +228,7 @@ namespace Tests.DorriRex
                     Gui.ClickButton("Update", 1000);
                     clicked = true;
                 }
+                return false;
             }, "UpdateProfileAddress", "None", "AAAPV3001A", PortalJob.Password, "AAAPV3001A", "45 Residency Road", "400001");
             Assert.Equal("Profile address updated successfully", boxes.Last().Trim());
             var sent = File.ReadAllText(Directory.GetFiles(PortalJob.Record, "*-eportal.incometax.gov.in_iec_servicesapi_auth_updateEntity.body").Max());
@@ -235,6 +242,41 @@ namespace Tests.DorriRex
             Assert.Equal("DSC registered successfully!!!", boxes.Last().Trim());
             var log = File.ReadAllText(Path.Combine(PortalJob.Record, "requests.log"));
             Assert.Contains("EPORTAL DSC register of AAAPV4001A with certificate ", log);   // the portal checked the signature
+        }
+
+        [Fact]
+        public void UpdateProfileAddressTakesTheAadhaarAddressAfterTheOtp()
+        {
+            var state = 0;
+            var boxes = Run(120000, () =>
+            {
+                switch (state)
+                {
+                    case 0 when Gui.Appears("^Current Address: ", 1):
+                        Thread.Sleep(500);
+                        Gui.ClickButton("Aadhaar Address", 1000);
+                        state = 1;
+                        return true;
+                    case 1 when Gui.Appears("^Enter EVC$", 1):     // the OTP prompt: the OTP the stand-in sent
+                        var prompt = Gui.WaitWindow("^Enter EVC$", 1000);
+                        Process.Start("xdotool", "windowfocus " + prompt).WaitForExit();
+                        Gui.Type(File.ReadAllText(Path.Combine(PortalJob.Record, "otp.txt")).Trim());
+                        Gui.Key("Return");
+                        state = 2;
+                        return true;
+                    case 1:
+                        return true;
+                    case 2:
+                        Thread.Sleep(2000);                          // the Aadhaar address and its pin code lists are filled in
+                        Gui.ClickButton("Update", 1000);
+                        state = 3;
+                        return false;
+                }
+                return false;
+            }, "UpdateProfileAddress", "None", "AAAPV3002A", PortalJob.Password, "AAAPV3002A", "", "");
+            Assert.Equal("Profile address updated successfully", boxes.Last().Trim());
+            var sent = File.ReadAllText(Directory.GetFiles(PortalJob.Record, "*-eportal.incometax.gov.in_iec_servicesapi_auth_updateEntity.body").Max());
+            Assert.Contains("\"addrLine1Txt\":\"7 Marine Drive\",\"addrLine3Txt\":\"Mumbai GPO\",\"addrLine4Txt\":\"Fort\",\"pinCd\":400001,\"stateCd\":\"19\"", sent);
         }
     }
 }
