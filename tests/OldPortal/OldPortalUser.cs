@@ -42,12 +42,12 @@ namespace Tests.OldPortal
         }
 
         // DorriRex shows the captcha in its "Enter Captcha" window, the text box focused.
-        public static void TypeCaptchaInWindow()
+        public static void TypeCaptchaInWindow(string text = null)
         {
             var win = Gui.WaitWindow("^Enter Captcha$", 90000);
             Thread.Sleep(1000);
             Xdo("windowfocus", win);
-            Gui.Type(Captcha());
+            Gui.Type(text ?? Captcha());
             Gui.Key("Return");
         }
 

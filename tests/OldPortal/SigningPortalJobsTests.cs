@@ -65,25 +65,35 @@ namespace Tests.OldPortal
         }
 
         // Form 61A maximises the browser, which chromedriver can do only under a window manager, as on
-        // the users' desktops: one runs once the certificate is picked.
-        [Fact]
-        public async Task ItdReinEfile_SignsTheZipAndFillsForm61A()
+        // the users' desktops: one runs once the certificate is picked. Its login shows the captcha in
+        // DorriRex's window; a wrong one is answered by the portal's "Invalid Code".
+        [Theory]
+        [InlineData("USERREIN1", false)]
+        [InlineData("USERREIN2", true)]
+        public async Task ItdReinEfile_SignsTheZipAndFillsForm61A(string user, bool wrongCaptchaFirst)
         {
             var dir = OldPortalUser.TempDir();
             var zip = Path.Combine(dir, "form61a.zip");
             File.WriteAllBytes(zip, Encoding.ASCII.GetBytes("PK form 61A statement"));
             var param = Path.Combine(dir, "param.txt");
-            File.WriteAllText(param, "USERREIN1\nMUMA12345B\n" + Password + "\n");
-            var run = Start("ItdReinEfile", zip, "USERREIN1", DscCertificate.Pan, Path.Combine(dir, "form61a.sig"), "ChromeI", param);
+            File.WriteAllText(param, user + "\nMUMA12345B\n" + Password + "\n");
+            var run = Start("ItdReinEfile", zip, user, DscCertificate.Pan, Path.Combine(dir, "form61a.sig"), "ChromeI", param);
             SigningWindow.PickAndSign();
             using (var wm = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
                 try
                 {
+                    if (wrongCaptchaFirst)
+                    {
+                        // "Invalid Code" on the portal: DorriRex says so, then logs in again with a new captcha
+                        OldPortalUser.TypeCaptchaInWindow("0000000");
+                        Gui.ClickButton("OK", 60000);
+                        Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL Login rejected captcha user=" + user));
+                    }
                     OldPortalUser.TypeCaptchaInWindow();
                     var r = await run;
                     Assert.False(r.TimedOut, r.Output);
                     OldPortalUser.PressSubmit("Submit Form 61A");
-                    Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL SubmitForm61A user=USERREIN1 zipFile=file:form61a.zip sigFile=file:form61a.sig"));
+                    Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL SubmitForm61A user=" + user + " zipFile=file:form61a.zip sigFile=file:form61a.sig"));
                     Assert.True(_dsc.Signed(Received("SubmitForm61A", "form61a.sig"), File.ReadAllBytes(zip)));
                 }
                 finally { wm.Kill(); }
