@@ -129,5 +129,27 @@ namespace Tests.Portal
             Ended(run);
             Assert.StartsWith("3CA,AAAPU4009A,O,PEND,", File.ReadAllLines(csv).Single());
         }
+
+        [Fact]
+        public void SaveForm3CbCdByCa_ThenAcceptForm3CbCdByAssessee_FilesTheAuditFormWithItsAttachments()
+        {
+            PortalJob.Run(120000, "LinkNewCa", "AAAPU4011A", PortalJob.Password, "400011");
+            PortalJob.Run(120000, "SendRequestToCa", "AAAPU4011A", PortalJob.Password, "AAAPU4011A", "2025", "O", "3CA");
+            var dir = PortalJob.TempDir();
+            var form = Path.Combine(dir, "form3ca.json");
+            File.WriteAllText(form, "{\"metadata\":{\"formName\":\"3CA\"},\"data\":{\"F3CA\":{\"PAN\":\"AAAPU4011A\",\"Place\":\"Pune\",\"AssessmentYear\":\"2025\"},\"Verification\":{\"FirmRegNum\":\"123456W\"}}}");
+            File.WriteAllText(Path.Combine(dir, "bs.pdf"), "%PDF-1.4 balance sheet");
+            File.WriteAllText(Path.Combine(dir, "pl.pdf"), "%PDF-1.4 profit and loss");
+            var run = PortalJob.Run(180000, "SaveForm3CbCdByCa", "ARCA400011", PortalJob.Password, "AAAPC4011A", "AAAPU4011A", "2025", "O", "3CA", "UDIN0001",
+                form, Path.Combine(dir, "bs.pdf"), Path.Combine(dir, "pl.pdf"), "", "");
+            Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
+            Assert.Contains(run.Messages, m => m.StartsWith("Return Submitted successfully. TXN ID - "));
+            Assert.Contains("\"attachmentDocument\":[{", PortalJob.LastBody(run, "/itfweb/auth/invoke"));
+            Assert.Equal("%PDF-1.4 profit and loss", File.ReadAllText(Directory.GetFiles(PortalJob.Record, "document-*-pl.pdf").Last()));
+
+            run = PortalJob.Run(180000, "AcceptForm3CbCdByAssessee", "AAAPU4011A", PortalJob.Password, "AAAPU4011A", "2025", "O", "3CA");
+            Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
+            Assert.Contains(run.Messages, m => m.StartsWith("Return Accepted successfully. TXN ID - "));
+        }
     }
 }

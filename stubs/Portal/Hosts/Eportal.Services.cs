@@ -193,37 +193,41 @@ namespace Portal.Hosts
             return new { allOk = true, messages = new[] { Json.Msg("INFO", "Request sent to CA") }, data = new { transactionNo = req.Str("transactionNo") } };
         }
 
-        // servicesapi/auth/saveEntity caWorklist / worklistInfoCa: the CA's pending form requests
+        // servicesapi/auth/saveEntity caWorklist / worklistInfoCa: the CA's form requests, pending
+        // (formReqList) and accepted (filingReqList)
         static object CaWorklist(Call c)
         {
             List<JsonObject> reqs;
             lock (Gate) reqs = WorkOf.TryGetValue(c.User, out var w) ? w.ToList() : new List<JsonObject>();
-            var formReqList = reqs.Select((r, i) => new
+            object Entry(JsonObject r, int i) => new
             {
                 transactionId = r.Str("transactionNo"), processId = 7000 + i, workflowType = "FORM", actionButton = "ACCEPT", pendingSince = r.Str("date"),
                 processList = new[]
                 {
                     new
                     {
-                        rcmTransId = "RCM" + r.Str("transactionNo"), taskId = 9000 + i, processId = 7000 + i, taskSeqId = 1, fromTaskId = 0, assignedTo = c.User,
+                        rcmTransId = r.Str("transactionNo"), taskId = 9000 + i, processId = 7000 + i, taskSeqId = 1, fromTaskId = 0, assignedTo = c.User,
                         taskCreatedBy = r.Str("entityNum"), refNum = r.Str("transactionNo"), taskStatus = "PEND", isClosed = "N", isRead = "N",
                         createdBy = r.Str("entityNum"), lastUpdatedBy = r.Str("entityNum"), isMigrated = "N",
                         createdTmstmp = (long)r["created"], createdTmstmpStr = r.Str("date"), lastUpdatedTmstmp = (long)r["created"],
                         closeTmstmp = (long?)null, closeTmstmpStr = (string)null, wfMasterCd = "FRMCA", formCd = r.Str("formName"),
-                        assmentYear = int.Parse(r.Str("refYear") ?? "0"), wfData = "{}", taskSeqDesc = "Pending with CA", transactionNo = r.Str("transactionNo"), statusCd = "PEND",
+                        assmentYear = int.Parse(r.Str("refYear") ?? "0"), wfData = "{}", taskSeqDesc = "Pending with CA", transactionNo = r.Str("transactionNo"),
+                        statusCd = r.Str("state") ?? "PEND",
                     },
                 },
                 clientRequestDto = new
                 {
-                    ackNum = (string)null, transactionNo = r.Str("transactionNo"), entityNum = r.Str("entityNum"), assesseeName = "ASSESSEE " + r.Str("entityNum"),
+                    ackNum = r.Str("ackId"), transactionNo = r.Str("transactionNo"), refNum = r.Str("transactionNo"), entityNum = r.Str("entityNum"), assesseeName = "ASSESSEE " + r.Str("entityNum"),
                     entityType = "P", filingType = r.Str("filingType"), formName = r.Str("formName"), requestSource = "ASSESSEE", caName = CaName(c.User),
                     referenceYear = r.Str("refYear"), financialQtr = "0", refYearType = "AY", viewFormFlg = true, udinFlg = false,
                 },
-            }).ToList();
+            };
+            var formReqList = reqs.Select((r, i) => (r, i)).Where(x => x.r.Str("state") == null).Select(x => Entry(x.r, x.i)).ToList();
+            var filingReqList = reqs.Select((r, i) => (r, i)).Where(x => x.r.Str("state") != null).Select(x => Entry(x.r, x.i)).ToList();
             return new
             {
                 header = (object)null, messages = new object[0], errors = new object[0], userId = c.User,
-                pendingActions = new { clientReqList = new object[0], formReqList, filingReqList = new object[0], verifyReqList = new object[0], authRepReqList = new object[0], udinReqList = new object[0], count = formReqList.Count },
+                pendingActions = new { clientReqList = new object[0], formReqList, filingReqList, verifyReqList = new object[0], authRepReqList = new object[0], udinReqList = new object[0], count = formReqList.Count + filingReqList.Count },
             };
         }
 

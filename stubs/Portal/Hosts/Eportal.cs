@@ -65,6 +65,9 @@ namespace Portal.Hosts
                 ["caWorklist"] = CaWorklist,
                 ["aisIntegrationService"] = c => Insight.HandOff(c.User),
                 ["worklistInfoCa"] = CaWorklist,
+                ["worklistCaAction"] = CaAccept,
+                ["worklist"] = AssesseeWorklist,
+                ["worklistAction"] = AssesseeAccept,
             })));
             g.MapPost("/verificationservices/auth/getEntity", Authed(c => Json.Reply(AadhaarOtpCheck(c.Body))));
             g.MapPost("/verificationservices/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
@@ -72,6 +75,7 @@ namespace Portal.Hosts
                 ["verifyOtpUsingAadhar"] = c => AadhaarOtpSend(c.Body),
                 ["everifyLater"] = VerifyLater,
                 ["verifyThroughITRV"] = VerifyLater,
+                ["verifyDsc"] = VerifyDsc,
             })));
             g.MapPost("/itrweb/auth/v0.1/returns/submit/wzrd/xml", Authed(UploadReturn));
             g.MapPost("/itrweb/auth/v0.1/returns/submit/wzrd", Authed(SubmitReturn));
@@ -85,8 +89,11 @@ namespace Portal.Hosts
                 ["assignFormToCAServiceImpl"] = AssignFormToCa,
                 ["filedFormVerificationService"] = FiledFormCheck,
                 ["manageForm"] = ManageForm,
+                ["manageOfflineFormServiceImpl"] = OfflineForm,
+                ["getAckToVerifyForm"] = AckToVerify,
             }, c.Body.Str("metadata", "sn"))));
             g.MapPost("/pdfweb/pdf", Authed(FormPdf));
+            g.MapPost("/document/", (Func<HttpContext, Task<IResult>>)Document);
 
             // before login (pre-login e-verification, PAN-Aadhaar link status)
             g.MapPost("/servicesapi/getEntity", Open(b => b.Str("serviceName") switch
@@ -111,13 +118,17 @@ namespace Portal.Hosts
 
         static Delegate Authed(Func<Call, IResult> handler) => (Func<HttpContext, Task<IResult>>)(async ctx =>
         {
-            string user = null;
-            var token = ctx.Request.Cookies["AuthToken"];
-            lock (Gate) if (token != null) UserByToken.TryGetValue(token, out user);
+            var user = SignedIn(ctx);
             if (user == null)
                 return Json.Reply(new { messages = new[] { Json.Msg("ERROR", "Session expired, please login again") } }, 401);
             return handler(new Call { Ctx = ctx, Body = await Json.Body(ctx.Request), User = user });
         });
+
+        static string SignedIn(HttpContext ctx)
+        {
+            var token = ctx.Request.Cookies["AuthToken"];
+            lock (Gate) return token != null && UserByToken.TryGetValue(token, out var user) ? user : null;
+        }
 
         static IResult Dispatch(Call c, Dictionary<string, Func<Call, object>> services, string name = null)
         {
