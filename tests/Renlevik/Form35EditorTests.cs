@@ -257,9 +257,44 @@ namespace Tests.Renlevik
 
             Open(1);
             Tab(3);
+            Thread.Sleep(500);
             Gui.Click(win, 20 + 12 + 300, 210 + 64 + 48);     // the second row of the tax payment grid
             Gui.ClickButton("Delete Row");
+            for (int i = 0; i < 50 && Query("SELECT * FROM TaxPayments").Count > 1; i++)
+                Thread.Sleep(200);
             Assert.Equal("0512340", One("SELECT BsrCode FROM TaxPayments"));
+        }
+
+        [Fact]
+        public void GridRowsAreKeptOnlyWhileTheirAnswerAsksForThem()
+        {
+            Open(0);
+            FillRequired("Addition of 5 lakh is wrong");
+            Tab(1);
+            Choose(320, 70, 4);                  // section 195
+            Save();
+            app.Ended(0);
+            Execute("UPDATE DetailsOfTaxPaids SET WhetherNoReturnFiled = 'Y';" +
+                    "INSERT INTO TaxPayments (OrderId, BsrCode, DateOfPayment, SerialNo, Amount, Count) VALUES (1, '0512340', '15/05/2020', '00001', '1000', 1);" +
+                    "INSERT INTO TaxDepositedUnder195 (OrderId, BsrCode, DateOfPayment, SerialNo, Amount, Count) VALUES (1, '0512349', '20/05/2020', '00009', '900', 1);");
+
+            // Section 195 and tax paid without a return: saving keeps both rows (their grid count is not stored).
+            Open(1);
+            Save();
+            app.Ended(0);
+            Assert.Equal("1|0512340|0", One("SELECT OrderId, BsrCode, Count FROM TaxPayments"));
+            Assert.Equal("1|0512349|0", One("SELECT OrderId, BsrCode, Count FROM TaxDepositedUnder195"));
+
+            // Another section and no such tax: saving deletes them.
+            Open(1);
+            Tab(1);
+            Choose(320, 70, -4);                 // section 143(3)
+            Tab(3);
+            Choose(320, 160, 1);                 // no tax paid without return
+            Save();
+            Assert.Empty(Query("SELECT * FROM TaxPayments"));
+            Assert.Empty(Query("SELECT * FROM TaxDepositedUnder195"));
+            Assert.Equal("143(3)|N", One("SELECT SectionIncomeTaxAct, WhetherNoReturnFiled FROM AppealInformations, DetailsOfTaxPaids"));
         }
     }
 }
