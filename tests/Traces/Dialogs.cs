@@ -42,6 +42,8 @@ namespace Tests.Traces
                         continue;
                     }
                     if (!Gui.Appears("^OK$", 1)) continue;
+                    Thread.Sleep(300);   // the captcha form's own OK may show before its title
+                    if (Gui.Appears("^Enter (Captcha|OTP)$", 1)) continue;
                     var ok = Gui.WaitWindow("^OK$", 1000);
                     Xdo("key --window " + ok + " ctrl+c");
                     Thread.Sleep(200);

@@ -1,0 +1,33 @@
+// RequestForm26As and DownloadForm26AsRequest on the TRACES stand-in, run one after the other as a
+// taxpayer does: the request number written by the first is the one the second downloads.
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using Tests.Portal;
+using Xunit;
+
+namespace Tests.Traces
+{
+    public class Form26AsTests : BrowserJob
+    {
+        [Fact]
+        public async Task RequestForm26As_ThenDownloadForm26AsRequest_GetsTheStatementZip()
+        {
+            var reqFile = Path.Combine(Dir, "req.txt");
+            var r = await Start(120000, "RequestForm26As", "ChromeI", "AAAPT5001A", PortalJob.Password, "AAAPT5001A", "2024", reqFile);
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.True(File.Exists(reqFile), r.Output + AllMessages);
+            var reqNo = File.ReadAllText(reqFile);
+            Assert.Matches("^[0-9]{9}$", reqNo);
+            Assert.Contains("Request Number is " + reqNo, AllMessages);
+
+            var zip = Path.Combine(Dir, "out", "26as.zip");
+            r = await Start(120000, "DownloadForm26AsRequest", "ChromeI", "AAAPT5001A", PortalJob.Password, "AAAPT5001A", reqNo, zip);
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.True(File.Exists(zip), r.Output + AllMessages);
+            var psi = new ProcessStartInfo("unzip", "-p \"" + zip + "\" AAAPT5001A-2024.txt") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+                Assert.Contains("Permanent Account Number (PAN)^AAAPT5001A", p.StandardOutput.ReadToEnd());
+        }
+    }
+}
