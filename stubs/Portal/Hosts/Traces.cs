@@ -18,7 +18,7 @@ using Microsoft.AspNetCore.Http;
 
 namespace Portal.Hosts
 {
-    public class Traces : IHostRoutes
+    public partial class Traces : IHostRoutes
     {
         public string[] Hosts => new[] { "www.tdscpc.gov.in" };
 
@@ -69,7 +69,7 @@ namespace Portal.Hosts
             var captcha = Record.Issue("captcha", 5);
             return Page("TRACES Login", (error != null ? "<div id='loginErr'>" + H(error) + "</div>" : "") +
                 "<form method='post' action='/app/login.xhtml'>" +
-                "<label><input type='radio' id='tded' name='usertype' value='ded'>Deductor</label> " +
+                "<label><input type='radio' id='tded' name='usertype' value='ded' checked>Deductor</label> " +
                 "<label><input type='radio' id='tpao' name='usertype' value='tp'>Taxpayer</label><br>" +
                 "User ID <input type='text' id='userId' name='userId'><br>" +
                 "Password <input type='password' id='psw' name='psw'><br>" +
@@ -86,6 +86,7 @@ namespace Portal.Hosts
             var pan = f["tanpan"].ToString();
             if (f["captcha"].ToString() != Record.Issued("captcha"))
                 return LoginPage("Please enter valid verification code");
+            if (f["usertype"].ToString() == "ded") return DeductorLogin(ctx, f);   // Traces.Deductor.cs
             if (f["usertype"].ToString() != "tp" || user == "" || f["psw"].ToString() != Eportal.Password || pan == "")
             {
                 Record.Log("TRACES Login rejected user=" + user);
