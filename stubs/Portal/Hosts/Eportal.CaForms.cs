@@ -97,7 +97,7 @@ namespace Portal.Hosts
             var id = c.Body.Str("dscId");
             if (string.IsNullOrEmpty(id)) return new { messages = new object[0], errors = new[] { new { errCd = "EF50001", errFld = "dscId", errCtg = "V", errDesc = "DSC id missing" } } };
             lock (Gate) DscVerified.Add(id);
-            return new { messages = new[] { Json.Msg("INFO", "DSC verified successfully") }, errors = new object[0] };
+            return new { messages = new[] { Json.Msg("INFO", "DSC verified successfully") }, errors = new object[0], dscId = id, ackNum = id };
         }
 
         // servicesapi/auth/saveEntity worklist: the assessee's forms filed by a CA, waiting for acceptance

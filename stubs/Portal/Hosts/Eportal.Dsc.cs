@@ -46,7 +46,7 @@ namespace Portal.Hosts
             if (type == "register" || type == "verifyNew")
                 lock (Gate) DscByUser[pan] = b.Str("certificateId");
             Record.Log("EPORTAL DSC " + type + " of " + pan + " with certificate " + b.Str("certificateId") + " (" + b.Str("commonName") + ", token " + b.Str("tokenName") + ")");
-            return new { registeredDataResponse = "success", messages = new object[0], errors = new object[0] };
+            return new { registeredDataResponse = "success", ackNum = b.Str("dscId"), messages = new object[0], errors = new object[0] };
         }
     }
 }

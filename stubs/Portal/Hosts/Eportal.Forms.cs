@@ -1,6 +1,6 @@
 // Part of the portal stand-in (e-filing portal): forms filled online through itfweb invoke
 // (manageForm get / save / preview / submit, filedFormVerificationService), kept per user, form
-// and year; submitting needs the Aadhaar OTP validated for the form's ack id.
+// and year; submitting needs the form's ack id verified (Aadhaar OTP or DSC).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -40,7 +40,12 @@ namespace Portal.Hosts
             var key = FormKey(c);
             var op = c.Body.Str("metadata", "operation");
             if (op == "get")
-                lock (Gate) return new { allOk = true, messages = new object[0], data = (FormData.TryGetValue(key, out var d) ? d : NewForm(c.User)).DeepClone() };
+                lock (Gate)
+                {
+                    if (FormData.TryGetValue(key, out var d)) return new { allOk = true, messages = new object[0], data = d.DeepClone() };
+                    if (c.Body.Str("metadata", "formName") == "F10IE") return new { allOk = true, messages = new object[0], data = NewForm(c.User).DeepClone() };
+                    return new { allOk = false, messages = new[] { Json.Msg("ERROR", "No return found for this combination") }, data = (JsonObject)null };
+                }
             if (op == "save")
             {
                 if (c.Body["data"] is not JsonObject data) return new { allOk = false, messages = new[] { Json.Msg("ERROR", "No form data") } };
@@ -57,10 +62,11 @@ namespace Portal.Hosts
                 {
                     if (!FormAckId.TryGetValue(key, out var issued) || issued != ackId)
                         return new { allOk = false, messages = new[] { Json.Msg("ERROR", "Form not previewed") }, data = new { formStatus = "D", txId = "" } };
-                    if (!AadhaarOtpValidated.Contains(ackId))
+                    if (!AadhaarOtpValidated.Contains(ackId) && !DscVerified.Contains(ackId))
                         return new { allOk = false, messages = new[] { Json.Msg("ERROR", "Form not verified") }, data = new { formStatus = "P", txId = "" } };
                     FormFiled[key] = (ackId, DateTime.UtcNow.ToString("dd-MMM-yyyy"));
                 }
+                Record.Log("EPORTAL FORM " + key + " filed, ack " + ackId);
                 return new { allOk = true, messages = new object[0], data = new { formStatus = "S", txId = Digits(ackId + "tx", 9) } };
             }
             return new { allOk = false, messages = new[] { Json.Msg("ERROR", "Unknown operation " + op) } };
