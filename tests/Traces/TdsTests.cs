@@ -29,5 +29,26 @@ namespace Tests.Traces
             Assert.NotNull(OldPortalUser.WaitLogLine("TRACES non-filing declaration page tan=BLRD06002A", 5000));
             Assert.Empty(Messages);
         }
+    
+        [Fact]
+        public async Task RequestTds_ThenDownloadTds_ConsoFileIsRequestedWithKycAndUnpacked()
+        {
+            var reqFile = Path.Combine(Dir, "req.txt");
+            var r = await Start(120000, "RequestTds", Param("Conso", "DEDUCTOR03", PortalJob.Password, reqFile, "ACME LTD", "BLRD06003A", "NONDSC", "202425", "Q1", "26Q",
+                "00012", "1000", "0510001", "07/06/2024", "123456789012345", "AAAPV6001A", "1000"));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.True(File.Exists(reqFile), r.Output + AllMessages);
+            var reqNo = File.ReadAllText(reqFile);
+            Assert.Equal("TRACES Conso request " + reqNo + " tan=BLRD06003A finYr=202425 qrtr=Q1 frmType=26Q kyc=NONDSC token=123456789012345 bsr=0510001 csn=00012 chlnamt=1000 pans=AAAPV6001A:1000",
+                OldPortalUser.WaitLogLine("TRACES Conso request " + reqNo, 1000));
+
+            var folder = Path.Combine(Dir, "conso");
+            r = await Start(120000, "DownloadTds", Param("Conso", "DEDUCTOR03", PortalJob.Password, "BLRD06003A", "202425", "Q1", "26Q", reqNo, folder), "ChromeI");
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            var text = Path.Combine(folder, "Conso_" + reqNo, "BLRD06003A_" + reqNo + ".txt");
+            Assert.True(File.Exists(text), r.Output + AllMessages + string.Join(",", Directory.GetFileSystemEntries(Dir, "*", SearchOption.AllDirectories)));
+            Assert.StartsWith("Consolidated TDS File^BLRD06003A^202425", File.ReadAllText(text));
+            Assert.False(File.Exists(Path.Combine(folder, "Conso_" + reqNo + ".zip")));
+        }
     }
 }
