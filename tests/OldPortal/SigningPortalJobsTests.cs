@@ -133,7 +133,8 @@ namespace Tests.OldPortal
             OldPortalUser.PressSubmit("Upload TDS Return");
             var r = await run;
             Assert.False(r.TimedOut, r.Output);
-            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL UploadTdsReturn user=MUMT12345A fvuVersion=6.0 finYr=2020 formName=26Q period=Q2 uploadType=R orgRRR= prevRRR= zipFile=file:26q.zip sigFile=file:26q.sig"));
+            var line = OldPortalUser.WaitLogLine("OLDPORTAL UploadTdsReturn user=MUMT12345A fvuVersion=6.0 finYr=2020 formName=26Q period=Q2 uploadType=R orgRRR= prevRRR=");
+            Assert.EndsWith(" zipFile=file:26q.zip sigFile=file:26q.sig", line);
             Assert.True(_dsc.Signed(Received("UploadTdsReturn", "26q.sig"), File.ReadAllBytes(fvu)));
             var tokenNo = File.ReadAllText(token).Trim();
             Assert.Matches("^[0-9]{15}$", tokenNo);
