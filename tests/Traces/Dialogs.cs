@@ -1,7 +1,7 @@
 // Answers a running job's dialogs as its user would, until done() is true: the captcha box gets the
 // captcha the stand-in issued (PORTAL_RECORD/captcha.txt, as read off the image), the OTP prompt
 // the OTP it issued (otp.txt), and every message box is read (Mono's box copies its text with
-// Ctrl+C) and closed with OK.
+// Ctrl+C) and closed with OK, or answered Yes.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -41,10 +41,10 @@ namespace Tests.Traces
                         Thread.Sleep(1000);
                         continue;
                     }
-                    if (!Gui.Appears("^OK$", 1)) continue;
+                    if (!Gui.Appears("^(OK|Yes)$", 1)) continue;
                     Thread.Sleep(300);   // the captcha form's own OK may show before its title
                     if (Gui.Appears("^Enter (Captcha|OTP)$", 1)) continue;
-                    var ok = Gui.WaitWindow("^OK$", 1000);
+                    var ok = Gui.WaitWindow("^(OK|Yes)$", 1000);
                     Xdo("key --window " + ok + " ctrl+c");
                     Thread.Sleep(200);
                     string text = null;

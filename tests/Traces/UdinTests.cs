@@ -1,0 +1,26 @@
+// CreateUdin on the UDIN site stand-in: login with the captcha the user types, then the Generate
+// UDIN form filled from the data file and left for the user to check.
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Tests.OldPortal;
+using Tests.Portal;
+using Xunit;
+
+namespace Tests.Traces
+{
+    public class UdinTests : BrowserJob
+    {
+        [Fact]
+        public async Task CreateUdin_FillsTheGenerateUdinFormForTheUserToCheck()
+        {
+            var r = await Start(150000, "CreateUdin", "512345", PortalJob.Password,
+                Param("004321N", "Form 3CD", "2024-25", "30/09/2024", "Gross Turnover^1250000", "Net Profit^"));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.Equal("Kindly check the data before proceeding", Messages.Last());
+            await Task.Delay(1500);   // the page's draft is posted within half a second of a change
+            Assert.Equal("UDIN draft member=512345 issuedIn=Firm FirmRegistrationNumber=004321N DocumentCategory=Certificate DocumentTypesSub=Form 3CD " +
+                "accountingYear=2024-25 DocumentDate=30-09-2024", OldPortalUser.Log().Last(l => l.StartsWith("UDIN draft member=512345")));
+        }
+    }
+}
