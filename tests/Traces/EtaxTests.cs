@@ -1,0 +1,24 @@
+// EtaxPanPayment: the challan draft saved through the e-Pay Tax API, then the user's browser
+// signed in (over the program's own open session) and sent to the e-Pay Tax dashboard.
+using System.Threading.Tasks;
+using Tests.OldPortal;
+using Tests.Portal;
+using Xunit;
+
+namespace Tests.Traces
+{
+    public class EtaxTests : BrowserJob
+    {
+        [Fact]
+        public async Task EtaxPanPayment_SavesTheDraftAndOpensTheEPayTaxDashboard()
+        {
+            var r = await Start(150000, "EtaxPanPayment", "AAAPE7001A", PortalJob.Password,
+                Param("AAAPE7001A", "2025-26", "Self-Assessment Tax (300)", "1", "10000", "0", "400", "150", "0", "0", "10550"));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.Contains("Challan is saved as draft. Kindly edit and continue with payment.", Messages);
+            Assert.Equal("PAYMENT draft user=AAAPE7001A tileId=1 minorHead=300 majorHead=0021 ay=2025-26 basicTax=10000 surCharge=0 eduCess=400 interest=150 penalty=0 others=0 totalAmt=10550",
+                OldPortalUser.WaitLogLine("PAYMENT draft user=AAAPE7001A", 1000));
+            Assert.NotNull(OldPortalUser.WaitLogLine("FOSERVICES dashboard/e-pay-tax/e-pay-tax-dashboard user=AAAPE7001A", 5000));
+        }
+    }
+}
