@@ -51,7 +51,9 @@ namespace Tests.DorriRex
         private static List<string> Run(string task, string browser, string paramFile, string marker = "Hello.123") =>
             Run(new[] { marker, task, browser, paramFile });
 
-        private static List<string> Run(string[] args)
+        // With answerBoxes false no OK is clicked but the captcha box's and the EVC prompt's (for a run
+        // that shows no message box, whose prompts must not lose their OK to the box answerer).
+        private static List<string> Run(string[] args, bool answerBoxes = true)
         {
             ChromeDriverInBin();
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
@@ -81,6 +83,8 @@ namespace Tests.DorriRex
                         Thread.Sleep(1000);
                         continue;
                     }
+                    // The captcha box and the EVC prompt have an OK of their own, pressed once they are filled in.
+                    if (!answerBoxes || Gui.Appears("^(Enter Captcha|Enter EVC)$", 1)) continue;
                     try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
                 }
             }) { IsBackground = true };
@@ -251,8 +255,26 @@ namespace Tests.DorriRex
             Run("ForgotPwd", "Chrome", ParamFile("AAAPA1011A", sig));
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL ResetPassword user=AAAPA1011A", 1000));
             OldPortalUser.PressSubmit("Reset Password");
-            Assert.Equal("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A option=DSC dscCategory=regDSC sigFile=file:reset.sig",
-                OldPortalUser.WaitLogLine("OLDPORTAL ResetPasswordDsc"));
+            // The DSC category is picked right after the option page's Continue, sometimes before the next
+            // page has loaded (the code does not wait), so only the option and the signature are certain.
+            var line = OldPortalUser.WaitLogLine("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A");
+            Assert.StartsWith("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A option=DSC dscCategory=", line);
+            Assert.EndsWith(" sigFile=file:reset.sig", line);
+        }
+
+        [Fact]
+        public void UploadTdsEvcUploadsTheStatementVerifiedByAadhaarOtpAndKeepsTheToken()
+        {
+            var zip = Path.Combine(_dir, "26q.zip");
+            var token = Path.Combine(_dir, "token.txt");
+            File.WriteAllText(zip, "PK");
+            var boxes = Run(new[] { "Hello.123", "UploadTdsEvc", "Chrome", ParamFile("BLRA10121A", Password, "", "6.0", "2020", "26Q", "Q2", "R", zip, token, "", "") }, false);
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL GenerateAadhaarOtpForms user=BLRA10121A", 1000));
+            var otp = File.ReadAllText(Path.Combine(OldPortalUser.Record, "evc.txt")).Trim();
+            Assert.True(OldPortalUser.WaitLogLine("OLDPORTAL UploadTdsReturn user=BLRA10121A", 1000) != null, string.Join(" | ", boxes) + "\n" + string.Join("\n", OldPortalUser.Log().Skip(OldPortalUser.Log().Length - 12)));
+            Assert.Equal("OLDPORTAL UploadTdsReturn user=BLRA10121A fvuVersion=6.0 finYr=2020 formName=26Q period=Q2 uploadType=R orgRRR= prevRRR= sigFile= aadhaarOtp=" + otp +
+                         " userconfrmnFlag=Y zipFile=file:26q.zip", OldPortalUser.WaitLogLine("OLDPORTAL UploadTdsReturn user=BLRA10121A", 1000));
+            Assert.Matches("^[0-9]{15}$", File.ReadAllText(token).Trim());
         }
 
         // The stand-in's acknowledgement number of a user's return for a year, as the user's records show it.

@@ -33,6 +33,15 @@ namespace Portal.Hosts
                 g.MapGet("/OnlineAndUploadItrLink.html", (HttpContext ctx) => Authed(ctx, ItrUploadChoices));
                 g.MapGet("/UploadReturnWithOptedEVerificationLink.html", (HttpContext ctx) => Authed(ctx, ItrUploadFiles));
                 g.MapPost("/UploadReturnWithOptedEVerification.html", (Func<HttpContext, Task<IResult>>)ItrUploaded);
+                var services = app.MapGroup("/e-Filing/Services").RequireHost(Hosts);
+                services.MapPost("/GenerateAadhaarOtpForms.html", (HttpContext ctx) =>
+                {
+                    if (SessionUser(ctx) == null) return Results.Unauthorized();
+                    Record.Issue("evc");
+                    Record.Log("OLDPORTAL GenerateAadhaarOtpForms user=" + SessionUser(ctx));
+                    return Results.Ok();
+                });
+                services.MapPost("/UploadTdsReturnEverify.html", (Func<HttpContext, Task<IResult>>)UploadTdsReturnEverify);
                 var forms = app.MapGroup("/e-Filing/OnlineForms").RequireHost(Hosts);
                 forms.MapGet("/CommonFormsHomeLinkCA.html", (HttpContext ctx) => Authed(ctx, CaFormUpload));
                 forms.MapPost("/UploadOfflineFormsAsyncCA.html", (Func<HttpContext, Task<IResult>>)(ctx => Received(ctx, "UploadFormsCA", "Form uploaded successfully")));
@@ -230,6 +239,31 @@ namespace Portal.Hosts
                 var f = await ctx.Request.ReadFormAsync();
                 return Page("Upload Return", Top(user, ctx.Request.Cookies["JSESSIONID"]) +
                     "<div id='successMessage'>Return uploaded. Acknowledgement No. " + AckNo(user, f["finYear"]) + "</div>");
+            }
+
+            // The TDS upload's e-verification by Aadhaar OTP, offered beside the signature on the upload
+            // page; its Submit sends the upload here, where the OTP is checked before the upload is taken.
+            public const string TdsEverify =
+                "<input type='button' id='displayEverifyDtls' value='e-Verify' onclick=\"document.getElementById('everify').style.display='block'\">" +
+                "<div id='everify' style='display:none'><input type='button' id='generate_aadhaar_otp_forms' value='Aadhaar OTP' " +
+                "onclick=\"document.getElementById('aadhaarOtpDtls').style.display='block'\"><div id='aadhaarOtpDtls' style='display:none'>" +
+                "<input type='button' id='generate_nsubmit_aadhaar_otp_forms' value='Generate OTP' " +
+                "onclick=\"fetch('/e-Filing/Services/GenerateAadhaarOtpForms.html',{method:'POST'})\">" +
+                "OTP <input type='text' id='aadhaarOtp' name='aadhaarOtp'><input type='checkbox' id='userconfrmnFlag' name='userconfrmnFlag' value='Y'>" +
+                "<input type='submit' id='ajaxButton' value='Submit' formaction='/e-Filing/Services/UploadTdsReturnEverify.html'></div></div>";
+
+            static async Task<IResult> UploadTdsReturnEverify(HttpContext ctx)
+            {
+                var user = SessionUser(ctx);
+                if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
+                var f = await ctx.Request.ReadFormAsync();
+                if (f["aadhaarOtp"].ToString() != Record.Issued("evc") || f["userconfrmnFlag"].ToString() != "Y")
+                {
+                    Record.Log("OLDPORTAL UploadTdsReturn rejected otp user=" + user);
+                    return Page("Upload TDS Return", Top(user, ctx.Request.Cookies["JSESSIONID"]) +
+                        "<div id='actionMessages'><ul><li><span>Invalid Aadhaar OTP</span></li></ul></div>");
+                }
+                return await UploadTdsReturn(ctx);
             }
         }
     }

@@ -53,7 +53,7 @@ namespace Portal.Hosts
             return Page("Upload TDS Return", Header(user, sid) + Form("/e-Filing/Services/UploadTdsReturn.html",
                 string.Concat(f.Select(kv => "<input type='hidden' name='" + H(kv.Key) + "' value='" + H(kv.Value) + "'>")) +
                 "<input type='file' id='UploadTdsReturn_fileUploadBean_file' name='zipFile'>" +
-                "<input type='file' id='UploadTdsReturn_sigFileUploadBean_file' name='sigFile'>" + SubmitBar));
+                "<input type='file' id='UploadTdsReturn_sigFileUploadBean_file' name='sigFile'>" + AutomationPages.TdsEverify + SubmitBar));
         }
 
         static async Task<IResult> UploadTdsReturn(HttpContext ctx)
