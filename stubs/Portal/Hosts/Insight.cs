@@ -187,6 +187,7 @@ namespace Portal.Hosts
                         } } } },
                     },
                     date = DateTime.UtcNow.ToString("dd/MM/yyyy"),
+                    requestMessage = b.Str("downloadType") == "PDF" ? "Your TIS download request has been placed" : null,   // the PDF itself comes through ais.insight.gov.in (AisPortal.cs)
                 },
             };
         }
