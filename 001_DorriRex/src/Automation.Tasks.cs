@@ -192,13 +192,44 @@ namespace DorriRex
                     case "RegisterFirm":
                     case "RegisterHuf":
                         {
-                            // Lines: TAN, organisation name, then one line for each registration field
-                            // in the order RegistrationParams declares them.
+                            // Lines: TAN, organisation name, then the registration fields in the order
+                            // Registration types them (password ... signature file, captcha).
                             string tan = sr.ReadLine();
                             string orgName = sr.ReadLine();
-                            var regParams = new RegistrationParams();
-                            foreach (var prop in typeof(RegistrationParams).GetProperties())
-                                prop.SetValue(regParams, sr.ReadLine());
+                            var regParams = new RegistrationParams
+                            {
+                                password = sr.ReadLine(),
+                                primaryQuestionSec = sr.ReadLine(),
+                                secretAnswerPri = sr.ReadLine(),
+                                secretQuestionSec = sr.ReadLine(),
+                                secretAnswerSec = sr.ReadLine(),
+                                contactPAN = sr.ReadLine(),
+                                designation = sr.ReadLine(),
+                                surName = sr.ReadLine(),
+                                middleName = sr.ReadLine(),
+                                firstName = sr.ReadLine(),
+                                dateField1 = sr.ReadLine(),
+                                contactMobNo = sr.ReadLine(),
+                                altMobileNo = sr.ReadLine(),
+                                emailId = sr.ReadLine(),
+                                altEmailId = sr.ReadLine(),
+                                tdsPanAvailability = sr.ReadLine(),
+                                orgPan = sr.ReadLine(),
+                                panOrgName = sr.ReadLine(),
+                                panNotAvailReason = sr.ReadLine(),
+                                phoneNumberCode = sr.ReadLine(),
+                                phoneNumber = sr.ReadLine(),
+                                faxNumberCode = sr.ReadLine(),
+                                faxNumber = sr.ReadLine(),
+                                curDoorNo = sr.ReadLine(),
+                                curStreetName = sr.ReadLine(),
+                                curLocality = sr.ReadLine(),
+                                curCity = sr.ReadLine(),
+                                curPincode = sr.ReadLine(),
+                                curState = sr.ReadLine(),
+                                signFileUpload = sr.ReadLine(),
+                                captchaCode = sr.ReadLine()
+                            };
                             GotoRegistrationUrl();
                             SetInitialPage();
                             SelectInitialParams(tan, orgName);

@@ -277,6 +277,40 @@ namespace Tests.DorriRex
             Assert.Matches("^[0-9]{15}$", File.ReadAllText(token).Trim());
         }
 
+        [Fact]
+        public void RegisterDeductorFillsTheRegistrationForTheUserToFinish()
+        {
+            var sig = Path.Combine(_dir, "reg.sig");
+            File.WriteAllText(sig, "sig");
+            Run("RegisterDeductor", "Chrome", ParamFile("BLRA10131B", "ACME TRADERS", "Secret@123", "1", "Rex", "2", "Blue", "AAAPA1013A", "Manager", "RAO", "",
+                "ASHA", "01/01/1980", "9876543210", "", "asha@example.com", "", "YES", "AAAFA1013A", "ACME TRADERS", "", "080", "22223333", "", "",
+                "12", "MG Road", "Central", "Bengaluru", "560001", "Karnataka", sig, ""));
+            // The person at the screen types the captcha into its field above the Submit bar, and submits.
+            var win = Gui.WaitWindow("^Registration Form", 30000);
+            var geo = Xdo("getwindowgeometry --shell " + win);
+            int height = int.Parse(Regex.Match(geo, @"HEIGHT=(\d+)").Groups[1].Value), width = int.Parse(Regex.Match(geo, @"WIDTH=(\d+)").Groups[1].Value);
+            Gui.Click(win, width / 2, height - 160);
+            Gui.Type(OldPortalUser.Captcha());
+            OldPortalUser.PressSubmit("Registration Form");
+            var line = OldPortalUser.WaitLogLine("OLDPORTAL RegistrationTDS user= userId=BLRA10131B");
+            Assert.StartsWith("OLDPORTAL RegistrationTDS user= userId=BLRA10131B orgName=ACME TRADERS password=Secret@123 passwordConf=Secret@123 primaryQuestionSec=1 " +
+                              "secretAnswerPri=Rex secretQuestionSec=2 secretAnswerSec=Blue contactPAN=AAAPA1013A designation=Manager surName=RAO middleName= firstName=ASHA " +
+                              "dateField1=01/01/1980 contactMobNo=9876543210 altMobileNo= emailId=asha@example.com altEmailId= tds_panAvailability=YES orgPan=AAAFA1013A " +
+                              "panOrgName=ACME TRADERS panNotAvailReason= userProfile.userContactDetails.stdCode=080 phoneNumber=22223333 ", line);
+            Assert.EndsWith(" cur_door_no=12 cur_street_name=MG Road cur_locality=Central cur_city=Bengaluru cur_pincode=560001 cur_state=Karnataka captchaCode=" +
+                            OldPortalUser.Captcha() + " sigFile=file:reg.sig", line);
+        }
+
+        private static string Xdo(string args)
+        {
+            using (var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                var o = p.StandardOutput.ReadToEnd();
+                p.WaitForExit(5000);
+                return o;
+            }
+        }
+
         // The stand-in's acknowledgement number of a user's return for a year, as the user's records show it.
         private static string AckNo(string user, string ay) => Digits(user + ay, 15);
 

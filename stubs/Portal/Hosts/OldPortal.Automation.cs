@@ -42,6 +42,12 @@ namespace Portal.Hosts
                     return Results.Ok();
                 });
                 services.MapPost("/UploadTdsReturnEverify.html", (Func<HttpContext, Task<IResult>>)UploadTdsReturnEverify);
+                var reg = app.MapGroup("").RequireHost(Hosts);
+                reg.MapGet("/e-FilingGS/Registration/RegistrationHome.html", () => Page("Registration", "<a href='/e-Filing/Registration/RegistrationHome.html'>Register Yourself</a>"));
+                reg.MapGet("/e-Filing/Registration/RegistrationHome.html", () => RegistrationHome());
+                reg.MapGet("/e-Filing/Registration/RegistrationTDSValidation.html", (HttpContext ctx) => RegistrationTdsValidation(ctx));
+                reg.MapPost("/e-Filing/Registration/RegistrationTDS.html", (Func<HttpContext, Task<IResult>>)RegistrationTds);
+                reg.MapPost("/e-Filing/Registration/RegistrationTDSSubmit.html", (Func<HttpContext, Task<IResult>>)RegistrationTdsSubmit);
                 var forms = app.MapGroup("/e-Filing/OnlineForms").RequireHost(Hosts);
                 forms.MapGet("/CommonFormsHomeLinkCA.html", (HttpContext ctx) => Authed(ctx, CaFormUpload));
                 forms.MapPost("/UploadOfflineFormsAsyncCA.html", (Func<HttpContext, Task<IResult>>)(ctx => Received(ctx, "UploadFormsCA", "Form uploaded successfully")));
@@ -264,6 +270,60 @@ namespace Portal.Hosts
                         "<div id='actionMessages'><ul><li><span>Invalid Aadhaar OTP</span></li></ul></div>");
                 }
                 return await UploadTdsReturn(ctx);
+            }
+
+            // ---- registration of a tax deductor: user type, then TAN and name, then the user's details ----
+
+            static IResult RegistrationHome()
+            {
+                var types = new[] { ("IND", "Individual"), ("HUF", "Hindu Undivided Family"), ("OTH", "Other than Individual/HUF"), ("CA", "Chartered Accountant"), ("TDS", "Tax Deductor & Collector") };
+                return Page("Registration", "<form id='RegistrationControl' method='get' action='/e-Filing/Registration/RegistrationTDSValidation.html'><fieldset><table><tbody>" +
+                    string.Concat(types.Select(t => "<tr><td><div><input type='radio' name='userType' value='" + t.Item1 + "'></div><div>" + H(t.Item2) + "</div></td></tr>")) +
+                    "</tbody></table></fieldset><div><input type='submit' value='Continue'></div></form>");
+            }
+
+            static IResult RegistrationTdsValidation(HttpContext ctx)
+            {
+                if (ctx.Request.Query["userType"] != "TDS")
+                    return Page("Registration", "<div id='actionMessages'>Please select the user type</div>");
+                return Page("Registration", "<form id='RegistrationTDSValidation' method='post' action='/e-Filing/Registration/RegistrationTDS.html'>" +
+                    "TAN <input type='text' id='RegistrationTDSValidation_userProfile_userId' name='userId'>" +
+                    "Name <input type='text' id='RegistrationTDSValidation_userProfile_orgName' name='orgName'>" +
+                    "<input type='submit' id='RegistrationTDSValidation_0' value='Continue'></form>");
+            }
+
+            // The details form; the captcha field sits just above the Submit bar, where the user types it.
+            static async Task<IResult> RegistrationTds(HttpContext ctx)
+            {
+                var f = await ctx.Request.ReadFormAsync();
+                Record.Issue("captcha");
+                string Text(string id, string name = null) => "<input type='text' id='" + id + "' name='" + (name ?? id) + "'>";
+                return Page("Registration Form", "<form id='RegistrationTDS' method='post' enctype='multipart/form-data' action='/e-Filing/Registration/RegistrationTDSSubmit.html'>" +
+                    "<input type='hidden' name='userId' value='" + H(f["userId"]) + "'><input type='hidden' name='orgName' value='" + H(f["orgName"]) + "'>" +
+                    "<input type='password' id='password' name='password'><input type='password' id='passwordConf' name='passwordConf'>" +
+                    Text("primaryQuestionSec") + Text("RegistrationTDS_userProfile_userMiscDetails_secretAnswerPri", "secretAnswerPri") +
+                    Text("secretQuestionSec") + Text("RegistrationTDS_userProfile_userMiscDetails_secretAnswerSec", "secretAnswerSec") +
+                    string.Concat(new[] { "contactPAN", "designation", "surName", "middleName", "firstName", "dateField1", "contactMobNo", "altMobileNo", "emailId", "altEmailId" }.Select(i => Text(i))) +
+                    Select("tds_panAvailability", "YES", "NO") + Text("orgPan") + Text("panOrgName") + Text("panNotAvailReason") +
+                    "<input type='text' name='userProfile.userContactDetails.stdCode'>" + Text("phoneNumber") +
+                    "<input type='text' name='userProfile.userContactDetails.faxStdCode'>" + Text("faxNumber") +
+                    string.Concat(new[] { "cur_door_no", "cur_street_name", "cur_locality", "cur_city", "cur_pincode", "cur_state" }.Select(i => Text(i))) +
+                    "<input type='file' id='RegistrationTDS_sigFileUploadBean_file' name='sigFile'>" +
+                    "<img id='captchaImg' src='/e-Filing/CreateCaptcha.do?" + Guid.NewGuid().ToString("N") + "' width='180' height='60'>" +
+                    "<input type='text' id='RegistrationTDS_captchaCode' name='captchaCode' autocomplete='off' " +
+                    "style='position:fixed;left:0;bottom:130px;width:100%;height:60px;font-size:30px'>" +
+                    "<input type='submit' id='RegistrationTDS_0' value='Submit' style='position:fixed;left:0;bottom:0;width:100%;height:120px;font-size:40px'></form>");
+            }
+
+            static async Task<IResult> RegistrationTdsSubmit(HttpContext ctx)
+            {
+                var f = await ctx.Request.ReadFormAsync();
+                if (f["captchaCode"].ToString() != Record.Issued("captcha"))
+                {
+                    Record.Log("OLDPORTAL RegistrationTDS rejected captcha userId=" + f["userId"]);
+                    return Page("Registration", "<div id='actionMessages'>Invalid Code. Please enter the code as it appears in the image.</div>");
+                }
+                return await Received(ctx, "RegistrationTDS", "Registration successful. An activation link is sent to your e-mail.", false);
             }
         }
     }
