@@ -1,11 +1,12 @@
 // Part of the portal stand-in: the AIS portal's browser pages (ais.insight.gov.in) that DownloadTis
-// drives after the e-filing hand-off: /portal/access?param1..3 (param1 carries the user, as the
-// e-filing stand-in's aisIntegrationService gives it) opens the AIS home: the Activity History
-// link, the AIS tab, the financial-year menu, the TIS card whose download icon opens the download
-// dialog, and its Download button, which downloads the TIS PDF (protected with the password the
-// e-filing stand-in gives its notices) as XXX<PAN 4-9>X_<yyyy-yy>_TIS.pdf; logged as "AIS TIS
-// download user=... fy=...". Also www.google.com, which the job opens first only to read the
-// browser's user agent: an empty page.
+// and DownloadAis's open mode drive after the e-filing hand-off: /portal/access?param1..3 (param1
+// carries the user, as the e-filing stand-in's aisIntegrationService gives it) opens the AIS home:
+// the Activity History link, the AIS tab, the financial-year menu, the TIS and AIS cards whose
+// download icons open the download dialogs, and their Download buttons, which download the PDF
+// (protected with the password the e-filing stand-in gives its notices) as
+// XXX<PAN 4-9>X_<yyyy-yy>_<TIS|AIS>.pdf; logged as "AIS <TIS|AIS> download user=... fy=...".
+// Also www.google.com, which the jobs open first only to read the browser's user agent: an empty
+// page.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -38,15 +39,16 @@ namespace Portal.Hosts
                 ctx.Response.Cookies.Append("ais_session", sid, new CookieOptions { Path = "/", Secure = true, HttpOnly = true });
                 return Results.Content(Home(user), "text/html", Encoding.UTF8);
             });
-            g.MapGet("/download/tis", (HttpContext ctx) =>
+            g.MapGet("/download/{kind:regex(^(tis|ais)$)}", (HttpContext ctx, string kind) =>
             {
                 var sid = ctx.Request.Cookies["ais_session"];
                 if (sid == null || !UserBySession.TryGetValue(sid, out var pan)) return Results.Unauthorized();
                 var fy = ctx.Request.Query["fy"].ToString();   // yyyy-yy
-                Record.Log("AIS TIS download user=" + pan + " fy=" + fy);
-                var pdf = Pdf.Make("Taxpayer Information Summary (TIS)", new[] { "PAN: " + pan, "Financial Year: " + fy, "Salary: 900000", "Dividend: 12000" },
-                    Eportal.IntimationPassword(pan));
-                return Results.File(pdf, "application/pdf", "XXX" + pan.Substring(3, 6) + "X_" + fy + "_TIS.pdf");
+                var k = kind.ToUpperInvariant();
+                Record.Log("AIS " + k + " download user=" + pan + " fy=" + fy);
+                var pdf = Pdf.Make(k == "TIS" ? "Taxpayer Information Summary (TIS)" : "Annual Information Statement (AIS)",
+                    new[] { "PAN: " + pan, "Financial Year: " + fy, "Salary: 900000", "Dividend: 12000" }, Eportal.IntimationPassword(pan));
+                return Results.File(pdf, "application/pdf", "XXX" + pan.Substring(3, 6) + "X_" + fy + "_" + k + ".pdf");
             });
         }
 
@@ -57,7 +59,10 @@ namespace Portal.Hosts
                 "<div id='overlay'><div></div><div><div><mat-dialog-container id='dialog' style='display:none'><app-summary-download>" +
                 "<div>Download TIS</div><div><div><div><div>Taxpayer Information Summary</div><div>Format: PDF</div>" +
                 "<div><button type='button' onclick=\"location.href='/portal/download/tis?fy='+fy;document.getElementById('dialog').style.display='none'\">Download</button></div>" +
-                "</div></div></div></app-summary-download></mat-dialog-container></div></div></div>" +
+                "</div></div></div></app-summary-download></mat-dialog-container>" +
+                "<mat-dialog-container id='mat-dialog-0' style='display:none'><app-download><div>Download AIS</div><div><div><div><div>Annual Information Statement PDF</div>" +
+                "<div><button type='button' onclick=\"location.href='/portal/download/ais?fy='+fy;document.getElementById('mat-dialog-0').style.display='none'\">Download</button></div>" +
+                "</div></div></div></app-download></mat-dialog-container></div></div></div>" +
                 "<div id='header'><span>Home</span> <span>Activity History</span> <span>" + pan + "</span></div>" +
                 "<div id='content-page'><div>" +
                 "<app-ais-instructions><div><app-ais-dash-tabs><nav><a href='#'>Home</a><a href='#' onclick=\"document.querySelector('app-ais').style.display='block';return false\">AIS</a></nav>" +
@@ -68,7 +73,10 @@ namespace Portal.Hosts
                 "<div><div><app-ais-card><div><div>Taxpayer Information Summary (TIS)</div><div><div>TIS</div>" +
                 "<div><img alt='download' width='24' height='24' src='data:image/gif;base64,R0lGODlhAQABAIAAAAAAAP///ywAAAAAAQABAAACAUwAOw==' style='border:1px solid #000' " +
                 "onclick=\"document.getElementById('dialog').style.display='block'\"></div></div></div></app-ais-card></div>" +
-                "<div><app-ais-card><div><div>Annual Information Statement (AIS)</div></div></app-ais-card></div></div>" +
+                "<div><app-ais-card><div><div>Annual Information Statement (AIS)</div><div><div>AIS</div><div><div>" +
+                "<img alt='view' width='24' height='24' src='data:image/gif;base64,R0lGODlhAQABAIAAAAAAAP///ywAAAAAAQABAAACAUwAOw=='>" +
+                "<img alt='download' width='24' height='24' src='data:image/gif;base64,R0lGODlhAQABAIAAAAAAAP///ywAAAAAAQABAAACAUwAOw==' style='border:1px solid #000' " +
+                "onclick=\"document.getElementById('mat-dialog-0').style.display='block'\"></div></div></div></div></app-ais-card></div></div>" +
                 "</div></div></app-ais></div></div>" +
                 "<script>var fy='2024-25';function pick(y){fy=y;document.getElementById('fy').textContent=y;document.getElementById('fyMenu').style.display='none';}</script>" +
                 "</body></html>";

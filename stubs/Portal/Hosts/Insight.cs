@@ -90,6 +90,7 @@ namespace Portal.Hosts
         {
             var pan = b.Str("pan") ?? "";
             var fy = b.Str("filterOptions", "financialYear");
+            if (pan.Length == 10 && pan.Substring(5, 4) == "5000") return new { code = "500", message = "Activity history is not available" };   // the job then opens the AIS portal (AisPortal.cs)
             var entries = new List<object>
             {
                 new { formType = "TIS_DETAILS", statusInformation = "Viewed", financialYear = fy, fileName = (string)null, createDate = "01/04/2024", time = "10:00:00", activityType = "VIEW", pan },
