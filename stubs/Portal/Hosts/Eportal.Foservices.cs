@@ -5,11 +5,16 @@
 //    "Login Here" button (the force login); once signed in, the dashboard;
 //  - #/dashboard...: asks /iec/foservices/api/session who is signed in (AuthToken cookie; logged
 //    as "FOSERVICES <view> user=..."), else back to the login; the pages behind the dashboard
-//    first show the security-reason popup (its second footer button closes it);
+//    first show the security-reason popup (its second footer button closes it); File Income Tax
+//    Form lists the forms saved as draft (/iec/foservices/api/forms), and Resume, Let's Get
+//    Started, Continue and [Annexure I] open the form's Annexure I figures; like a form that keeps
+//    a draft, the page posts them to /iec/foservices/api/form-draft when they change (logged as
+//    "FOSERVICES form draft user=... <field>=<value> ...");
 //  - #/pre-login/bl-link-aadhaar: PAN, Aadhaar, name, mobile, "only year of birth" checkbox and
 //    Validate (posted to /iec/foservices/api/link-aadhaar, logged as "FOSERVICES link-aadhaar ...",
 //    answered with the OTP it issues).
 using System;
+using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -36,6 +41,25 @@ namespace Portal.Hosts
                     return Json.Reply(new { user });
                 });
                 g.MapPost("/api/link-aadhaar", (Func<HttpContext, Task<IResult>>)LinkAadhaar);
+                g.MapGet("/api/forms", (HttpContext ctx) =>
+                {
+                    var user = SignedIn(ctx);
+                    if (user == null) return Results.Unauthorized();
+                    lock (Gate)
+                        return Json.Reply(FormData.Where(f => f.Key.StartsWith(user + "|")).Select(f => new
+                        {
+                            formName = f.Key.Split('|')[1], refYear = f.Key.Split('|')[2],
+                            totIncmTaxAmtAnnx1New = f.Value.Str("totIncmTaxAmtAnnx1New"), incmExSalTaxAmtAnnx1New = f.Value.Str("incmExSalTaxAmtAnnx1New"),
+                        }).ToList());
+                });
+                g.MapPost("/api/form-draft", (Func<HttpContext, Task<IResult>>)(async ctx =>
+                {
+                    var user = SignedIn(ctx);
+                    if (user == null) return Results.Unauthorized();
+                    var f = await ctx.Request.ReadFormAsync();
+                    Record.Log("FOSERVICES form draft user=" + user + " " + string.Join(" ", f.Keys.Select(k => k + "=" + f[k])));
+                    return Results.Ok();
+                }));
             }
 
             static async Task<IResult> LinkAadhaar(HttpContext ctx)
@@ -110,7 +134,37 @@ function dashboard(view) {
           ""<div><button>Cancel</button><button onclick=\""this.closest('#securityReasonPopup').remove()\"">Continue</button></div></div></div></div>"" +
           ""<div id='view'>"" + esc(view) + ""</div>"";
       app.innerHTML = html;
+      if (view == 'dashboard/fileIncomeTaxForm') formsView();
     });
+}
+function formsView(html) {
+  fetch('/iec/foservices/api/forms', { credentials: 'same-origin' }).then(function (r) { return r.json(); }).then(function (forms) {
+    var list = document.createElement('div');
+    list.id = 'savedForms';
+    list.innerHTML = '<h3>Saved drafts</h3>' + forms.map(function (f, i) {
+      return ""<div>Form "" + esc(f.formName) + "" A.Y. "" + esc(f.refYear) + "" <button onclick='resume("" + i + "")'><span>Resume</span></button></div>"";
+    }).join('');
+    window.savedForms = forms;
+    document.getElementById('app').appendChild(list);
+  });
+}
+function resume(i) {
+  var f = window.savedForms[i];
+  document.getElementById('view').innerHTML = ""<p>Form "" + esc(f.formName) + ""</p><button id='start'>Let's Get Started</button>"";
+  document.getElementById('start').onclick = function () {
+    document.getElementById('view').innerHTML = ""<p>Please keep the details ready.</p><button id='cont'>Continue</button>"";
+    document.getElementById('cont').onclick = function () {
+      document.getElementById('view').innerHTML = ""<form id='formData'><input type='hidden' name='formName' value='"" + esc(f.formName) + ""'>"" +
+        ""<input type='hidden' name='refYear' value='"" + esc(f.refYear) + ""'><p onclick=\""document.getElementById('annx1').style.display='block'\"">[Annexure I]</p>"" +
+        ""<div id='annx1' style='display:none'>Tax on total income <input type='text' id='totIncmTaxAmtAnnx1New' name='totIncmTaxAmtAnnx1New' value='"" + esc(f.totIncmTaxAmtAnnx1New) + ""'><br>"" +
+        ""Tax on income excluding arrears <input type='text' id='incmExSalTaxAmtAnnx1New' name='incmExSalTaxAmtAnnx1New' value='"" + esc(f.incmExSalTaxAmtAnnx1New) + ""'></div></form>"";
+      var sent = '';
+      setInterval(function () {
+        var d = new URLSearchParams(new FormData(document.getElementById('formData')));
+        if (d.toString() != sent) { sent = d.toString(); fetch('/iec/foservices/api/form-draft', { method: 'POST', body: d, credentials: 'same-origin' }); }
+      }, 500);
+    };
+  };
 }
 function linkAadhaarView() {
   app.innerHTML = ""<h2>Link Aadhaar</h2>PAN <input type='text' id='mat-input-0'><br>Aadhaar Number <input type='text' id='mat-input-1'><br>"" +
