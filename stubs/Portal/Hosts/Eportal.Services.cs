@@ -22,6 +22,7 @@ namespace Portal.Hosts
                 new { assment_year_cd = 2025, assment_year_desc = "2025-26", itr_mode = "ON" },
                 new { assment_year_cd = 2024, assment_year_desc = "2024-25", itr_mode = "ON" },
             } },
+            "tan_natr_pymnt" => new { data = new[] { new { sec_cd = "192", sec_desc = "Salary", natr_pymnt_desc = "Payment of salary" }, new { sec_cd = "194C", sec_desc = "Payment to contractors", natr_pymnt_desc = "Contract work" }, new { sec_cd = "194J", sec_desc = "Fees for professional services", natr_pymnt_desc = "Professional fees" } } },   // sections of e-Pay Tax (Eportal.Payment.cs)
             _ => new { data = new object[0] },
         };
 
