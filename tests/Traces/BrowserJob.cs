@@ -46,10 +46,12 @@ namespace Tests.Traces
         protected readonly List<string> Messages = new List<string>();   // texts of the boxes answered, in order
 
         // Starts the job and answers its dialogs until it ends.
-        protected Task<RunResult> Start(int timeoutMs, params string[] args)
+        protected Task<RunResult> Start(int timeoutMs, params string[] args) => Start(timeoutMs, null, args);
+
+        protected Task<RunResult> Start(int timeoutMs, Func<bool> step, params string[] args)
         {
             var run = OldPortalUser.Start("DorriRex.exe", null, timeoutMs, new[] { "Hello.123" }.Concat(args).ToArray());
-            Dialogs.Answer(() => run.IsCompleted, Messages);
+            Dialogs.Answer(() => run.IsCompleted, Messages, step);
             return run;
         }
 

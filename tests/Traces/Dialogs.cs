@@ -14,13 +14,15 @@ namespace Tests.Traces
 {
     public static class Dialogs
     {
-        public static Thread Answer(Func<bool> done, List<string> messages)
+        // step (when given) does what else the user does; while it returns true, nothing else is answered.
+        public static Thread Answer(Func<bool> done, List<string> messages, Func<bool> step = null)
         {
             var t = new Thread(() =>
             {
                 while (!done())
                 {
                     Thread.Sleep(300);
+                    if (step != null && step()) continue;
                     if (Gui.Appears("^Enter Captcha$", 1))
                     {
                         Thread.Sleep(500);

@@ -1,6 +1,8 @@
 // TdsAutomation's jobs on the TRACES stand-in, signed in as a deductor (user id, password, TAN and
 // the captcha the user types).
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using Tests.OldPortal;
 using Tests.Portal;
@@ -49,6 +51,42 @@ namespace Tests.Traces
             Assert.True(File.Exists(text), r.Output + AllMessages + string.Join(",", Directory.GetFileSystemEntries(Dir, "*", SearchOption.AllDirectories)));
             Assert.StartsWith("Consolidated TDS File^BLRD06003A^202425", File.ReadAllText(text));
             Assert.False(File.Exists(Path.Combine(folder, "Conso_" + reqNo + ".zip")));
+        }
+    
+        [Fact]
+        public async Task RequestTds_ThenDownloadTds_Form16PdfsAreSignedWithTheSoftToken()
+        {
+            var reqFile = Path.Combine(Dir, "req16.txt");
+            var r = await Start(120000, "RequestTds", Param("Form16", "DEDUCTOR04", PortalJob.Password, reqFile, "ACME LTD", "BLRD06004A", "DSC", "202425", "Q4", "24Q"));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            var reqNo = File.ReadAllText(reqFile);
+            Assert.Equal("TRACES Form16 request " + reqNo + " tan=BLRD06004A finYr=202425 qrtr=Q4 frmType=24Q kyc=DSC", OldPortalUser.WaitLogLine("TRACES Form16 request " + reqNo, 1000));
+
+            // the signature the user picks: a soft token (.pfx) made here
+            var pfx = Path.Combine(Dir, "sign.pfx");
+            Process.Start("sh", "-c \"openssl req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=ACME -keyout '" + Dir + "/k.pem' -out '" + Dir + "/c.pem' 2>/dev/null && " +
+                "openssl pkcs12 -export -inkey '" + Dir + "/k.pem' -in '" + Dir + "/c.pem' -passout pass:Sign@1 -out '" + pfx + "'\"").WaitForExit();
+            var picked = false;
+            bool PickSoftToken()
+            {
+                if (picked || !Gui.Appears("^Select Signature$", 1)) return false;
+                var w = Gui.WaitWindow("^Select Signature$", 1000);
+                Thread.Sleep(500);
+                Gui.Click(w, 150, 45); Gui.Type(pfx);
+                Gui.Click(w, 150, 71); Gui.Type("Sign@1");
+                Gui.Click(w, 340, 162);
+                picked = true;
+                return true;
+            }
+            var folder = Path.Combine(Dir, "form16");
+            r = await Start(120000, PickSoftToken, "DownloadTds", Param("Form16", "DEDUCTOR04", PortalJob.Password, "BLRD06004A", "202425", "Q4", "24Q", reqNo, folder), "ChromeI");
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            var pdf = Path.Combine(folder, "Form16_" + reqNo, "AAAPV6002A_202425.pdf");
+            Assert.True(File.Exists(pdf), r.Output + AllMessages + string.Join(",", Directory.GetFileSystemEntries(Dir, "*", SearchOption.AllDirectories)));
+            var psi = new ProcessStartInfo("pdfsig", "\"" + pdf + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+                Assert.Contains("Signer Certificate Common Name: ACME", p.StandardOutput.ReadToEnd());
+            Assert.Contains("PAN of the Employee: AAAPV6002A", PortalJob.PdfText(pdf));
         }
     }
 }

@@ -1,14 +1,15 @@
 // Part of the portal stand-in: the TRACES pages a deductor goes through (www.tdscpc.gov.in/app/ded):
 // the login as deductor (the login page's default user type; user id, password, TAN and the
 // captcha), the deductor's home, PAN verification (form type, PAN, Go: name and status of the
-// PAN), the declaration for non-filing of statements, the Conso file request (year, quarter,
-// form type) with its KYC (with DSC, or without: token number, one challan, PANs and amounts),
-// the request confirmation and the requested-downloads list; the file itself comes through the
-// download servlet of Traces.cs (a zip holding the statement as text; the real one is protected by
-// a password, this one is not). A request is ready at once. A PAN whose digits are 0000 is not in
-// the PAN database (name "Not Available", status "Invalid"); any other well-formed PAN belongs to
-// "HOLDER <first five letters>" and is "Active". Plain HTML holding just the elements
-// TdsAutomation finds, clicks, types into and reads.
+// PAN), the declaration for non-filing of statements, the Conso file request (year, quarter, form
+// type) and the Form 16 request (bulk, by year), each with its KYC (with DSC, or without: token
+// number, one challan, PANs and amounts), the request confirmation and the requested-downloads
+// list. The file itself comes through the download servlet of Traces.cs: a zip holding the Conso
+// statement as text, or a Form 16 PDF per deductee (the real one is protected by a password, this
+// one is not). A request is ready at once. A PAN whose digits are 0000 is not in the PAN database
+// (name "Not Available", status "Invalid"); any other well-formed PAN belongs to "HOLDER <first
+// five letters>" and is "Active". Plain HTML holding just the elements TdsAutomation finds,
+// clicks, types into and reads.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,13 +43,23 @@ namespace Portal.Hosts
 
         static string SessionTan(HttpContext ctx) => SessionPan(ctx);
 
-        // The consolidated file of a deductor's request: a zip holding the statement as text.
-        static IResult ConsoFile(Request26As r)
+        // The file of a deductor's request: a zip holding the Conso statement as text, or the
+        // Form 16 of each deductee as a PDF.
+        static IResult DeductorFile(Request26As r)
         {
             var ms = new MemoryStream();
             using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
-            using (var w = new StreamWriter(zip.CreateEntry(r.Pan + "_" + r.ReqNo + ".txt").Open(), new UTF8Encoding(false)))
-                w.Write("Consolidated TDS File^" + r.Pan + "^" + r.Year + "\r\n" + "1^AAAPV6001A^HOLDER AAAPV^194C^100000.00^1000.00\r\n");
+                if (r.View == "Form16")
+                    foreach (var pan in new[] { "AAAPV6001A", "AAAPV6002A" })
+                        using (var s = zip.CreateEntry(pan + "_" + r.Year + ".pdf").Open())
+                        {
+                            var pdf = Pdf.Make("Form No. 16 Part A", new[] { "Certificate under section 203", "TAN of the Deductor: " + r.Pan, "PAN of the Employee: " + pan,
+                                "Financial Year: " + r.Year, "Request Number: " + r.ReqNo });
+                            s.Write(pdf, 0, pdf.Length);
+                        }
+                else
+                    using (var w = new StreamWriter(zip.CreateEntry(r.Pan + "_" + r.ReqNo + ".txt").Open(), new UTF8Encoding(false)))
+                        w.Write("Consolidated TDS File^" + r.Pan + "^" + r.Year + "\r\n" + "1^AAAPV6001A^HOLDER AAAPV^194C^100000.00^1000.00\r\n");
             return Results.Bytes(ms.ToArray(), "application/zip", r.Pan + "_" + r.ReqNo + ".zip");
         }
 
@@ -74,6 +85,20 @@ namespace Portal.Hosts
                     if (!Regex.IsMatch(f["finYr"].ToString(), "^20[0-9]{4}$") || !Regex.IsMatch(f["qrtr"].ToString(), "^Q[1-4]$") || f["frmType"].ToString() == "")
                         return Page("Request for Conso File", Menu() + Err("Please enter Financial Year, Quarter and Form Type"));
                     return KycPage("Conso", f["finYr"], f["qrtr"], f["frmType"], "");
+                }));
+                g.MapGet("/download16.xhtml", (HttpContext ctx) => Deductor(ctx, tan => Page("Download Form 16", Menu() + Err() +
+                    "<form method='post' action='/app/ded/download16.xhtml'><fieldset><legend>Bulk PAN download</legend>Financial Year <input type='text' id='bulkfinYr' name='finYr'> " +
+                    "<button type='button' id='bulkGo' onclick=\"document.getElementById('confirm16').style.display='block'\">Go</button>" +
+                    "<div id='confirm16' style='display:none'>Form 16 of all deductees will be requested. " +
+                    "<button type='submit' id='j_id1972728517_7cc7de5f'>Submit Request</button></div></fieldset></form>")));
+                g.MapPost("/download16.xhtml", (Func<HttpContext, Task<IResult>>)(async ctx =>
+                {
+                    var tan = SessionTan(ctx);
+                    if (tan == null) return Results.Redirect("/app/login.xhtml");
+                    var f = await ctx.Request.ReadFormAsync();
+                    if (!Regex.IsMatch(f["finYr"].ToString(), "^20[0-9]{4}$"))
+                        return Page("Download Form 16", Menu() + Err("Please enter a valid Financial Year"));
+                    return KycPage("Form16", f["finYr"], "Q4", "24Q", "");
                 }));
                 g.MapPost("/kyc.xhtml", (Func<HttpContext, Task<IResult>>)Kyc);
                 g.MapGet("/dwnldreqconfirm.xhtml", (HttpContext ctx) => Deductor(ctx, tan => Confirmation(ctx.Request.Query["dwnldReqId"])));

@@ -168,7 +168,7 @@ namespace Portal.Hosts
             Request26As r;
             lock (Gate) Requests.TryGetValue(reqNo ?? "", out r);
             if (r == null) return Results.NotFound();
-            if (r.View == "Conso") return ConsoFile(r);   // Traces.Deductor.cs
+            if (r.View is "Conso" or "Form16") return DeductorFile(r);   // Traces.Deductor.cs
             var text = string.Join("\r\n", new[]
             {
                 "Annual Tax Statement under Section 203AA of the Income Tax Act, 1961",
