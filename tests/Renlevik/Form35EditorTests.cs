@@ -266,6 +266,28 @@ namespace Tests.Renlevik
         }
 
         [Fact]
+        public void ATaxPaymentRowTypedIntoTheGridIsSaved()
+        {
+            Open(0);
+            FillRequired("Addition of 5 lakh is wrong");
+            Tab(3);
+            Choose(320, 160, -1);                // tax paid without return: Yes
+            At(100, 229);                        // S.No. of the grid's new row
+            foreach (var value in new[] { "1", null, "0512340", "15052020", "00001", "1000" })
+            {
+                if (value != null)
+                    Gui.Type(value);
+                if (value != "1000")
+                    Gui.Key("Tab");              // on to the next cell; the select box is passed over
+                Thread.Sleep(300);
+            }
+            Save();
+
+            Assert.Equal("1|0512340|15/05/2020|00001|1000",
+                One("SELECT OrderId, BsrCode, DateOfPayment, SerialNo, Amount FROM TaxPayments"));
+        }
+
+        [Fact]
         public void GridRowsAreKeptOnlyWhileTheirAnswerAsksForThem()
         {
             Open(0);
