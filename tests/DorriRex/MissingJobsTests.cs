@@ -67,10 +67,19 @@ namespace Tests.DorriRex
                 }
             }) { IsBackground = true };
             clicker.Start();
-            RunResult r;
+            string output;
+            bool ended;
             try
             {
-                r = ProgramRunner.Run("DorriRex.exe", null, timeoutMs, new[] { "Hello.123" }.Concat(args).ToArray());
+                // Started and awaited here with bounded waits only: a browser the job started can
+                // hold the program's output open after it has ended.
+                using (var p = Gui.Start("DorriRex.exe", new[] { "Hello.123" }.Concat(args).ToArray()))
+                {
+                    ended = p.WaitForExit(timeoutMs);
+                    if (!ended) { try { p.Kill(); } catch { } }
+                    p.WaitForExit(5000);
+                    output = p.Output;
+                }
             }
             finally
             {
@@ -78,8 +87,8 @@ namespace Tests.DorriRex
                 clicker.Join();
                 Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", oldOptions);
             }
-            Assert.False(r.TimedOut, r.Output);
-            return Regex.Matches(r.Output,
+            Assert.True(ended, output);
+            return Regex.Matches(output,
                     @"ENTER: System\.Windows\.Forms\.MessageBox:Show \([^)]*\)\(\[STRING:0x[0-9a-f]+:(.*?)\](?:, |\)\r?\n)",
                     RegexOptions.Singleline)
                 .Cast<Match>().Select(m => m.Groups[1].Value.Replace("\r", "")).ToList();

@@ -41,11 +41,24 @@ namespace DorriRex.IncomeTaxNewSite
             SetStatus("Loading Form26AS Page...Submitting Req");
             ClickById("btnSubmit");
 
-            var btnLst = AutomationHelpers._browser.FindElementsByTagName("button").Where(c => c.Text.Trim().Equals("Proceed")).ToList();
-            if (btnLst.Count > 0)
-                btnLst[0].Click();
-
-            wait.Until(d => d.FindElements(By.Id("ui-id-4")).Count > 0);
+            // Until the dialog with the request number shows, a "Proceed" button is pressed when
+            // one is there. The page is being replaced meanwhile, so an element that is gone by the
+            // time it is read only means another look.
+            wait.Until(d =>
+            {
+                try
+                {
+                    if (d.FindElements(By.Id("ui-id-4")).Count > 0)
+                        return true;
+                    var btnLst = d.FindElements(By.TagName("button")).Where(c => c.Text.Trim().Equals("Proceed")).ToList();
+                    if (btnLst.Count > 0)
+                        btnLst[0].Click();
+                }
+                catch (WebDriverException)
+                {
+                }
+                return false;
+            });
 
             SetStatus("Form26AS Page...Fetching Req Info");
             string msgResp = ReadById("ui-id-4");
