@@ -610,8 +610,8 @@ namespace DorriRex.IncomeTaxNewSite
                     while (true)
                     {
                         SetStatus("Saving Return...Verify using DSC...Step4");
-                        // The signing body reads shared fields that this method never sets:
-                        // _tokenName, _cert, _ipAddress, _mobNo, _emailId and _rolecode. dscId is
+                        // The signing body reads shared fields set elsewhere: _tokenName and _cert
+                        // by GetTokenHash, _ipAddress, _mobNo, _emailId and _rolecode by Auth. dscId is
                         // written without quotes here, so the body is valid JSON only when ackNum
                         // is numeric.
                         getDetailsJson = @"{""header"":{""formName"":""FO-052-RDSCT""},""responseData"":"""+ hashKey+@""",""tokenName"":""" + _tokenName + @""",""certificateId"":""" + _cert.certificateId + @""",""userInfo"":""" + pan + @""",""foreignEmailId"":"""",""IpAddress"":""" + _ipAddress + @""",""commonName"":""" + _cert.commonName + @""",""certClass"":""" + _cert.certClass + @""",""mobNo"":""" + _mobNo + @""",""emailId"":""" + _emailId + @""",""dscId"":" + ackNum + @",""requestType"":""verify"",""rolecode"":""" + _rolecode + @""",""loggedInPan"":""" + userName + @""",""loggedInUserInfo"":"""",""serviceName"":""pkcsSignService""}";
