@@ -15,7 +15,7 @@ namespace Tests.OldPortal
     public sealed class DscCertificate : IDisposable
     {
         public const string Pan = "AAAPD5001K";
-        public readonly string Serial;
+        public readonly string Serial, Holder = "Dsc Holder " + Guid.NewGuid().ToString("N").Substring(0, 6);
         readonly string _dir, _thumbprint;
         readonly string[] _keyFiles;
         static string KeyPairs => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
@@ -23,7 +23,7 @@ namespace Tests.OldPortal
         public DscCertificate()
         {
             _dir = OldPortalUser.TempDir();
-            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=Dsc Holder/serialNumber=" + Pan + "\" -keyout k.pem -out c.pem");
+            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=" + Holder + "/serialNumber=" + Pan + "\" -keyout k.pem -out c.pem");
             Run("openssl", "x509 -in c.pem -outform der -out c.cer");
             Run("openssl", "pkcs12 -export -in c.pem -inkey k.pem -out c.pfx -passout pass:x -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
             var before = Directory.Exists(KeyPairs) ? Directory.GetFiles(KeyPairs) : new string[0];
@@ -83,13 +83,13 @@ namespace Tests.OldPortal
             throw new TimeoutException("no signing window");
         }
 
-        // Searches the subject, clicks the first row of the certificate grid, then "Select Signature".
-        public static void PickAndSign()
+        // Searches the holder's name, clicks the first row of the certificate grid, then "Select Signature".
+        public static void PickAndSign(DscCertificate dsc)
         {
             var form = Wait();
             Thread.Sleep(1000);
             Gui.Click(form, 200, 60);
-            Gui.Type("Dsc Holder");
+            Gui.Type(dsc.Holder);
             Thread.Sleep(500);
             Gui.Click(form, 150, 112);
             Thread.Sleep(500);

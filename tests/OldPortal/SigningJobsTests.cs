@@ -35,7 +35,7 @@ namespace Tests.OldPortal
             var p = SigningWindow.Start(args);
             try
             {
-                SigningWindow.PickAndSign();
+                SigningWindow.PickAndSign(_dsc);
                 Gui.ClickButton("OK");           // "Signature Created"
                 Assert.True(p.Ended(30000), p.Output);
                 Assert.True(_dsc.Signed(outFile, Encoding.UTF8.GetBytes(DscCertificate.Pan)), "no valid signature in " + outFile);
@@ -56,7 +56,7 @@ namespace Tests.OldPortal
             var p = SigningWindow.Start("UploadItr", "USERITR02", "AAAPZ9999Z", outFile);
             try
             {
-                SigningWindow.PickAndSign();
+                SigningWindow.PickAndSign(_dsc);
                 Gui.ClickButton("OK");           // "Error: PAN does not match with the signature ..."
                 Gui.ClickButton("No");           // "Not able to create signature,Do you want to continue???"
                 Assert.True(p.Ended(30000), p.Output);

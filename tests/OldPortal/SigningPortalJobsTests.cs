@@ -28,7 +28,7 @@ namespace Tests.OldPortal
         {
             var sig = Path.Combine(OldPortalUser.TempDir(), "reg1.sig");
             var run = Start("RegisterSignatureAtItd", "USERREG01", DscCertificate.Pan, sig, Password, "Chrome");
-            SigningWindow.PickAndSign();
+            SigningWindow.PickAndSign(_dsc);
             OldPortalUser.TypeCaptcha(tabs: 2);
             Assert.False((await run).TimedOut, (await run).Output);
             OldPortalUser.PressSubmit("Register Digital Signature");
@@ -41,7 +41,7 @@ namespace Tests.OldPortal
         {
             var sig = Path.Combine(OldPortalUser.TempDir(), "reg2.sig");
             var run = Start("RegisterSignatureAtItdPan", "USERREG02", DscCertificate.Pan, "15/08/1975", sig, Password, "Chrome");
-            SigningWindow.PickAndSign();
+            SigningWindow.PickAndSign(_dsc);
             OldPortalUser.TypeCaptcha();
             Assert.False((await run).TimedOut, (await run).Output);
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL Login user=USERREG02 dob=15/08/1975"));
@@ -55,7 +55,7 @@ namespace Tests.OldPortal
         {
             var sig = Path.Combine(OldPortalUser.TempDir(), "reset.sig");
             var run = Start("ResetPassword", "USERRST01", DscCertificate.Pan, sig, "Chrome");
-            SigningWindow.PickAndSign();
+            SigningWindow.PickAndSign(_dsc);
             OldPortalUser.TypeCaptchaInWindow();
             Assert.False((await run).TimedOut, (await run).Output);
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL ResetPassword user=USERRST01"));
@@ -78,7 +78,7 @@ namespace Tests.OldPortal
             var param = Path.Combine(dir, "param.txt");
             File.WriteAllText(param, user + "\nMUMA12345B\n" + Password + "\n");
             var run = Start("ItdReinEfile", zip, user, DscCertificate.Pan, Path.Combine(dir, "form61a.sig"), "ChromeI", param);
-            SigningWindow.PickAndSign();
+            SigningWindow.PickAndSign(_dsc);
             using (var wm = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
                 try
                 {
@@ -108,7 +108,7 @@ namespace Tests.OldPortal
             var param = Path.Combine(dir, "param.txt");
             File.WriteAllText(param, "USERZIP01\n" + Password + "\n15H\n2020\nQ2\nO\n");
             var run = Start("UploadZip", input, "USERZIP01", DscCertificate.Pan, Path.Combine(dir, "form15h.sig"), "Chrome", param);
-            SigningWindow.PickAndSign();
+            SigningWindow.PickAndSign(_dsc);
             OldPortalUser.TypeCaptcha(tabs: 2);
             Assert.False((await run).TimedOut, (await run).Output);
             OldPortalUser.PressSubmit("Submit Form 15G/15H");
@@ -126,7 +126,7 @@ namespace Tests.OldPortal
             var param = Path.Combine(dir, "param.txt");
             File.WriteAllText(param, "MUMT12345A\n" + Password + "\n6.0\n2020\n26Q\nQ2\nR\n" + token + "\n\n\n");
             var run = Start("UploadTds", fvu, "MUMT12345A", DscCertificate.Pan, Path.Combine(dir, "26q.sig"), "Chrome", param);
-            SigningWindow.PickAndSign();
+            SigningWindow.PickAndSign(_dsc);
             OldPortalUser.TypeCaptcha(tabs: 2);
             Gui.WaitWindow("^Upload TDS Return", 60000);
             System.Threading.Thread.Sleep(3000);
