@@ -254,6 +254,7 @@ namespace DorriRex
                         {
                             zip.ExtractAll(_folderLoc, Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
                         }
+                        BrowserHelper.MarkExecutable(_folderLoc + "\\chromedriver" + ver + ".exe");
                         System.IO.File.Delete("chromedriver" + ver + ".zip");
                     }
                 }

@@ -79,5 +79,12 @@ namespace DorriRex
                 return null;
             }
         }
+
+        // A driver unpacked from its zip has no execute bit on Unix, where the zip keeps none; Windows needs nothing.
+        public static void MarkExecutable(string path)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix && File.Exists(path))
+                Process.Start("chmod", "+x \"" + path.Replace('\\', '/') + "\"").WaitForExit();
+        }
     }
 }

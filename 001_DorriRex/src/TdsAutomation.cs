@@ -265,6 +265,7 @@ namespace DorriRex
                         {
                             zip.ExtractAll(_folderLoc, ExtractExistingFileAction.OverwriteSilently);
                         }
+                        BrowserHelper.MarkExecutable(_folderLoc + "\\chromedriver" + ver + ".exe");
                         File.Delete("chromedriver" + ver + ".zip");
                     }
 

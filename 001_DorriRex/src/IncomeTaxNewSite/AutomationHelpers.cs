@@ -257,6 +257,7 @@ namespace DorriRex.IncomeTaxNewSite
                         {
                             zipper.ExtractAll(_folderLoc, ExtractExistingFileAction.OverwriteSilently);
                         }
+                        BrowserHelper.MarkExecutable(_folderLoc + "\\chromedriver" + ver + ".exe");
                         File.Delete("chromedriver" + ver + ".zip");
                     }
                 }
