@@ -19,6 +19,7 @@ namespace Tests.Traces
             File.WriteAllLines(pans, new[] { "AAAPV6001A", "AAAPV0000B", "AAAPV6001A", "NOTAPAN", "" });
             var r = await Start(120000, "VerifyPan", Param("DEDUCTOR01", PortalJob.Password, "BLRD06001A", pans), "ChromeI");
             Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.True(File.ReadAllText(pans).Contains(","), r.Output + AllMessages);
             Assert.Equal("AAAPV6001A,HOLDER AAAPV,Active\nAAAPV0000B,,Invalid\n", File.ReadAllText(pans).Replace("\r", ""));
             Assert.NotNull(OldPortalUser.WaitLogLine("TRACES panverify tan=BLRD06001A frmType=26Q pan=AAAPV0000B", 1000));
         }
@@ -59,6 +60,7 @@ namespace Tests.Traces
             var reqFile = Path.Combine(Dir, "req16.txt");
             var r = await Start(120000, "RequestTds", Param("Form16", "DEDUCTOR04", PortalJob.Password, reqFile, "ACME LTD", "BLRD06004A", "DSC", "202425", "Q4", "24Q"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.True(File.Exists(reqFile), r.Output + AllMessages);
             var reqNo = File.ReadAllText(reqFile);
             Assert.Equal("TRACES Form16 request " + reqNo + " tan=BLRD06004A finYr=202425 qrtr=Q4 frmType=24Q kyc=DSC", OldPortalUser.WaitLogLine("TRACES Form16 request " + reqNo, 1000));
 

@@ -198,8 +198,13 @@ namespace Portal.Hosts
             static IResult PanVerifyPage(string frmType, string pan, string name, string status) =>
                 Page("PAN Verification", Menu() + Err() + "<form method='post' action='/app/ded/panverify.xhtml'>Form Type <select id='frmType1' name='frmType'>" +
                     string.Concat(new[] { "24Q", "26Q", "27Q", "27EQ" }.Select(t => "<option" + (t == frmType ? " selected" : "") + ">" + t + "</option>")) + "</select> " +
-                    "PAN <input type='text' id='pannumber' name='pan' value='" + H(pan) + "'> <button type='submit' id='clickGo1'>Go</button></form>" +
-                    "<table><tr><td>Name</td><td><span id='name'>" + H(name) + "</span></td></tr><tr><td>PAN Status</td><td><span id='status'>" + H(status) + "</span></td></tr></table>");
+                    "PAN <input type='text' id='pannumber' name='pan' value='" + H(pan) + "'> <button type='button' id='clickGo1' onclick='check()'>Go</button></form>" +
+                    "<table><tr><td>Name</td><td><span id='name'>" + H(name) + "</span></td></tr><tr><td>PAN Status</td><td><span id='status'>" + H(status) + "</span></td></tr></table>" +
+                    // Go updates the name and status in place, as the real page's partial update does (the request is answered before the click returns)
+                    "<script>function check(){var x=new XMLHttpRequest();x.open('POST','/app/ded/panverify.xhtml',false);" +
+                    "x.setRequestHeader('Content-Type','application/x-www-form-urlencoded');x.setRequestHeader('Faces-Request','partial/ajax');" +
+                    "x.send(new URLSearchParams(new FormData(document.forms[0])).toString());var r=JSON.parse(x.responseText);" +
+                    "document.getElementById('name').textContent=r.name;document.getElementById('status').textContent=r.status;}</script>");
 
             static async Task<IResult> PanVerify(HttpContext ctx)
             {
@@ -212,7 +217,7 @@ namespace Portal.Hosts
                 else if (pan.Substring(5, 4) == "0000") { name = "Not Available"; status = "Invalid"; }
                 else { name = "HOLDER " + pan.Substring(0, 5); status = "Active"; }
                 Record.Log("TRACES panverify tan=" + tan + " frmType=" + f["frmType"] + " pan=" + pan + " status=" + status);
-                return PanVerifyPage(f["frmType"], pan, name, status);
+                return ctx.Request.Headers["Faces-Request"] == "partial/ajax" ? Json.Reply(new { name, status }) : PanVerifyPage(f["frmType"], pan, name, status);
             }
         }
     }
