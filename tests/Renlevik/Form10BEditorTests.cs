@@ -116,14 +116,22 @@ namespace Tests.Renlevik
         {
             string err = Path.Combine(ProgramRunner.BinDir, "errForm10BJson.txt");
             File.Delete(err);
-            Open(ParamFile(trustName: ""), true);
+            // The desktop's folder opener is a stand-in on PATH that notes the folder it is given: the real xdg-open
+            // falls back to a browser here, whose window covers this form and the next tests' forms and outlives them.
+            string opener = Path.Combine(dir, "xdg-open"), opened = Path.Combine(dir, "opened.txt");
+            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" '" + opened + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + opener + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + Path.PathSeparator + path);
+            try { Open(ParamFile(trustName: ""), true); }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
             Gui.ClickButton("Generate JSON");
             Gui.ClickButton("OK");                    // Data Added Successfully
             Gui.ClickButton("OK");                    // Error in JSON
             Assert.True(File.Exists(err));
             Assert.Contains("trustName", File.ReadAllText(err));
-            if (Gui.Appears("^OK$", 3000))            // the folder cannot be opened where no xdg-open is installed: its message
-                Gui.ClickButton("OK");
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => File.Exists(opened), 10000), "the JSON's folder was not opened");
+            Assert.Equal(dir, File.ReadAllText(opened));
             CloseWithoutSaving();
         }
 
