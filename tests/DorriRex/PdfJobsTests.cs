@@ -54,8 +54,12 @@ namespace Tests.DorriRex
             var clicker = new Thread(() =>
             {
                 while (!stop.WaitOne(300))
-                    foreach (var id in Windows(Windows("Select a certificate").Length > 0 ? answer : "OK"))
+                {
+                    // OK is looked for first: a picker that shows meanwhile is seen below, so its OK is never clicked for a box's
+                    var ok = Windows("OK");
+                    foreach (var id in Windows("Select a certificate").Length > 0 ? Windows(answer) : ok)
                         Tool("xdotool", "mousemove --window " + id + " 10 5 click 1");
+                }
             }) { IsBackground = true };
             clicker.Start();
             RunResult r;
