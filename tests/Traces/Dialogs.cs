@@ -27,7 +27,7 @@ namespace Tests.Traces
                     {
                         Thread.Sleep(500);
                         var box = Gui.WaitWindow("^Enter Captcha$", 1000);
-                        Xdo("windowfocus " + box);
+                        Activate(box);
                         Gui.Click(box, 20, 100);
                         Gui.Type(Issued("captcha"));
                         Gui.Click(box, 230, 130);
@@ -37,7 +37,7 @@ namespace Tests.Traces
                     if (Gui.Appears("^Enter OTP$", 1))
                     {
                         Thread.Sleep(500);
-                        Xdo("windowfocus " + Gui.WaitWindow("^Enter OTP$", 1000));
+                        Activate(Gui.WaitWindow("^Enter OTP$", 1000));
                         Gui.Type(Issued("otp"));
                         Gui.Key("Return");
                         Thread.Sleep(1000);
@@ -59,6 +59,13 @@ namespace Tests.Traces
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             return t;
+        }
+
+        // The window gets the keyboard: raised and focused through the window manager when one runs.
+        public static void Activate(string win)
+        {
+            Xdo("windowactivate --sync " + win);
+            Xdo("windowfocus --sync " + win);
         }
 
         static string Issued(string kind) => File.ReadAllText(Path.Combine(PortalJob.Record, kind + ".txt")).Trim();

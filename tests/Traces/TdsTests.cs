@@ -73,8 +73,11 @@ namespace Tests.Traces
             {
                 if (picked || !Gui.Appears("^Select Signature$", 1)) return false;
                 var w = Gui.WaitWindow("^Select Signature$", 1000);
-                Thread.Sleep(500);
+                Gui.Appears("Chromium$", 15000);   // the browser the job opened first takes the focus when its window comes up
+                Thread.Sleep(1000);
+                Dialogs.Activate(w);
                 Gui.Click(w, 150, 45); Gui.Type(pfx);
+                Dialogs.Activate(w);
                 Gui.Click(w, 150, 71); Gui.Type("Sign@1");
                 Gui.Click(w, 340, 162);
                 picked = true;
