@@ -846,8 +846,10 @@ namespace DorriRex
 
 
             ClickById("submitbtn");
+            Thread.Sleep(1000);
             DropDownById("ResetPwdOption", "DSC");
             ClickById("UpdateContactDtls_0");
+            Thread.Sleep(1000);
             DropDownById("dscCategory", "regDSC");
             TypeById("ResetPasswordDscAction_sigFileUploadBean_file", signPath);
             _browser.Manage().Window.Maximize();

@@ -19,7 +19,7 @@ namespace DorriRex
                 "EvcVerify", "EvcRequest", "linkAadhaar", "linkAadhaarBulk", "RegisterDeductor", "RegisterIndividual",
                 "RegisterNewDeductor", "RegisterNewLa", "RegisterFirm", "RegisterHuf", "DownloadItrV", "DownloadItrVReceipt",
                 "DownloadItrVEri", "TdsCpcDownloadPage", "ItdRein", "ForgotPwd", "UploadTdsEvc", "getMasterData",
-                "getMasterData1", "EvcNo", "EvcYes", "UploadReturn", "UploadForm"
+                "getMasterData1", "EvcNo", "EvcYes", "UploadReturn", "UploadForm", "Form10E", "Form10IC"
             };
             if (!allowedTasks.Contains(task)) return;
 
@@ -235,6 +235,32 @@ namespace DorriRex
                             SelectInitialParams(tan, orgName);
                             Registration(regParams);
                             return;
+                        }
+                    case "Form10E":
+                        {
+                            // Lines: user id, password, filing type, assessment year, PAN, data file,
+                            // result file. The form's code signs in to the portal by itself.
+                            string userName = sr.ReadLine();
+                            string password = sr.ReadLine();
+                            string filingType = sr.ReadLine();
+                            int assttYear = Convert.ToInt32(sr.ReadLine());
+                            string pan = sr.ReadLine();
+                            string filePath = sr.ReadLine();
+                            string resultFilePath = sr.ReadLine();
+                            new IncomeTaxNewSite.IncomeTaxNewAutomation().UploadForm10EOnline(userName, password, filingType, assttYear, pan, filePath, resultFilePath);
+                            break;
+                        }
+                    case "Form10IC":
+                        {
+                            // Lines: user id, password, PAN, assessment year, parameter file, result file.
+                            string userName = sr.ReadLine();
+                            string password = sr.ReadLine();
+                            string pan = sr.ReadLine();
+                            string assttYear = sr.ReadLine();
+                            string form10IcParamFile = sr.ReadLine();
+                            string resultFilePath = sr.ReadLine();
+                            new IncomeTaxNewSite.IncomeTaxNewAutomation().SaveAndOpenForm10Ic(userName, password, pan, assttYear, form10IcParamFile, resultFilePath);
+                            break;
                         }
                     case "EvcNo":
                     case "EvcYes":

@@ -63,29 +63,38 @@ namespace Tests.DorriRex
             {
                 while (!stop.WaitOne(300))
                 {
-                    if (Gui.Appears("^Enter Captcha$", 1))
+                    try
                     {
-                        Thread.Sleep(500);
-                        var box = Gui.WaitWindow("^Enter Captcha$", 1000);
-                        Process.Start("xdotool", "windowfocus " + box).WaitForExit();
-                        Gui.Click(box, 20, 100);
-                        Gui.Type(OldPortalUser.Captcha());
-                        try { Gui.ClickButton("OK", 1000); } catch (TimeoutException) { }
-                        Thread.Sleep(1500);
-                        continue;
+                        if (Gui.Appears("^Enter Captcha$", 1))
+                        {
+                            Thread.Sleep(500);
+                            var box = Gui.WaitWindow("^Enter Captcha$", 1000);
+                            Process.Start("xdotool", "windowfocus " + box).WaitForExit();
+                            Gui.Click(box, 20, 100);
+                            Gui.Type(OldPortalUser.Captcha());
+                            try { Gui.ClickButton("OK", 1000); } catch (TimeoutException) { }
+                            Thread.Sleep(1500);
+                            continue;
+                        }
+                        if (Gui.Appears("^Status: Getting Captcha", 1)) continue;   // its OK is the captcha box's
+                        if (Gui.Appears("^Enter EVC$", 1))
+                        {
+                            Thread.Sleep(500);
+                            // The prompt's text box runs along its bottom edge; the browser may hold the focus.
+                            var prompt = Gui.WaitWindow("^Enter EVC$", 1000);
+                            var height = int.Parse(Regex.Match(Xdo("getwindowgeometry --shell " + prompt), @"HEIGHT=(\d+)").Groups[1].Value);
+                            Process.Start("xdotool", "windowfocus " + prompt).WaitForExit();
+                            Gui.Click(prompt, 60, height - 18);
+                            Gui.Type(File.ReadAllText(Path.Combine(OldPortalUser.Record, "evc.txt")).Trim());
+                            Gui.Key("Return");
+                            Thread.Sleep(1000);
+                            continue;
+                        }
+                        // The captcha box and the EVC prompt have an OK of their own, pressed once they are filled in.
+                        if (!answerBoxes || Gui.Appears("^(Enter Captcha|Enter EVC)$", 1)) continue;
+                        try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
                     }
-                    if (Gui.Appears("^Status: Getting Captcha", 1)) continue;   // its OK is the captcha box's
-                    if (Gui.Appears("^Enter EVC$", 1))
-                    {
-                        Thread.Sleep(500);
-                        Gui.Type(File.ReadAllText(Path.Combine(OldPortalUser.Record, "evc.txt")).Trim());
-                        Gui.Key("Return");
-                        Thread.Sleep(1000);
-                        continue;
-                    }
-                    // The captcha box and the EVC prompt have an OK of their own, pressed once they are filled in.
-                    if (!answerBoxes || Gui.Appears("^(Enter Captcha|Enter EVC)$", 1)) continue;
-                    try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
+                    catch (Exception) { }   // a window that closed while it was being answered
                 }
             }) { IsBackground = true };
             clicker.Start();
@@ -155,7 +164,7 @@ namespace Tests.DorriRex
         {
             const string pan = "AAAPA1004A";
             var ack = AckNo(pan, "2020-21");
-            var boxes = Run("EvcRequest", "Chrome", ParamFile(pan, Password, "01/01/1980", ack.Substring(0, 4), "Revised", "true", "evc", pan));
+            var boxes = Run(new[] { "Hello.123", "EvcRequest", "Chrome", ParamFile(pan, Password, "01/01/1980", ack.Substring(0, 4), "Revised", "true", "evc", pan) }, false);
             Assert.Equal("OLDPORTAL GenerateEvc user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL GenerateEvc user=" + pan, 1000));
             Assert.Equal("OLDPORTAL EVerify user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL EVerify user=" + pan, 1000));
             Assert.Empty(boxes);
@@ -255,11 +264,8 @@ namespace Tests.DorriRex
             Run("ForgotPwd", "Chrome", ParamFile("AAAPA1011A", sig));
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL ResetPassword user=AAAPA1011A", 1000));
             OldPortalUser.PressSubmit("Reset Password");
-            // The DSC category is picked right after the option page's Continue, sometimes before the next
-            // page has loaded (the code does not wait), so only the option and the signature are certain.
-            var line = OldPortalUser.WaitLogLine("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A");
-            Assert.StartsWith("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A option=DSC dscCategory=", line);
-            Assert.EndsWith(" sigFile=file:reset.sig", line);
+            Assert.Equal("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A option=DSC dscCategory=regDSC sigFile=file:reset.sig",
+                OldPortalUser.WaitLogLine("OLDPORTAL ResetPasswordDsc user= userId=AAAPA1011A"));
         }
 
         [Fact]
