@@ -44,10 +44,12 @@ namespace Tests
             psi.Arguments = sb.ToString();
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             var output = new StringBuilder();
+            var outEnd = new System.Threading.ManualResetEvent(false);
+            var errEnd = new System.Threading.ManualResetEvent(false);
             using (var p = new Process { StartInfo = psi })
             {
-                p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+                p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); else outEnd.Set(); };
+                p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); else errEnd.Set(); };
                 p.Start();
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
@@ -55,7 +57,9 @@ namespace Tests
                 p.StandardInput.Close();
                 var done = p.WaitForExit(timeoutMs);
                 if (!done) { try { p.Kill(); } catch { } p.WaitForExit(5000); }
-                else p.WaitForExit();
+                // A child the program left running (a browser driver) may hold the output open: wait a bounded time.
+                outEnd.WaitOne(5000);
+                errEnd.WaitOne(5000);
                 lock (output)
                     return new RunResult { ExitCode = done ? p.ExitCode : -1, Output = output.ToString(), TimedOut = !done };
             }
