@@ -1,7 +1,8 @@
 // Runs a DorriRex job that drives Chromium against the portal stand-in, as its users start it: on
 // Indian time, the driver for the installed Chromium in the program's folder under the name the
-// program looks for (chromedriver<major version>.exe), a window manager running; the browser the
-// job leaves open is closed after the test.
+// program looks for (chromedriver<major version>.exe), a window manager running; the texts of the
+// boxes the job shows come into its output through Mono's trace of MessageBox.Show; the browser
+// the job leaves open is closed after the test.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -17,6 +18,7 @@ namespace Tests.Traces
     public abstract class BrowserJob : IDisposable
     {
         readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
+        readonly string _oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
         protected readonly string Dir = OldPortalUser.TempDir();
 
         readonly Process _windowManager;
@@ -26,6 +28,7 @@ namespace Tests.Traces
         protected BrowserJob()
         {
             Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");   // the boxes' texts in the output
             _windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             Thread.Sleep(500);
             var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
@@ -41,6 +44,7 @@ namespace Tests.Traces
             OldPortalUser.CloseBrowser();
             try { _windowManager.Kill(); _windowManager.WaitForExit(5000); } catch (Exception) { }
             Environment.SetEnvironmentVariable("TZ", _oldTz);
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", _oldOptions);
         }
 
         protected readonly List<string> Messages = new List<string>();   // texts of the boxes answered, in order

@@ -16,7 +16,7 @@ namespace Tests.Traces
             var r = await Start(150000, "EtaxPanPayment", "AAAPE7001A", PortalJob.Password,
                 Param("AAAPE7001A", "2025-26", "Self-Assessment Tax (300)", "1", "10000", "0", "400", "150", "0", "0", "10550"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
-            Assert.Contains("Challan is saved as draft. Kindly edit and continue with payment.", Messages);
+            Assert.Contains("Challan is saved as draft. Kindly edit and continue with payment.", r.Output);
             Assert.Equal("PAYMENT draft user=AAAPE7001A tileId=1 minorHead=300 majorHead=0021 ay=2025-26 basicTax=10000 surCharge=0 eduCess=400 interest=150 penalty=0 others=0 totalAmt=10550",
                 OldPortalUser.WaitLogLine("PAYMENT draft user=AAAPE7001A", 1000));
             Assert.NotNull(OldPortalUser.WaitLogLine("FOSERVICES dashboard/e-pay-tax/e-pay-tax-dashboard user=AAAPE7001A", 5000));
@@ -28,7 +28,7 @@ namespace Tests.Traces
             var r = await Start(150000, "EtaxTanPayment", "BLRT07001A", PortalJob.Password,
                 Param("BLRT07001A", "194C", "TDS/TCS Payable by Taxpayer (200)", "2", "", "5000", "0", "0", "120", "0", "0", "5120"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
-            Assert.Contains("Challan is saved as draft. Kindly edit and continue with payment.", Messages);
+            Assert.Contains("Challan is saved as draft. Kindly edit and continue with payment.", r.Output);
             var draft = OldPortalUser.WaitLogLine("PAYMENT draft user=BLRT07001A", 1000);
             Assert.StartsWith("PAYMENT draft user=BLRT07001A tileId=1 minorHead=200 majorHead=0021 ", draft);
             Assert.EndsWith(" secCd=194C basicTax=5000 surCharge=0 eduCess=0 interest=120 penalty=0 others=0 totalAmt=5120", draft);

@@ -18,7 +18,7 @@ namespace Tests.Traces
                       "Anex1_TableA^2019-20^700000^100000^800000^72000^92000^20000^92000"),
                 System.IO.Path.Combine(Dir, "result.txt"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
-            Assert.Contains("Data has been Auto populated.", AllMessages);
+            Assert.Contains("Data has been Auto populated.", r.Output);
             Assert.Equal("FOSERVICES form draft user=AAAPF9001A formName=F10E refYear=2025 totIncmTaxAmtAnnx1New=182000 incmExSalTaxAmtAnnx1New=141000",
                 OldPortalUser.WaitLogLine("FOSERVICES form draft user=AAAPF9001A", 5000));
         }

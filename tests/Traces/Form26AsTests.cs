@@ -19,7 +19,7 @@ namespace Tests.Traces
             Assert.True(File.Exists(reqFile), r.Output + AllMessages);
             var reqNo = File.ReadAllText(reqFile);
             Assert.Matches("^[0-9]{9}$", reqNo);
-            Assert.Contains("Request Number is " + reqNo, AllMessages);
+            Assert.Contains("Request Number is " + reqNo, r.Output);
 
             var zip = Path.Combine(Dir, "out", "26as.zip");
             r = await Start(120000, "DownloadForm26AsRequest", "ChromeI", "AAAPT5001A", PortalJob.Password, "AAAPT5001A", reqNo, zip);

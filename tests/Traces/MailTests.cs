@@ -11,11 +11,21 @@ namespace Tests.Traces
     public class MailTests : IDisposable
     {
         readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
+        readonly string _oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
 
-        // the users' machines run in the Indian zone
-        public MailTests() => Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+        // The users' machines run in the Indian zone. The texts of the boxes the job shows are read
+        // from Mono's trace of MessageBox.Show (the boxes are closed by PortalJob).
+        public MailTests()
+        {
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
+        }
 
-        public void Dispose() => Environment.SetEnvironmentVariable("TZ", _oldTz);
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("TZ", _oldTz);
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", _oldOptions);
+        }
 
         [Fact]
         public void SendMail_DeliversBodyAndExistingAttachments()
@@ -28,7 +38,7 @@ namespace Tests.Traces
             var run = PortalJob.Run(60000, "SendMail", "gmail", "ca.office@example.in", PortalJob.Password, "client@example.in",
                 "ITR filed", body, att + ";;" + Path.Combine(dir, "missing.pdf"));
             Assert.False(run.Result.TimedOut, run.Result.Output);
-            Assert.True(run.AllMessages.Contains("Mail has been Sent Successfully"), run.AllMessages + run.Result.Output);
+            Assert.Contains("Mail has been Sent Successfully", run.Result.Output);
             var log = File.ReadAllLines(Path.Combine(PortalJob.Record, "requests.log")).Last(l => l.StartsWith("SMTP mail "));
             Assert.Contains(" user=ca.office@example.in from=ca.office@example.in to=client@example.in ", log);
             var eml = File.ReadAllText(Path.Combine(PortalJob.Record, "mail", log.Split(' ')[2] + ".eml"));
@@ -47,7 +57,8 @@ namespace Tests.Traces
             File.WriteAllText(body, "x");
             var run = PortalJob.Run(60000, "SendMail", "yahoo", "ca.office@example.in", "wrong", "client@example.in", "s", body, "");
             Assert.False(run.Result.TimedOut, run.Result.Output);
-            Assert.Contains("Error in sending mail: Loc-Sending Mail", run.AllMessages);
+            Assert.Contains("Error in sending mail: Loc-Sending Mail", run.Result.Output);
+            Assert.EndsWith("SMTP auth rejected user=ca.office@example.in", File.ReadAllLines(Path.Combine(PortalJob.Record, "requests.log")).Last(l => l.StartsWith("SMTP ")));
         }
     }
 }

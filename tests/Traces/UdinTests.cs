@@ -17,7 +17,7 @@ namespace Tests.Traces
             var r = await Start(150000, "CreateUdin", "512345", PortalJob.Password,
                 Param("004321N", "Form 3CD", "2024-25", "30/09/2024", "Gross Turnover^1250000", "Net Profit^"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
-            Assert.Equal("Kindly check the data before proceeding", Messages.Last());
+            Assert.Contains("Kindly check the data before proceeding", r.Output);
             await Task.Delay(1500);   // the page's draft is posted within half a second of a change
             Assert.Equal("UDIN draft member=512345 issuedIn=Firm FirmRegistrationNumber=004321N DocumentCategory=Certificate DocumentTypesSub=Form 3CD " +
                 "accountingYear=2024-25 DocumentDate=30-09-2024", OldPortalUser.Log().Last(l => l.StartsWith("UDIN draft member=512345")));

@@ -14,9 +14,20 @@ namespace Tests.Traces
         readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
         readonly List<string> _messages = new List<string>();
 
-        public UidaiTests() => Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+        readonly string _oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
 
-        public void Dispose() => Environment.SetEnvironmentVariable("TZ", _oldTz);
+        // On Indian time; the texts of the boxes shown are read from Mono's trace of MessageBox.Show.
+        public UidaiTests()
+        {
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("TZ", _oldTz);
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", _oldOptions);
+        }
 
         RunResult Run(params string[] args)
         {
@@ -46,7 +57,7 @@ namespace Tests.Traces
             File.WriteAllText(zip, "old");
             var r = Run("GetAadhaarZip", "999911112345", zip);
             Assert.False(r.TimedOut, r.Output);
-            Assert.Contains("File Downloaded...", string.Join(" | ", _messages));
+            Assert.Contains("File Downloaded...", r.Output);
             var entry = OnlyEntry(zip);
             Assert.StartsWith("offlineaadhaar", entry);
             Assert.Contains("referenceId=\"2345", entry);
@@ -60,7 +71,7 @@ namespace Tests.Traces
             File.WriteAllText(zip, "old");
             var r = Run("GetAadhaarZip", "999911110000", zip);
             Assert.False(r.TimedOut, r.Output);
-            Assert.Contains("Aadhaar number does not have mobile number.", _messages);
+            Assert.Contains("Aadhaar number does not have mobile number.", r.Output);
             Assert.False(File.Exists(zip));
         }
     }
