@@ -44,7 +44,7 @@ namespace Tests.Traces
                         continue;
                     }
                     if (!Gui.Appears("^(OK|Yes)$", 1)) continue;
-                    Thread.Sleep(300);   // the captcha form's own OK may show before its title
+                    Thread.Sleep(800);   // the captcha form's own OK may show before its title
                     if (Gui.Appears("^Enter (Captcha|OTP)$", 1)) continue;
                     var ok = Gui.WaitWindow("^(OK|Yes)$", 1000);
                     Xdo("key --window " + ok + " ctrl+c");

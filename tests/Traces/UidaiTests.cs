@@ -71,7 +71,7 @@ namespace Tests.Traces
             File.WriteAllText(zip, "old");
             var r = Run("GetAadhaarZip", "999911110000", zip);
             Assert.False(r.TimedOut, r.Output);
-            Assert.Contains("Aadhaar number does not have mobile number.", r.Output);
+            Assert.True(r.Output.Contains("Aadhaar number does not have mobile number."), string.Join("\n", r.Output.Split('\n').Where(l => !l.Contains("EXCEPTION handling") && !l.StartsWith("  at ")).Take(40)));
             Assert.False(File.Exists(zip));
         }
     }
