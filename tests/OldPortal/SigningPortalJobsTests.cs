@@ -15,7 +15,7 @@ namespace Tests.OldPortal
         const string Password = "Portal@123";
         readonly DscCertificate _dsc;
 
-        public SigningPortalJobsTests(DscCertificate dsc) { _dsc = dsc; }
+        public SigningPortalJobsTests(DscCertificate dsc) { _dsc = dsc; OldPortalUser.ChromeDriverInBin(); }
 
         public void Dispose() => OldPortalUser.CloseBrowser();
 
