@@ -55,7 +55,7 @@ namespace Tests.DorriRex
         // that shows no message box, whose prompts must not lose their OK to the box answerer).
         private static List<string> Run(string[] args, bool answerBoxes = true)
         {
-            ChromeDriverInBin();
+            Tests.OldPortal.OldPortalUser.ChromeDriverInBin();
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
             Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--trace=M:System.Windows.Forms.MessageBox:Show");
             var stop = new ManualResetEvent(false);
@@ -118,15 +118,6 @@ namespace Tests.DorriRex
 
         // The driver for the installed Chromium, in the program's folder under the name the program
         // looks for (chromedriver<major version>.exe), as it is on the users' machines.
-        private static void ChromeDriverInBin()
-        {
-            var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
-            string version;
-            using (var p = Process.Start(psi)) { version = p.StandardOutput.ReadToEnd(); p.WaitForExit(15000); }
-            var driver = Path.Combine(ProgramRunner.BinDir, "chromedriver" + Regex.Match(version, @"(\d+)\.").Groups[1].Value + ".exe");
-            if (!File.Exists(driver))
-                Process.Start("ln", "-sf /usr/bin/chromedriver \"" + driver + "\"").WaitForExit();
-        }
 
         [Fact]
         public void GetMasterDataWritesTheProfileRows()

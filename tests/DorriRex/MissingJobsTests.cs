@@ -194,20 +194,11 @@ namespace Tests.DorriRex
 
         // The driver for the installed Chromium, in the program's folder under the name the program
         // looks for (chromedriver<major version>.exe), as it is on the users' machines.
-        private static void ChromeDriverInBin()
-        {
-            var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
-            string version;
-            using (var p = Process.Start(psi)) { version = p.StandardOutput.ReadToEnd(); p.WaitForExit(15000); }
-            var driver = Path.Combine(ProgramRunner.BinDir, "chromedriver" + Regex.Match(version, @"(\d+)\.").Groups[1].Value + ".exe");
-            if (!File.Exists(driver))
-                Process.Start("ln", "-sf /usr/bin/chromedriver \"" + driver + "\"").WaitForExit();
-        }
 
         [Fact]
         public void Download26AsNewRequestsTheStatementOnTracesAndDownloadsIt()
         {
-            ChromeDriverInBin();
+            Tests.OldPortal.OldPortalUser.ChromeDriverInBin();
             var zip = Path.Combine(_dir, "26as.zip");
             var boxes = Run(150000, null, "Download26As_New", "ChromeI", "AAAPV2001A", PortalJob.Password, "AAAPV2001A", "2025", zip);
             Assert.True(File.Exists(zip), string.Join(" | ", boxes));
@@ -217,7 +208,7 @@ namespace Tests.DorriRex
         [Fact]
         public void Download26AsTxtDownloadsTheTextStatement()
         {
-            ChromeDriverInBin();
+            Tests.OldPortal.OldPortalUser.ChromeDriverInBin();
             var zip = Path.Combine(_dir, "26as.zip");
             var boxes = Run(150000, null, "Download26AsTxt", "None", "AAAPV2002A", PortalJob.Password, "AAAPV2002A", "2024", zip);
             Assert.True(File.Exists(zip), string.Join(" | ", boxes));
