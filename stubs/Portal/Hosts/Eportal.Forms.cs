@@ -43,7 +43,7 @@ namespace Portal.Hosts
                 lock (Gate)
                 {
                     if (FormData.TryGetValue(key, out var d)) return new { allOk = true, messages = new object[0], data = d.DeepClone() };
-                    if (c.Body.Str("metadata", "formName") is "F10IE" or "F10E") return new { allOk = true, messages = new object[0], data = NewForm(c.User).DeepClone() };
+                    if (c.Body.Str("metadata", "formName") is "F10IE" or "F10E" or "F10-IC") return new { allOk = true, messages = new object[0], data = NewForm(c.User).DeepClone() };
                     return new { allOk = false, messages = new[] { Json.Msg("ERROR", "No return found for this combination") }, data = (JsonObject)null };
                 }
             if (op == "save")
