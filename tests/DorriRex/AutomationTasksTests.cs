@@ -53,9 +53,9 @@ namespace Tests.DorriRex
 
         // With answerBoxes false no OK is clicked but the captcha box's and the EVC prompt's (for a run
         // that shows no message box, whose prompts must not lose their OK to the box answerer).
-        private static List<string> Run(string[] args, bool answerBoxes = true)
+        private static List<string> Run(string[] args, bool answerBoxes = true, bool driverInBin = true)
         {
-            Tests.OldPortal.OldPortalUser.ChromeDriverInBin();
+            if (driverInBin) OldPortalUser.ChromeDriverInBin();
             var oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
             Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--trace=M:System.Windows.Forms.MessageBox:Show");
             var stop = new ManualResetEvent(false);
@@ -129,6 +129,20 @@ namespace Tests.DorriRex
             Assert.Equal("PAN^AAAPA1001A", lines[0]);
             Assert.Contains("Name^ASSESSEE AAAPA1001A", lines);
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL Logout", 5000));
+        }
+
+        // With no chromedriver for the installed browser beside the program, the program fetches it
+        // from the vendor's update host, unpacks it there and runs the task with it.
+        [Fact]
+        public void AMissingChromeDriverIsFetchedFromTheUpdateHostAndTheTaskRuns()
+        {
+            var driver = OldPortalUser.ChromeDriverInBin();
+            File.Delete(driver);
+            var output = Path.Combine(_dir, "master.txt");
+            var boxes = Run(new[] { "Hello.123", "getMasterData", "Chrome", ParamFile("AAAPA1009A", Password, "01/01/1980", output) }, driverInBin: false);
+            Assert.Equal("Downloading new Chrome automation tool, Kindly wait...", boxes.FirstOrDefault());
+            Assert.True(File.Exists(driver), string.Join(" | ", boxes));
+            Assert.Contains("PAN^AAAPA1009A", File.ReadAllLines(output));
         }
 
         [Fact]

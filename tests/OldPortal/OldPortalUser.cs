@@ -101,7 +101,7 @@ namespace Tests.OldPortal
         // The driver for the installed Chromium in the program's folder under the name DorriRex looks
         // for (chromedriver<major version>.exe), as on the users' machines; without it DorriRex first
         // tries to download one.
-        public static void ChromeDriverInBin()
+        public static string ChromeDriverInBin()
         {
             var psi = new ProcessStartInfo("chromium", "--version") { UseShellExecute = false, RedirectStandardOutput = true };
             string version;
@@ -109,6 +109,7 @@ namespace Tests.OldPortal
             var driver = Path.Combine(ProgramRunner.BinDir, "chromedriver" + System.Text.RegularExpressions.Regex.Match(version, @"(\d+)\.").Groups[1].Value + ".exe");
             if (!File.Exists(driver))
                 Process.Start("ln", "-sf /usr/bin/chromedriver \"" + driver + "\"").WaitForExit();
+            return driver;
         }
 
         public static void CloseBrowser()
