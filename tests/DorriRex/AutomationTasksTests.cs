@@ -77,11 +77,11 @@ namespace Tests.DorriRex
                             continue;
                         }
                         if (Gui.Appears("^Status: Getting Captcha", 1)) continue;   // its OK is the captcha box's
-                        if (Gui.Appears("^Enter EVC$", 1))
+                        if (Gui.Appears("^Enter (EVC|Aadhar OTP)$", 1))
                         {
                             Thread.Sleep(500);
                             // The prompt's text box runs along its bottom edge; the browser may hold the focus.
-                            var prompt = Gui.WaitWindow("^Enter EVC$", 1000);
+                            var prompt = Gui.WaitWindow("^Enter (EVC|Aadhar OTP)$", 1000);
                             var height = int.Parse(Regex.Match(Xdo("getwindowgeometry --shell " + prompt), @"HEIGHT=(\d+)").Groups[1].Value);
                             Process.Start("xdotool", "windowfocus " + prompt).WaitForExit();
                             Gui.Click(prompt, 60, height - 18);
@@ -91,7 +91,7 @@ namespace Tests.DorriRex
                             continue;
                         }
                         // The captcha box and the EVC prompt have an OK of their own, pressed once they are filled in.
-                        if (!answerBoxes || Gui.Appears("^(Enter Captcha|Enter EVC)$", 1)) continue;
+                        if (!answerBoxes || Gui.Appears("^(Enter Captcha|Enter EVC|Enter Aadhar OTP)$", 1)) continue;
                         try { Gui.ClickButton("OK", 1); } catch (TimeoutException) { }
                     }
                     catch (Exception) { }   // a window that closed while it was being answered
@@ -172,6 +172,16 @@ namespace Tests.DorriRex
             var boxes = Run(new[] { "Hello.123", "EvcRequest", "Chrome", ParamFile(pan, Password, "01/01/1980", ack.Substring(0, 4), "Revised", "true", "evc", pan) }, false);
             Assert.Equal("OLDPORTAL GenerateEvc user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL GenerateEvc user=" + pan, 1000));
             Assert.Equal("OLDPORTAL EVerify user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL EVerify user=" + pan, 1000));
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void EvcVerifyByAadhaarOtpVerifiesTheReturnWithTheOtpSent()
+        {
+            const string pan = "AAAPA1010A";
+            var ack = AckNo(pan, "2019-20");
+            var boxes = Run(new[] { "Hello.123", "EvcVerify", "Chrome", ParamFile(pan, Password, "01/01/1980", ack.Substring(0, 4), "Original", "true", "aadhaar", pan) }, false);
+            Assert.Equal("OLDPORTAL EVerify by Aadhaar OTP user=" + pan + " ackNo=" + ack, OldPortalUser.WaitLogLine("OLDPORTAL EVerify by Aadhaar OTP user=" + pan, 1000));
             Assert.Empty(boxes);
         }
 

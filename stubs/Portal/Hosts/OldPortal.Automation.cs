@@ -1,8 +1,8 @@
 // Part of the portal stand-in: the old e-filing portal's signed-in pages that DorriRex's Automation
 // tasks drive (see OldPortal.cs for the login, the header and the logging of submitted forms):
 // profile (PAN tab), Aadhaar link, returns pending e-verification with EVC generation and
-// submission, and the returns list with its ITR-V acknowledgement download. The EVC is issued
-// through Record.Issue("evc"), as the portal sends it to the user's phone.
+// submission or by Aadhaar OTP, and the returns list with its ITR-V acknowledgement download. The EVC is issued
+// through Record.Issue("evc"), as the portal sends it to the user's phone; so is the Aadhaar OTP.
 using System;
 using System.Linq;
 using System.Text;
@@ -28,6 +28,8 @@ namespace Portal.Hosts
                 g.MapGet("/EVerifyOptions.html", (HttpContext ctx) => Authed(ctx, (c, u, s) => EvcPage(c, u, s, false)));
                 g.MapGet("/GenerateEvc.html", (HttpContext ctx) => Authed(ctx, (c, u, s) => EvcPage(c, u, s, true)));
                 g.MapPost("/SubmitEvc.html", (Func<HttpContext, Task<IResult>>)SubmitEvc);
+                g.MapGet("/AadhaarOtpEverify.html", (HttpContext ctx) => Authed(ctx, AadhaarOtpPage));
+                g.MapPost("/SubmitAadhaarOtp.html", (Func<HttpContext, Task<IResult>>)SubmitAadhaarOtp);
                 g.MapGet("/ViewMyReturnsITR.html", (HttpContext ctx) => Authed(ctx, MyReturns));
                 g.MapGet("/PrintITRVAck.html", (HttpContext ctx) => Authed(ctx, PrintReceipt));
                 g.MapGet("/OnlineAndUploadItrLink.html", (HttpContext ctx) => Authed(ctx, ItrUploadChoices));
@@ -120,7 +122,7 @@ namespace Portal.Hosts
                 }
                 return Page("e-Verify", Top(user, sid) +
                     "<div><button type='button' id='generate_evc' onclick=\"location.href='/e-Filing/MyAccount/GenerateEvc.html?ID=" + sid + "&ackNo=" + ack + "'\">Generate EVC</button> " +
-                    "<button type='button' id='generate_aadhaar_otp' disabled>Aadhaar OTP</button> " +
+                    "<button type='button' id='generate_aadhaar_otp' onclick=\"location.href='/e-Filing/MyAccount/AadhaarOtpEverify.html?ID=" + sid + "&ackNo=" + ack + "'\">Aadhaar OTP</button> " +
                     (generated ? "<button type='button' id='submit_evc' onclick=\"document.getElementById('SubmitGenEvcEverifyReturn').style.display='block'\">I already have an EVC</button>" : "") +
                     "</div>" + EvcForm(sid, ack, null, false));
             }
@@ -145,6 +147,47 @@ namespace Portal.Hosts
                     return Page("e-Verify", Top(user, sid) + EvcForm(sid, ack, "Invalid EVC. Please enter the EVC sent to your mobile.", true));
                 }
                 Record.Log("OLDPORTAL EVerify user=" + user + " ackNo=" + ack);
+                return Page("e-Verify", Top(user, sid) + "<div id='successMessage'>Return " + H(ack) + " successfully e-Verified.</div>");
+            }
+
+            // e-Verify by Aadhaar OTP: "Generate OTP" sends the OTP and shows the form it is typed into,
+            // whose seventh row holds the Submit.
+            static IResult AadhaarOtpPage(HttpContext ctx, string user, string sid)
+            {
+                var ack = ctx.Request.Query["ackNo"].ToString();
+                var generated = ctx.Request.Query["generate"] == "1";
+                if (generated)
+                {
+                    Record.Issue("evc");
+                    Record.Log("OLDPORTAL GenerateAadhaarOtp user=" + user + " ackNo=" + ack);
+                }
+                return Page("e-Verify", Top(user, sid) + "<button type='button' id='generate_nsubmit_aadhaar_otp' onclick=\"location.href=" +
+                    "'/e-Filing/MyAccount/AadhaarOtpEverify.html?ID=" + sid + "&ackNo=" + ack + "&generate=1'\">Generate Aadhaar OTP</button>" +
+                    (generated ? AadhaarOtpForm(ack, null) : ""));
+            }
+
+            static string AadhaarOtpForm(string ack, string message) =>
+                (message != null ? "<div id='actionMessages'>" + H(message) + "</div>" : "") +
+                "<form id='SubmitAadhaarOtpEverifyReturn' method='post' action='/e-Filing/MyAccount/SubmitAadhaarOtp.html'><table><tbody>" +
+                "<tr><td>Acknowledgement No. " + H(ack) + "<input type='hidden' name='ackNo' value='" + H(ack) + "'></td></tr>" +
+                "<tr><td>The OTP has been sent to the mobile number registered with Aadhaar.</td></tr><tr><td>It is valid for 15 minutes.</td></tr>" +
+                "<tr><td>Enter the OTP</td></tr><tr><td><input type='text' id='aadhaarOtp' name='aadhaarOtp'></td></tr>" +
+                "<tr><td><input type='checkbox' id='SubmitAadhaarOtpEverifyReturn_userconfrmnFlag' name='userconfrmnFlag' value='Y'> I agree to validate my Aadhaar</td></tr>" +
+                "<tr><td><div><input type='submit' value='Submit'></div></td></tr></tbody></table></form>";
+
+            static async Task<IResult> SubmitAadhaarOtp(HttpContext ctx)
+            {
+                var user = SessionUser(ctx);
+                if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
+                var f = await ctx.Request.ReadFormAsync();
+                var ack = f["ackNo"].ToString();
+                var sid = ctx.Request.Cookies["JSESSIONID"];
+                if (f["aadhaarOtp"].ToString() != Record.Issued("evc") || f["userconfrmnFlag"].ToString() != "Y")
+                {
+                    Record.Log("OLDPORTAL EVerify by Aadhaar OTP rejected user=" + user + " ackNo=" + ack);
+                    return Page("e-Verify", Top(user, sid) + AadhaarOtpForm(ack, "Invalid Aadhaar OTP or consent not given."));
+                }
+                Record.Log("OLDPORTAL EVerify by Aadhaar OTP user=" + user + " ackNo=" + ack);
                 return Page("e-Verify", Top(user, sid) + "<div id='successMessage'>Return " + H(ack) + " successfully e-Verified.</div>");
             }
 
