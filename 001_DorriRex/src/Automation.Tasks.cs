@@ -177,12 +177,14 @@ namespace DorriRex
                         }
                     case "TdsCpcDownloadPage":
                         {
-                            // Lines: request no., zip file. The person at the browser signs in to
-                            // TRACES on the file-download page.
+                            // Lines: user id, password, PAN, request no., zip file. The file-download
+                            // page needs a TRACES session, so the download that signs in first does it.
+                            string userName = sr.ReadLine();
+                            string password = sr.ReadLine();
+                            string pan = sr.ReadLine();
                             string reqNo = sr.ReadLine();
                             string filePath = sr.ReadLine();
-                            SetStatus("File Status: " + CheckFileStatus(reqNo));
-                            DownloadZipFile(reqNo, filePath);
+                            new IncomeTaxNewSite.IncomeTaxNewAutomation().DownloadForm26AsRequest(IncomeTaxNewSite.AutomationHelpers.Browser.ChromeI, userName, password, pan, reqNo, filePath);
                             break;
                         }
                     case "RegisterDeductor":

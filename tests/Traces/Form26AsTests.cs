@@ -1,5 +1,6 @@
 // RequestForm26As and DownloadForm26AsRequest on the TRACES stand-in, run one after the other as a
-// taxpayer does: the request number written by the first is the one the second downloads.
+// taxpayer does: the request number written by the first is the one the second downloads, and the
+// Automation task TdsCpcDownloadPage downloads again.
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
@@ -25,9 +26,20 @@ namespace Tests.Traces
             r = await Start(120000, "DownloadForm26AsRequest", "ChromeI", "AAAPT5001A", PortalJob.Password, "AAAPT5001A", reqNo, zip);
             Assert.False(r.TimedOut, r.Output + AllMessages);
             Assert.True(File.Exists(zip), r.Output + AllMessages);
+            Assert.Contains("Permanent Account Number (PAN)^AAAPT5001A", Statement(zip));
+
+            // The Automation task TdsCpcDownloadPage downloads the same request from its parameter file.
+            var zip2 = Path.Combine(Dir, "26as-task.zip");
+            r = await Start(120000, "TdsCpcDownloadPage", "None", Param("AAAPT5001A", PortalJob.Password, "AAAPT5001A", reqNo, zip2));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.Equal(Statement(zip), Statement(zip2));
+        }
+
+        static string Statement(string zip)
+        {
             var psi = new ProcessStartInfo("unzip", "-p \"" + zip + "\" AAAPT5001A-2024.txt") { UseShellExecute = false, RedirectStandardOutput = true };
             using (var p = Process.Start(psi))
-                Assert.Contains("Permanent Account Number (PAN)^AAAPT5001A", p.StandardOutput.ReadToEnd());
+                return p.StandardOutput.ReadToEnd();
         }
     }
 }
