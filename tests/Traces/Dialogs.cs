@@ -44,8 +44,8 @@ namespace Tests.Traces
                         continue;
                     }
                     if (!Gui.Appears("^(OK|Yes)$", 1)) continue;
-                    Thread.Sleep(800);   // the captcha form's own OK may show before its title
-                    if (Gui.Appears("^Enter (Captcha|OTP)$", 1)) continue;
+                    Thread.Sleep(800);   // the captcha form's own OK may show before its title, and so may the step's window's
+                    if (Gui.Appears("^Enter (Captcha|OTP)$", 1) || step != null && step()) continue;
                     var ok = Gui.WaitWindow("^(OK|Yes)$", 1000);
                     Xdo("key --window " + ok + " ctrl+c");
                     Thread.Sleep(200);
