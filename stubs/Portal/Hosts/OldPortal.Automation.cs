@@ -147,7 +147,7 @@ namespace Portal.Hosts
                     return Page("e-Verify", Top(user, sid) + EvcForm(sid, ack, "Invalid EVC. Please enter the EVC sent to your mobile.", true));
                 }
                 Record.Log("OLDPORTAL EVerify user=" + user + " ackNo=" + ack);
-                return Page("e-Verify", Top(user, sid) + "<div id='successMessage'>Return " + H(ack) + " successfully e-Verified.</div>");
+                return Verified(user, sid, ack);
             }
 
             // e-Verify by Aadhaar OTP: "Generate OTP" sends the OTP and shows the form it is typed into,
@@ -182,14 +182,21 @@ namespace Portal.Hosts
                 var f = await ctx.Request.ReadFormAsync();
                 var ack = f["ackNo"].ToString();
                 var sid = ctx.Request.Cookies["JSESSIONID"];
-                if (f["aadhaarOtp"].ToString() != Record.Issued("evc") || f["userconfrmnFlag"].ToString() != "Y")
+                if (!AadhaarOtpAccepted(f))
                 {
                     Record.Log("OLDPORTAL EVerify by Aadhaar OTP rejected user=" + user + " ackNo=" + ack);
                     return Page("e-Verify", Top(user, sid) + AadhaarOtpForm(ack, "Invalid Aadhaar OTP or consent not given."));
                 }
                 Record.Log("OLDPORTAL EVerify by Aadhaar OTP user=" + user + " ackNo=" + ack);
-                return Page("e-Verify", Top(user, sid) + "<div id='successMessage'>Return " + H(ack) + " successfully e-Verified.</div>");
+                return Verified(user, sid, ack);
             }
+
+            // The OTP the portal sent, with the user's consent ticked.
+            static bool AadhaarOtpAccepted(IFormCollection f) =>
+                f["aadhaarOtp"].ToString() == Record.Issued("evc") && f["userconfrmnFlag"].ToString() == "Y";
+
+            static IResult Verified(string user, string sid, string ack) =>
+                Page("e-Verify", Top(user, sid) + "<div id='successMessage'>Return " + H(ack) + " successfully e-Verified.</div>");
 
             // Returns filed for the PAN and year: table[2] with 8 header cells; a row holds S.No, A.Y., ITR,
             // filing date, filing type, the PDF cell (opens the document links), ack no. and status.
@@ -306,7 +313,7 @@ namespace Portal.Hosts
                 var user = SessionUser(ctx);
                 if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
                 var f = await ctx.Request.ReadFormAsync();
-                if (f["aadhaarOtp"].ToString() != Record.Issued("evc") || f["userconfrmnFlag"].ToString() != "Y")
+                if (!AadhaarOtpAccepted(f))
                 {
                     Record.Log("OLDPORTAL UploadTdsReturn rejected otp user=" + user);
                     return Page("Upload TDS Return", Top(user, ctx.Request.Cookies["JSESSIONID"]) +
