@@ -192,9 +192,6 @@ namespace Tests.DorriRex
             Assert.Contains("<v>12500.5</v>", sheet);      // a number stays a number
         }
 
-        // The driver for the installed Chromium, in the program's folder under the name the program
-        // looks for (chromedriver<major version>.exe), as it is on the users' machines.
-
         [Fact]
         public void Download26AsNewRequestsTheStatementOnTracesAndDownloadsIt()
         {

@@ -1,8 +1,7 @@
-// Runs a DorriRex job that drives Chromium against the portal stand-in, as its users start it: on
-// Indian time, the driver for the installed Chromium in the program's folder under the name the
-// program looks for (chromedriver<major version>.exe), a window manager running; the texts of the
-// boxes the job shows come into its output through Mono's trace of MessageBox.Show; the browser
-// the job leaves open is closed after the test.
+// Runs a DorriRex job that drives Chromium against the portal stand-in, as its users start it
+// (IndianTimeJob): the driver for the installed Chromium in the program's folder under the name the
+// program looks for (chromedriver<major version>.exe), a window manager running; the browser the
+// job leaves open is closed after the test.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -15,10 +14,8 @@ using Tests.OldPortal;
 
 namespace Tests.Traces
 {
-    public abstract class BrowserJob : IDisposable
+    public abstract class BrowserJob : IndianTimeJob
     {
-        readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
-        readonly string _oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
         protected readonly string Dir = OldPortalUser.TempDir();
 
         readonly Process _windowManager;
@@ -27,19 +24,16 @@ namespace Tests.Traces
         // cannot do without one. It runs for this test only (other tests' clicks assume none).
         protected BrowserJob()
         {
-            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
-            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");   // the boxes' texts in the output
             _windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             Thread.Sleep(500);
             OldPortalUser.ChromeDriverInBin();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             OldPortalUser.CloseBrowser();
             try { _windowManager.Kill(); _windowManager.WaitForExit(5000); } catch (Exception) { }
-            Environment.SetEnvironmentVariable("TZ", _oldTz);
-            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", _oldOptions);
+            base.Dispose();
         }
 
         protected readonly List<string> Messages = new List<string>();   // texts of the boxes answered, in order

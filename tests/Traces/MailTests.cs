@@ -8,24 +8,9 @@ using Xunit;
 
 namespace Tests.Traces
 {
-    public class MailTests : IDisposable
+    // The boxes are closed by PortalJob.
+    public class MailTests : IndianTimeJob
     {
-        readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
-        readonly string _oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
-
-        // The users' machines run in the Indian zone. The texts of the boxes the job shows are read
-        // from Mono's trace of MessageBox.Show (the boxes are closed by PortalJob).
-        public MailTests()
-        {
-            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
-            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("TZ", _oldTz);
-            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", _oldOptions);
-        }
 
         [Fact]
         public void SendMail_DeliversBodyAndExistingAttachments()

@@ -9,25 +9,9 @@ using Xunit;
 
 namespace Tests.Traces
 {
-    public class UidaiTests : IDisposable
+    public class UidaiTests : IndianTimeJob
     {
-        readonly string _oldTz = Environment.GetEnvironmentVariable("TZ");
         readonly List<string> _messages = new List<string>();
-
-        readonly string _oldOptions = Environment.GetEnvironmentVariable("MONO_ENV_OPTIONS");
-
-        // On Indian time; the texts of the boxes shown are read from Mono's trace of MessageBox.Show.
-        public UidaiTests()
-        {
-            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
-            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", "--debug --trace=M:System.Windows.Forms.MessageBox:Show");
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("TZ", _oldTz);
-            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", _oldOptions);
-        }
 
         RunResult Run(params string[] args)
         {
