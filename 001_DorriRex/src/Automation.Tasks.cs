@@ -108,10 +108,11 @@ namespace DorriRex
                     case "DownloadItrVReceipt":
                     case "DownloadItrVEri":
                         {
-                            // Lines: user id (PAN), password, date of birth, assessment year, ITR form,
-                            // filing type, then the method's files: [download folder,] PDF, text file,
-                            // and the remove-password flag.
-                            string[] login = LoginFromParams(sr);
+                            // Lines: user id (PAN), password, date of birth, [for DownloadItrVEri the
+                            // client's PAN, typed at the ERI's login,] assessment year, ITR form, filing
+                            // type, then the method's files: [download folder,] PDF, text file, and the
+                            // remove-password flag.
+                            string[] login = LoginFromParams(sr, task == "DownloadItrVEri");
                             string userid = login[0];
                             string dob = login[2];
                             string assttYr = sr.ReadLine();
@@ -133,7 +134,7 @@ namespace DorriRex
                                 if (task == "DownloadItrVReceipt")
                                     DownloadItrVReceipt(userid, dob, assttYr, itrFormName, filingType, pdfPath, txtPath, remPass);
                                 else
-                                    DownloadItrVEri(userid, dob, assttYr, itrFormName, filingType, pdfPath, txtPath, remPass);
+                                    DownloadItrVEri(login[3], dob, assttYr, itrFormName, filingType, pdfPath, txtPath, remPass);
                             }
                             LogoutIncomeTaxSite();
                             break;
@@ -394,17 +395,18 @@ namespace DorriRex
             ExitPhanthom();
         }
 
-        // Reads the user id, password and date of birth lines, signs in to the portal with them and
-        // returns them.
-        private string[] LoginFromParams(StreamReader sr)
+        // Reads the user id, password and date of birth lines (withPan: and a PAN line), signs in to
+        // the portal with them and returns them.
+        private string[] LoginFromParams(StreamReader sr, bool withPan = false)
         {
             string userid = sr.ReadLine();
             string pass = sr.ReadLine();
             string dob = sr.ReadLine();
+            string pan = withPan ? sr.ReadLine() : "";
             SetStatus("Getting Captcha...");
             GotoLoginUrl();
-            LoginAndGetCaptcha(userid, pass, dob, "", false);
-            return new[] { userid, pass, dob };
+            LoginAndGetCaptcha(userid, pass, dob, pan, false);
+            return new[] { userid, pass, dob, pan };
         }
     }
 }

@@ -197,6 +197,18 @@ namespace Tests.DorriRex
         }
 
         [Fact]
+        public void DownloadItrVEriFetchesTheClientsItrVListedOnTheEriHomePage()
+        {
+            const string pan = "AAAPA1014A";
+            string pdf = Path.Combine(_dir, "itrv.pdf"), txt = Path.Combine(_dir, "itrv.txt");
+            var ack = AckNo(pan, "2019-20");
+            var boxes = Run("DownloadItrVEri", "Chrome", ParamFile("ERIA001014", Password, "01/01/1980", pan, "2019", "ITR-1", "Original", pdf, txt, "false"));
+            Assert.True(File.Exists(pdf), string.Join(" | ", boxes));
+            Assert.Contains("ITR-V Acknowledgement " + ack + " ERIA001014", File.ReadAllText(pdf));
+            Assert.Equal("20/07/2019," + ack, File.ReadAllText(txt).Trim());
+        }
+
+        [Fact]
         public void AWrongMarkerEndsTheProgramBeforeTheTaskStarts()
         {
             var output = Path.Combine(_dir, "master.txt");

@@ -27,6 +27,8 @@ namespace Portal.Hosts
 
         static readonly object Gate = new object();
         static readonly Dictionary<string, string> UserBySession = new Dictionary<string, string>();
+        // The PAN an ERI (a user id starting with ERI) typed at its login: its home page lists that PAN's returns.
+        static readonly Dictionary<string, string> ClientBySession = new Dictionary<string, string>();
 
         public void Map(WebApplication app)
         {
@@ -96,7 +98,12 @@ namespace Portal.Hosts
                 return LoginPage("Invalid UserId/Password", null, user, f["dob"]);
             }
             var sid = Guid.NewGuid().ToString("N").ToUpperInvariant();
-            lock (Gate) UserBySession[sid] = user;
+            var client = f["pan"].ToString();
+            lock (Gate)
+            {
+                UserBySession[sid] = user;
+                if (client != "" && user.StartsWith("ERI")) ClientBySession[sid] = client;
+            }
             ctx.Response.Cookies.Append("JSESSIONID", sid, new CookieOptions { Path = "/", Secure = true, HttpOnly = true });
             Record.Log("OLDPORTAL Login user=" + user + " dob=" + f["dob"]);
             return Results.Redirect("/e-Filing/MyAccount/MyAccountHome.html?ID=" + sid);
@@ -117,7 +124,7 @@ namespace Portal.Hosts
         static IResult Logout(HttpContext ctx)
         {
             var sid = ctx.Request.Cookies["JSESSIONID"];
-            lock (Gate) if (sid != null) UserBySession.Remove(sid);
+            lock (Gate) if (sid != null) { UserBySession.Remove(sid); ClientBySession.Remove(sid); }
             ctx.Response.Cookies.Delete("JSESSIONID");
             Record.Log("OLDPORTAL Logout");
             return Page("Logged out", "<p>You have been logged out.</p>");
@@ -128,7 +135,7 @@ namespace Portal.Hosts
             "<div id='header'><div><div><a href='/e-Filing/MyAccount/MyAccountHome.html?ID=" + sid + "'>Home</a></div>" +
             "<div><div>Welcome " + H(user) + "</div><div><a href='/e-Filing/Logout.html?ID=" + sid + "'>Logout</a></div></div></div></div>";
 
-        static IResult Home(HttpContext ctx, string user, string sid) => Page("My Account", Header(user, sid) +
+        static IResult Home(HttpContext ctx, string user, string sid) => Page("My Account", Header(user, sid) + ClientReturns(sid) +
             "<div><a href='/e-Filing/MyAccount/UploadReturn.html?ID=" + sid + "'>Upload Return</a> " +
             "<a href='/e-Filing/MyAccount/UploadForms.html?ID=" + sid + "'>Upload Form</a> " +
             "<a href='/e-Filing/MyAccount/ViewEfiledRecords.html?ID=" + sid + "'>View Returns / Forms</a></div>" +
@@ -215,6 +222,21 @@ namespace Portal.Hosts
                 "document.getElementById('dlgStatus').textContent=s;document.getElementById('printITRVAck_rcptNo').value=r;" +
                 "document.getElementById('printITRVAck_procDt').value=d;document.getElementById('returnStatusViewDialog').style.display='block';}" +
                 "document.addEventListener('keydown',function(e){if(e.key==='Escape')document.getElementById('returnStatusViewDialog').style.display='none';});</script>");
+        }
+
+        // An ERI's home page: the returns of the PAN it signed in for (AY 2018-19 .. 2020-21, ITR-1, original),
+        // one row of S.No, year, form, filing date, type, ack. no. and status each.
+        static string ClientReturns(string sid)
+        {
+            string pan;
+            lock (Gate) if (!ClientBySession.TryGetValue(sid, out pan)) return "";
+            var rows = new StringBuilder("<tr><th>S.No</th><th>A.Y.</th><th>ITR/Form</th><th>Filing Date</th><th>Filing Type</th><th>Ack. No</th><th>Status</th></tr>");
+            var n = 0;
+            foreach (var ay in new[] { "2018-19", "2019-20", "2020-21" })
+                rows.Append("<tr><td>" + ++n + "</td><td>" + ay + "</td><td>ITR-1</td><td>20/07/" + ay.Substring(0, 4) + "</td><td>Original</td><td>" +
+                            AckNo(pan, ay) + "</td><td>" + (ay == "2020-21" ? "Return Submitted" : "ITR Processed") + "</td></tr>");
+            return "<input type='hidden' id='sessionId' value='" + sid + "'><div id='ViewReturnsItdHdEri'><table><tbody><tr><td>Returns of " +
+                   H(pan) + "</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>";
         }
 
         static IResult ItrVPdf(HttpContext ctx, string user, string sid)
