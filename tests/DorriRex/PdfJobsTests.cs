@@ -14,7 +14,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Operators;
 using Org.BouncyCastle.Pkcs;
 using Xunit;
@@ -366,9 +365,7 @@ namespace Tests.DorriRex
             {
                 ConfigHome = configHome;
                 var dir = Directory.CreateDirectory(Path.Combine(configHome, "..", "signer")).FullName;
-                var generator = new RsaKeyPairGenerator();
-                generator.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new Org.BouncyCastle.Security.SecureRandom(), 2048));
-                var keys = generator.GenerateKeyPair();
+                var keys = FullLengthRsaKey.Make();
                 var subject = new Org.BouncyCastle.Asn1.X509.X509Name("CN=" + Name + ", O=Firm");
                 var builder = new Org.BouncyCastle.X509.X509V3CertificateGenerator();
                 builder.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.ValueOf(DateTime.UtcNow.Ticks));

@@ -23,7 +23,8 @@ namespace Tests.OldPortal
         public DscCertificate()
         {
             _dir = OldPortalUser.TempDir();
-            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=" + Holder + "/serialNumber=" + Pan + "\" -keyout k.pem -out c.pem");
+            FullLengthRsaKey.WritePem(FullLengthRsaKey.Make(), Path.Combine(_dir, "k.pem"));
+            Run("openssl", "req -x509 -key k.pem -days 30 -subj \"/CN=" + Holder + "/serialNumber=" + Pan + "\" -out c.pem");
             Run("openssl", "x509 -in c.pem -outform der -out c.cer");
             Run("openssl", "pkcs12 -export -in c.pem -inkey k.pem -out c.pfx -passout pass:x -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
             var before = Directory.Exists(KeyPairs) ? Directory.GetFiles(KeyPairs) : new string[0];
