@@ -314,9 +314,11 @@ namespace DorriRex
                 {
                     if (reader.IsOpenedWithFullPermissions)
                     {
-                        stamper = new PdfStamper(reader, new System.IO.FileStream(filePath, System.IO.FileMode.Create));
+                        var output = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
+                        stamper = new PdfStamper(reader, output);
                         stamper.SetEncryption(null, Encoding.ASCII.GetBytes(password), PdfWriter.ALLOW_PRINTING | PdfWriter.ALLOW_COPY, PdfWriter.ENCRYPTION_AES_128 | PdfWriter.DO_NOT_ENCRYPT_METADATA);
                         stamper.Close();
+                        output.Close();
                         stamper.Dispose();
                         reader.Close();
                     }

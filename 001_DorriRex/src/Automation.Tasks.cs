@@ -21,7 +21,7 @@ namespace DorriRex
                 "DownloadItrVEri", "TdsCpcDownloadPage", "ItdRein", "ForgotPwd", "UploadTdsEvc", "getMasterData",
                 "getMasterData1", "EvcNo", "EvcYes", "UploadReturn", "UploadForm", "Form10E", "Form10IC"
             };
-            if (!allowedTasks.Contains(task)) return;
+            if (!allowedTasks.Contains(task)) { MessageBox.Show(task + " is not available in this version."); return; }
 
             _frmStatus = new FrmAutomationStatus();
             _frmStatus.Show();

@@ -246,7 +246,7 @@ namespace DorriRex
                         case "UploadReturn":
                             if (args[2].Equals("true", StringComparison.CurrentCultureIgnoreCase))
                             {
-                                Application.Run(new FrmGenSignature(args[0], args[3], args[4], args[1]));
+                                Application.Run(new FrmGenSignature(args[0], args[3], args[4], autoType: args[1]));
                             }
                             else
                             {
@@ -258,7 +258,7 @@ namespace DorriRex
                         case "UploadForm":
                             if (args[2].Equals("true", StringComparison.CurrentCultureIgnoreCase))
                             {
-                                Application.Run(new FrmGenSignature(args[0], args[3], args[4], args[1]));
+                                Application.Run(new FrmGenSignature(args[0], args[3], args[4], autoType: args[1]));
                             }
                             else
                             {
@@ -304,7 +304,7 @@ namespace DorriRex
                         // passes args[4] in that position, so the two take different argument
                         // counts.
                         case "UploadXml":
-                            Application.Run(new FrmGenSignature(args[0], args[2], args[3], args[1]));
+                            Application.Run(new FrmGenSignature(args[0], args[2], args[3], autoType: args[1]));
                             break;
                         case "UploadItr":
                             Application.Run(new FrmGenSignature(args[0], args[2], args[3], args[4]));

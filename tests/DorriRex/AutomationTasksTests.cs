@@ -220,6 +220,15 @@ namespace Tests.DorriRex
         }
 
         [Fact]
+        public void ATaskNameWithNoCodeTellsTheUserItIsNotAvailable()
+        {
+            var before = OldPortalUser.Log().Length;
+            var boxes = Run("Download26AsOld", "Chrome", ParamFile("AAAPA1090A", Password, "01/01/1980"));
+            Assert.Equal(new[] { "Download26AsOld is not available in this version." }, boxes);
+            Assert.Equal(before, OldPortalUser.Log().Length);
+        }
+
+        [Fact]
         public void DownloadItrVReceiptWritesTheReceiptAndTheStatusHistory()
         {
             const string pan = "AAAPA1007A";

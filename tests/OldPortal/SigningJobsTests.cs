@@ -2,6 +2,7 @@
 // the user picks the certificate in the window and presses "Select Signature"; those that go on to
 // the old e-filing portal are driven through the portal stand-in, the user typing the captcha.
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -13,38 +14,45 @@ namespace Tests.OldPortal
 
         public SigningJobsTests(DscCertificate dsc) { _dsc = dsc; }
 
-        // The jobs that only sign (OL signature of the PAN) and end with "Signature Created". The
-        // 4-string calls write the file named after the task, in the working folder.
+        // The jobs that only sign (OL signature of the PAN) and end with "Signature Created".
         [Theory]
         [InlineData("UploadItr", "USERITR01", DscCertificate.Pan, "itr.sig")]
         [InlineData("ApproveForm", "true", "USERAPP01", DscCertificate.Pan, "approve.sig", "pwd")]
-        [InlineData("UploadXml", "USERXML01", DscCertificate.Pan)]
-        [InlineData("UploadReturn", "true", "USERRET01", DscCertificate.Pan)]
-        [InlineData("EvcNo", "true", "USEREVN01", DscCertificate.Pan)]
-        [InlineData("EvcYes", "true", "USEREVY01", DscCertificate.Pan)]
-        [InlineData("UploadForm", "true", "USERFRM01", DscCertificate.Pan)]
         public void SigningJob_WritesTheSignatureOfThePan(params string[] args)
         {
             var dir = OldPortalUser.TempDir();
-            var last = args[args.Length - 1];
-            string outFile;
-            if (last.EndsWith(".sig")) outFile = args[args.Length - 1] = Path.Combine(dir, last);
-            else if (args[0] == "ApproveForm") outFile = args[4] = Path.Combine(dir, args[4]);
-            else outFile = Path.Combine(ProgramRunner.BinDir, args[0]);
-            File.Delete(outFile);
+            var at = args[0] == "ApproveForm" ? 4 : args.Length - 1;
+            var outFile = args[at] = Path.Combine(dir, args[at]);
+            SignAndCheck(args, outFile, Encoding.UTF8.GetBytes(DscCertificate.Pan));
+        }
+
+        // The jobs that sign the XML given into the output given (XML mode: no user id or PAN to check).
+        [Theory]
+        [InlineData("UploadXml")]
+        [InlineData("UploadReturn", "true")]
+        [InlineData("EvcNo", "true")]
+        [InlineData("EvcYes", "true")]
+        [InlineData("UploadForm", "true")]
+        public void XmlSigningJob_WritesTheSignatureOfTheXml(params string[] task)
+        {
+            var dir = OldPortalUser.TempDir();
+            var xml = Path.Combine(dir, "return.xml");
+            File.WriteAllText(xml, "<ITR><PAN>" + DscCertificate.Pan + "</PAN><Task>" + task[0] + "</Task></ITR>");
+            var outFile = Path.Combine(dir, "return.sig");
+            SignAndCheck(task.Concat(new[] { xml, outFile }).ToArray(), outFile, File.ReadAllBytes(xml));
+        }
+
+        void SignAndCheck(string[] args, string outFile, byte[] signed)
+        {
             var p = SigningWindow.Start(args);
             try
             {
                 SigningWindow.PickAndSign(_dsc);
                 Gui.ClickButton("OK");           // "Signature Created"
                 Assert.True(p.Ended(30000), p.Output);
-                Assert.True(_dsc.Signed(outFile, Encoding.UTF8.GetBytes(DscCertificate.Pan)), "no valid signature in " + outFile);
+                Assert.True(_dsc.Signed(outFile, signed), "no valid signature in " + outFile);
             }
-            finally
-            {
-                p.Ended(1);
-                if (outFile.StartsWith(ProgramRunner.BinDir)) File.Delete(outFile);
-            }
+            finally { p.Ended(1); }
         }
 
         [Fact]

@@ -116,38 +116,57 @@ namespace Tests.OldPortal
             Assert.True(_dsc.Signed(Received("SubmitForm15GH", "form15h.sig"), File.ReadAllBytes(input)));
         }
     
+        // Two statements of the same quarter: after the second upload both are listed, and each row's receipt is
+        // written, with its password step, to the same PDF.
         [Fact]
         public async Task UploadTds_UploadsTheSignedReturnAndKeepsTokenAndReceipt()
         {
             var dir = OldPortalUser.TempDir();
-            var fvu = Path.Combine(dir, "26q.zip");
-            File.WriteAllBytes(fvu, Encoding.ASCII.GetBytes("PK fvu 26Q statement"));
             var token = Path.Combine(dir, "T26Q.txt");
+            var first = await UploadTds(dir, "26q.zip", token);
+            var second = await UploadTds(dir, "26q2.zip", token);
+            Assert.NotEqual(first, second);
+            Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL TdsReceipt user=MUMT12345A token=" + first));
+            var pdf = Path.Combine(dir, "T26Q.pdf");
+            Assert.Contains("Provisional Receipt token " + second, PdfText(pdf));
+            Assert.Matches(@"Encrypted:\s+yes", Run("pdfinfo", pdf));
+        }
+
+        // Signs and uploads one statement, answering what boxes the job shows; returns the token it kept.
+        async Task<string> UploadTds(string dir, string name, string token)
+        {
+            var fvu = Path.Combine(dir, name);
+            File.WriteAllBytes(fvu, Encoding.ASCII.GetBytes("PK fvu 26Q statement " + name));
             var param = Path.Combine(dir, "param.txt");
             File.WriteAllText(param, "MUMT12345A\n" + Password + "\n6.0\n2020\n26Q\nQ2\nR\n" + token + "\n\n\n");
-            var run = Start("UploadTds", fvu, "MUMT12345A", DscCertificate.Pan, Path.Combine(dir, "26q.sig"), "Chrome", param);
+            var sig = Path.ChangeExtension(name, ".sig");
+            var run = Start("UploadTds", fvu, "MUMT12345A", DscCertificate.Pan, Path.Combine(dir, sig), "Chrome", param);
             SigningWindow.PickAndSign(_dsc);
             OldPortalUser.TypeCaptcha(tabs: 2);
             Gui.WaitWindow("^Upload TDS Return", 60000);
             System.Threading.Thread.Sleep(3000);
             OldPortalUser.PressSubmit("Upload TDS Return");
+            while (!run.IsCompleted)
+                try { if (Gui.Appears("^OK$", 500)) Gui.ClickButton("OK", 500); } catch (TimeoutException) { }
             var r = await run;
             Assert.False(r.TimedOut, r.Output);
             var line = OldPortalUser.WaitLogLine("OLDPORTAL UploadTdsReturn user=MUMT12345A fvuVersion=6.0 finYr=2020 formName=26Q period=Q2 uploadType=R orgRRR= prevRRR=");
-            Assert.EndsWith(" zipFile=file:26q.zip sigFile=file:26q.sig", line);
-            Assert.True(_dsc.Signed(Received("UploadTdsReturn", "26q.sig"), File.ReadAllBytes(fvu)));
+            Assert.EndsWith(" zipFile=file:" + name + " sigFile=file:" + sig, line);
+            Assert.True(_dsc.Signed(Received("UploadTdsReturn", sig), File.ReadAllBytes(fvu)));
             var tokenNo = File.ReadAllText(token).Trim();
             Assert.Matches("^[0-9]{15}$", tokenNo);
-            // the filed-returns row is read and its receipt fetched; the rows file is removed at the end
+            // the filed-returns rows are read and their receipts fetched; the rows file is removed at the end
             // (actualFile is never set)
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL TdsReceipt user=MUMT12345A token=" + tokenNo));
             Assert.False(File.Exists(Path.Combine(dir, "T26Q_All.txt")));
-            Assert.Contains("Provisional Receipt token " + tokenNo, PdfText(Path.Combine(dir, "T26Q.pdf")));
+            return tokenNo;
         }
 
-        static string PdfText(string pdf)
+        static string PdfText(string pdf) => Run("pdftotext", pdf, " -");
+
+        static string Run(string tool, string pdf, string more = "")
         {
-            var psi = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            var psi = new System.Diagnostics.ProcessStartInfo(tool, "\"" + pdf + "\"" + more) { UseShellExecute = false, RedirectStandardOutput = true };
             using (var p = System.Diagnostics.Process.Start(psi))
             {
                 var text = p.StandardOutput.ReadToEnd();

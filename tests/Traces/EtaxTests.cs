@@ -26,12 +26,11 @@ namespace Tests.Traces
         public async Task EtaxTanPayment_SavesTheDraftWithTheSectionForTheDeductor()
         {
             var r = await Start(150000, "EtaxTanPayment", "BLRT07001A", PortalJob.Password,
-                Param("BLRT07001A", "194C", "TDS/TCS Payable by Taxpayer (200)", "2", "", "5000", "0", "0", "120", "0", "0", "5120"));
+                Param("BLRT07001A", "194C", "2025-26", "TDS/TCS Payable by Taxpayer (200)", "2", "5000", "0", "0", "120", "0", "0", "5120"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
             Assert.Contains("Challan is saved as draft. Kindly edit and continue with payment.", r.Output);
-            var draft = OldPortalUser.WaitLogLine("PAYMENT draft user=BLRT07001A", 1000);
-            Assert.StartsWith("PAYMENT draft user=BLRT07001A tileId=1 minorHead=200 majorHead=0021 ", draft);
-            Assert.EndsWith(" secCd=194C basicTax=5000 surCharge=0 eduCess=0 interest=120 penalty=0 others=0 totalAmt=5120", draft);
+            Assert.Equal("PAYMENT draft user=BLRT07001A tileId=1 minorHead=200 majorHead=0021 ay=2025-26 secCd=194C basicTax=5000 surCharge=0 eduCess=0 interest=120 penalty=0 others=0 totalAmt=5120",
+                OldPortalUser.WaitLogLine("PAYMENT draft user=BLRT07001A", 1000));
             Assert.NotNull(OldPortalUser.WaitLogLine("FOSERVICES dashboard/e-pay-tax/e-pay-tax-dashboard user=BLRT07001A", 5000));
         }
     }

@@ -221,9 +221,8 @@ namespace DorriRex.IncomeTaxNewSite
                     // leaves that field blank.
                     if (val == "")
                         continue;
-                    // The match uses the element's visible text exactly, including case and
-                    // spacing.
-                    var particular = particulars.FirstOrDefault(p => p.Text == key);
+                    // The match uses the input's value exactly, including case and spacing.
+                    var particular = particulars.FirstOrDefault(p => p.GetAttribute("value") == key);
                     if (particular != null)
                     {
                         // The itemName id, passed through CleanNonDigits, gives the suffix of the
@@ -479,7 +478,7 @@ namespace DorriRex.IncomeTaxNewSite
                 var mrMin = JsonConvert.DeserializeObject<ChallanTiles>(resp.BodyStr);
                 if (mrMin != null)
                 {
-                    var minMin = mrMin.majorMinorHeadList.FirstOrDefault(h => h.description == data[2]);
+                    var minMin = mrMin.majorMinorHeadList.FirstOrDefault(h => h.description == data[3]);
                     if (minMin != null)
                     {
                         // The major head lookup uses "tanMajorMapping" and passes the section code
@@ -490,7 +489,7 @@ namespace DorriRex.IncomeTaxNewSite
                         var major = JsonConvert.DeserializeObject<ChallanTiles>(resp.BodyStr);
                         if (major != null)
                         {
-                            var minor = major.majorMinorHeadList.FirstOrDefault(h => h.slNo == data[3]);
+                            var minor = major.majorMinorHeadList.FirstOrDefault(h => h.slNo == data[4]);
                             if (minor != null)
                             {
                                 var saveDraftData = new ChallanSaveDraft();

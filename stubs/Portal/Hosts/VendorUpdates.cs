@@ -1,5 +1,5 @@
 // Part of the portal stand-in: the program vendor's update host (www.vendor-portal.example, and
-// www.vendor.example as the TRACES jobs name it, and their mirror www.vendor-mirror.example), from which DorriRex fetches chromedriver<major>.zip when the
+// www.vendor.example as the TRACES jobs name it, www.vendor-site.example as the new-portal jobs do, and their mirror www.vendor-mirror.example), from which DorriRex fetches chromedriver<major>.zip when the
 // chromedriver for the installed browser is not beside it. It serves this machine's chromedriver
 // (/usr/bin/chromedriver) under the name the program extracts, chromedriver<major>.exe, for the
 // major version that chromedriver reports; any other version is not found.
@@ -15,7 +15,7 @@ namespace Portal.Hosts
     public class VendorUpdates : IHostRoutes
     {
         const string Driver = "/usr/bin/chromedriver";
-        public string[] Hosts => new[] { "www.vendor-portal.example", "www.vendor.example", "www.vendor-mirror.example" };
+        public string[] Hosts => new[] { "www.vendor-portal.example", "www.vendor.example", "www.vendor-site.example", "www.vendor-mirror.example" };
 
         public void Map(WebApplication app)
         {
