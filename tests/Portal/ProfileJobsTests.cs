@@ -29,6 +29,22 @@ namespace Tests.Portal
         }
 
         [Fact]
+        public void UploadItrOiginalNonEvc_VerifiedWithTheDsc_SignsThroughTheLocalSignerAndFiles()
+        {
+            var dir = PortalJob.TempDir();
+            var json = Path.Combine(dir, "itr.json");
+            File.WriteAllText(json, ItrJson("AAAPU4012A", "2024"));
+            var result = Path.Combine(dir, "result.txt");
+            var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4012A", PortalJob.Password, "ITR-1", "2024", "AAAPU4012A", "11", "N", "verifyUsingDsc", json, result);
+            Ended(run);
+            var ack = File.ReadAllText(result);
+            Assert.Contains(run.Messages, m => m.StartsWith("Return Filed Successfully. TransactionNo:"));
+            Assert.Contains("\"ackNum\":\"" + ack + "\"", PortalJob.LastBody(run, "/returns/validation/dsc"));
+            Assert.Contains(File.ReadAllLines(Path.Combine(PortalJob.Record, "requests.log")), l => l.StartsWith("EPORTAL DSC verify of AAAPU4012A with certificate "));
+            Assert.Contains("Assessment Year: 2024", PortalJob.PdfText(Path.ChangeExtension(json, ".pdf")));
+        }
+
+        [Fact]
         public void UploadItrOiginalNonEvc_RejectedFileShowsTheErrorTextFromTheUpdateHost()
         {
             var dir = PortalJob.TempDir();
@@ -77,7 +93,7 @@ namespace Tests.Portal
             Ended(run);
             var lines = File.ReadAllLines(outFile);
             Assert.Contains("pinCd^560001", lines);
-            Assert.Contains("aoNo^3", lines);
+            Assert.Contains("aoNo^5", lines);   // the user id's last digit + 1
             Assert.Contains(lines, l => l.StartsWith("BankAccount^5010") && l.Contains("^HDFC0000001^"));
         }
 
@@ -88,7 +104,7 @@ namespace Tests.Portal
             var run = PortalJob.Run(120000, "GetJurisdictionDetails", "None", "AAAPU4005A", PortalJob.Password, outFile);
             Ended(run);
             var text = File.ReadAllText(outFile);
-            Assert.Contains("WARD 3(2)(1), BENGALURU", text);
+            Assert.Contains("WARD 5(6), BENGALURU", text);   // a person's ward: the user id's first and last digits + 1
         }
 
         [Fact]

@@ -3,7 +3,8 @@
 // carries the user, as the e-filing stand-in's aisIntegrationService gives it) opens the AIS home:
 // the Activity History link, the AIS tab, the financial-year menu, the TIS and AIS cards whose
 // download icons open the download dialogs, and their Download buttons, which download the PDF
-// (protected with the password the e-filing stand-in gives its notices) as
+// (the PAN's salary and dividend of the year as Insight.cs derives them, protected with the
+// password the e-filing stand-in gives its notices) as
 // XXX<PAN 4-9>X_<yyyy-yy>_<TIS|AIS>.pdf; logged as "AIS <TIS|AIS> download user=... fy=...".
 // Also www.google.com, which the jobs open first only to read the browser's user agent: an empty
 // page.
@@ -44,10 +45,11 @@ namespace Portal.Hosts
                 var sid = ctx.Request.Cookies["ais_session"];
                 if (sid == null || !UserBySession.TryGetValue(sid, out var pan)) return Results.Unauthorized();
                 var fy = ctx.Request.Query["fy"].ToString();   // yyyy-yy
+                if (Insight.FyStart(fy) is not int y) return Results.BadRequest();
                 var k = kind.ToUpperInvariant();
                 Record.Log("AIS " + k + " download user=" + pan + " fy=" + fy);
                 var pdf = Pdf.Make(k == "TIS" ? "Taxpayer Information Summary (TIS)" : "Annual Information Statement (AIS)",
-                    new[] { "PAN: " + pan, "Financial Year: " + fy, "Salary: 900000", "Dividend: 12000" }, Eportal.IntimationPassword(pan));
+                    new[] { "PAN: " + pan, "Financial Year: " + fy, "Salary: " + Insight.Salary(pan, y), "Dividend: " + Insight.Dividend(pan, y) }, Eportal.IntimationPassword(pan));
                 return Results.File(pdf, "application/pdf", "XXX" + pan.Substring(3, 6) + "X_" + fy + "_" + k + ".pdf");
             });
         }

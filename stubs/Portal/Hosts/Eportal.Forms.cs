@@ -24,16 +24,22 @@ namespace Portal.Hosts
             return new { allOk = true, data = new { invalidData = true } };
         }
 
-        // The form as the portal pre-fills it from the profile.
-        static JsonObject NewForm(string user) => new JsonObject
+        // The form as the portal pre-fills it from the profile (a HUF's principal contact is its Karta).
+        static JsonObject NewForm(string user)
         {
-            ["entityFirstName"] = "ASSESSEE", ["entityMidName"] = null, ["entityLastName"] = user, ["entityNumber"] = user,
-            ["userRoleCd"] = Role(user), ["userPan"] = user, ["pcPan"] = null, ["pcFirstName"] = null, ["pcLastName"] = null, ["pcDesig"] = null,
-            ["entityDesig"] = "Self", ["entityTaxPayerCatgCd"] = Role(user),
-            ["entityAddrLine1Txt"] = "12 MG Road", ["entityAddrLine2Txt"] = "Ashok Nagar", ["entityPostofficeDesc"] = "Bangalore GPO",
-            ["entityLocalityDesc"] = "Ashok Nagar", ["entityDistrictDesc"] = "BENGALURU", ["entityPinCd"] = "560001",
-            ["entityStateDesc"] = "KARNATAKA", ["entityCountryName"] = "INDIA", ["form10ieSectorDetails"] = new JsonArray(),
-        };
+            var karta = Role(user) == "HUF" ? Karta(user) : null;
+            return new JsonObject
+            {
+                ["entityFirstName"] = "ASSESSEE", ["entityMidName"] = null, ["entityLastName"] = user, ["entityNumber"] = user,
+                ["orgName"] = "ASSESSEE " + user, ["pan"] = user,
+                ["userRoleCd"] = Role(user), ["userPan"] = user, ["pcPan"] = karta, ["pcFirstName"] = karta == null ? null : "ASSESSEE", ["pcLastName"] = karta,
+                ["pcDesig"] = karta == null ? null : "Karta", ["entityDesig"] = "Self", ["entityTaxPayerCatgCd"] = Role(user),
+                ["entityAddrLine1Txt"] = "12 MG Road", ["entityAddrLine2Txt"] = "Ashok Nagar", ["entityPostofficeDesc"] = "Bangalore GPO",
+                ["entityLocalityDesc"] = "Ashok Nagar", ["entityDistrictDesc"] = "BENGALURU", ["entityPinCd"] = "560001",
+                ["entityStateDesc"] = "KARNATAKA", ["entityCountryName"] = "INDIA", ["form10ieSectorDetails"] = new JsonArray(),
+                ["registeredAddress"] = "12 MG Road, Ashok Nagar, Bangalore GPO, Ashok Nagar, BENGALURU, 560001, KARNATAKA, INDIA",
+            };
+        }
 
         static object ManageForm(Call c)
         {

@@ -16,6 +16,7 @@ namespace Portal.Hosts
         // 143(1) intimation, AY 2024 e-verified and under processing, AY 2025 filed and pending
         // e-verification (until a verification reaches the stand-in). No other year has a return.
         static readonly string[] Years = { "2023", "2024", "2025" };
+        static readonly string[] OpenYears = { "2024", "2025" };      // open for filing (master data assment_year, itr_mode ON): pre-fill
         static readonly HashSet<string> Verified = new HashSet<string>();
 
         public static long Ms(int y, int m, int d) => new DateTimeOffset(y, m, d, 10, 30, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
@@ -74,8 +75,9 @@ namespace Portal.Hosts
         {
             var pan = c.Body.Str("pan");
             var ay = c.Body.Str("assessmentYear");
-            if (string.IsNullOrEmpty(pan) || string.IsNullOrEmpty(ay) || !int.TryParse(ay, out var y))
-                return Json.Reply(new { responseCode = "1", responseDesc = "Failure", content = (object)null });
+            if (string.IsNullOrEmpty(pan) || !OpenYears.Contains(ay))
+                return Json.Reply(new { responseCode = "1", responseDesc = "Pre-filled data is not available for the assessment year", content = (object)null });
+            var y = int.Parse(ay);
             return Json.Reply(new
             {
                 responseCode = "0",
@@ -85,7 +87,7 @@ namespace Portal.Hosts
                     personalInfo = new { pan, assesseeName = new { surNameOrOrgName = "ASSESSEE " + pan }, dob = "1980-01-01" },
                     assessmentYear = ay,
                     financialYear = (y - 1) + "-" + (y % 100).ToString("D2"),
-                    tdsOnSalary = new[] { new { tan = "MUMA" + Digits(pan, 5) + "A", grossSalary = 900000, taxDeducted = 45000 } },
+                    tdsOnSalary = new[] { new { tan = Insight.Tan(pan, y - 1, 'S'), grossSalary = Insight.Salary(pan, y - 1), taxDeducted = Insight.Salary(pan, y - 1) / 20 } },
                 },
             });
         }
@@ -145,13 +147,14 @@ namespace Portal.Hosts
         public static string ClientPan(string user, int i) => "AAAF" + (char)('A' + i) + Digits(user + i, 4) + "K";
         static string FormAck(string user, int ay) => Digits(user + ay + "form", 13) + "51";
 
-        // servicesapi/auth/saveEntity viewFiledForms: forms of type formTypeCd filed by the user, AY 2024 and 2025
+        // servicesapi/auth/saveEntity viewFiledForms: audit reports (3CA, 3CB) of type formTypeCd a CA
+        // filed, AY 2024 and 2025; none for other forms and users
         static object FiledForms(Call c)
         {
-            var user = c.Body.Str("entityNum");
+            var user = c.Body.Str("entityNum") ?? "";
             var form = c.Body.Str("formTypeCd");
             var forms = new List<object>();
-            if (!string.IsNullOrEmpty(form))
+            if (Role(user) == "CA" && form is "3CA" or "3CB")
                 for (int i = 0; i < 2; i++)
                 {
                     var ay = 2024 + i;

@@ -1,6 +1,6 @@
 // Part of the portal stand-in (e-filing portal): master data, the user's profile, jurisdiction,
-// bank accounts, principal contact, PAN-Aadhaar link status, CA links and work lists, and the
-// upload of a return (ITR JSON) with its verification choice.
+// key persons, bank accounts, principal contact, PAN-Aadhaar link status, CA links and work lists,
+// and the upload of a return (ITR JSON) with its verification choice (DSC checks included).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,12 +60,39 @@ namespace Portal.Hosts
             };
         }
 
-        static object Jurisdiction(Call c) => new
+        // The assessing officer of the profile's area (Bengaluru): a ward for a person or HUF, else a
+        // circle; range = first of the user id's four digits + 1, officer number = last digit + 1.
+        static object Jurisdiction(Call c)
         {
-            areaCd = "BGL", areaDesc = "BENGALURU", aoType = "W", rangeCd = "12", aoNo = "3",
-            aoPplrName = "WARD 3(2)(1), BENGALURU", aoEmailId = "bengaluru.ito.3.2.1@example.gov.in", aoBldgId = "51", aoBldgDesc = "C.R. BUILDING, QUEENS ROAD",
-            messages = new object[0], errors = new object[0],
-        };
+            var u = c.User;
+            var ward = Role(u) is "IND" or "HUF";
+            var range = (DigitAt(u, 5) + 1).ToString();
+            var ao = (DigitAt(u, 8) + 1).ToString();
+            return new
+            {
+                areaCd = "BGL", areaDesc = "BENGALURU", aoType = ward ? "W" : "C", rangeCd = range, aoNo = ao,
+                aoPplrName = (ward ? "WARD " : "CIRCLE ") + range + "(" + ao + "), BENGALURU", aoEmailId = "bengaluru." + (ward ? "ward" : "circle") + range + "." + ao + "@example.gov.in",
+                aoBldgId = "51", aoBldgDesc = "C.R. BUILDING, QUEENS ROAD", messages = new object[0], errors = new object[0],
+            };
+        }
+
+        static int DigitAt(string s, int i) => s.Length > i && char.IsDigit(s[i]) ? s[i] - '0' : 0;
+
+        // ---- key persons: a HUF's Karta is the person whose PAN is the HUF's with P as its 4th letter ----
+
+        public static string Karta(string huf) => huf.Substring(0, 3) + "P" + huf.Substring(4);
+
+        // servicesapi/auth/getEntity keyPersonDetailService: the key persons of the signed-in user
+        static object KeyPersons(Call c)
+        {
+            if (Role(c.User) != "HUF") return new object[0];
+            var pan = Karta(c.User);
+            return new[] { new
+            {
+                header = (object)null, messages = new object[0], errors = new object[0], userId = c.User, mbrPanTan = pan, mbrName = "ASSESSEE " + pan,
+                positionHeld = "KARTA", residentialStatus = "RES", firstName = "ASSESSEE", lastName = pan, profileMbrId = Digits(c.User + pan, 6), activeFlag = "Y", contactFlag = "Y",
+            } };
+        }
 
         static object BankAccounts(Call c) => new
         {
@@ -260,6 +287,25 @@ namespace Portal.Hosts
                 if (ack == null || !Uploaded.ContainsKey(ack))
                     return new { messages = new[] { Json.Msg("ERROR", "Acknowledgement number not found") }, errors = new object[0] };
             return new { messages = new[] { Json.Msg("INFO", c.Service == "everifyLater" ? "Return to be e-verified later" : "Return to be verified through ITR-V") }, errors = new object[0], panNumber = c.Body.Str("panNumber"), ackNum = ack, assessmntYr = c.Body.Str("assessmntYr"), transactionNo = Digits(ack, 9) };
+        }
+
+        // returns/validation/dsc {ay, ackNum, formCode, flag44ab}: whether an uploaded return may be verified with a DSC
+        static object DscReturnCheck(Call c)
+        {
+            JsonObject h;
+            lock (Gate) Uploaded.TryGetValue(c.Body.Str("ackNum") ?? "", out h);
+            if (h == null || h.Str("ay") != c.Body.Str("ay"))
+                return new { messages = new object[0], errors = new[] { new { errCd = "EF50002", errFld = "ackNum", errCtg = "V", errDesc = "No return uploaded with this acknowledgement number and assessment year" } } };
+            return new { messages = new object[0], errors = new object[0] };
+        }
+
+        // verificationservices/auth/getEntity verifyDsc {formData, dscId, formCd, assessmntYr}: the return to be signed
+        static object DscFormCheck(Call c)
+        {
+            lock (Gate)
+                if (!Uploaded.ContainsKey(c.Body.Str("dscId") ?? ""))
+                    return new { messages = new[] { Json.Msg("ERROR", "Acknowledgement number not found") }, errors = new object[0] };
+            return new { messages = new object[0], dscId = c.Body.Str("dscId"), formCd = c.Body.Str("formCd"), assessmntYr = c.Body.Str("assessmntYr") };
         }
 
         // returns/submit/wzrd {header{ackNum, ...}}: files the uploaded return

@@ -53,6 +53,7 @@ namespace Portal.Hosts
                 ["myBankAccountService"] = BankAccounts,
                 ["myCaService"] = MyCa,
                 ["everifyReturnPostLoginRevisedValidation"] = c => new { messages = new object[0], errors = new object[0] },
+                ["keyPersonDetailService"] = KeyPersons,
             })));
             g.MapPost("/servicesapi/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
             {
@@ -69,7 +70,7 @@ namespace Portal.Hosts
                 ["worklist"] = AssesseeWorklist,
                 ["worklistAction"] = AssesseeAccept,
             })));
-            g.MapPost("/verificationservices/auth/getEntity", Authed(c => Json.Reply(AadhaarOtpCheck(c.Body))));
+            g.MapPost("/verificationservices/auth/getEntity", Authed(c => Json.Reply(c.Service == "verifyDsc" ? DscFormCheck(c) : AadhaarOtpCheck(c.Body))));
             g.MapPost("/verificationservices/auth/saveEntity", Authed(c => Dispatch(c, new Dictionary<string, Func<Call, object>>
             {
                 ["verifyOtpUsingAadhar"] = c => AadhaarOtpSend(c.Body),
@@ -79,6 +80,7 @@ namespace Portal.Hosts
             })));
             g.MapPost("/itrweb/auth/v0.1/returns/submit/wzrd/xml", Authed(UploadReturn));
             g.MapPost("/itrweb/auth/v0.1/returns/submit/wzrd", Authed(SubmitReturn));
+            g.MapPost("/itrweb/auth/v0.1/returns/validation/dsc", Authed(c => Json.Reply(DscReturnCheck(c))));
             g.MapPost("/master/getDetails", Open(MasterDetails));
             g.MapPost("/master/getDetails/join", Open(MasterJoin));
             g.MapPost("/verificationservices/auth/validateOTP", Authed(c => Json.Reply(AadhaarOtpValidate(c.Body))));

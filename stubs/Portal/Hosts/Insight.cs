@@ -1,7 +1,8 @@
 // Part of the portal stand-in: the AIS service's API (portal-auth.insight.gov.in hands out a token
 // for the parameters the e-filing portal's aisIntegrationService gave; portal-api.insight.gov.in
 // answers with the taxpayer's information for that token). Replies are built from the PAN and the
-// financial year sent.
+// financial year sent (figures below); a malformed financial year (e.g. 20X4-25) is refused. A PAN whose
+// four digits are 5000 gets code 500 from the activity history.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,7 +84,7 @@ namespace Portal.Hosts
 
         // ---- AIS PDF: asked for, then listed in the activity history, then downloaded ----
 
-        static string Fy(string fy) => fy != null && fy.Length >= 4 && int.TryParse(fy.Substring(0, 4), out var y) ? y + "-" + ((y + 1) % 100).ToString("D2") : null;
+        static string Fy(string fy) => FyStart(fy) is int y ? y + "-" + ((y + 1) % 100).ToString("D2") : null;
         static string AisFileName(string pan, string fy) => "XXX" + pan.Substring(3, 6) + "X_" + Fy(fy) + "_AIS.pdf";
 
         static object ActivityHistory(JsonObject b)
@@ -124,51 +125,94 @@ namespace Portal.Hosts
             return Results.File(Pdf.Make("Annual Information Statement (AIS)", new[] { "PAN: " + pan, "File: " + name }, Eportal.IntimationPassword(pan)), "application/pdf");
         }
 
+        // ---- a PAN's figures for a financial year, from the PAN's four digits n and the year's start y ----
+        // units of a fund sold: y - 2000 units at n x 10 each; dividend (n + y - 2000) x 10 with a tenth
+        // deducted as TDS; salary n x 100 + (y - 2000) x 10000; payers' TANs MUM<kind><n><last digit of y>A.
+
+        // The start year of a financial year written yyyy-yy or yyyy-yyyy, else null (e.g. "20X4-25").
+        public static int? FyStart(string fy)
+        {
+            var p = (fy ?? "").Split('-');
+            if (p.Length != 2 || p[0].Length != 4 || !p.All(x => x.Length > 0 && x.All(char.IsDigit))) return null;
+            var y = int.Parse(p[0]);
+            return int.Parse(p[1]) == (p[1].Length == 4 ? y + 1 : (y + 1) % 100) ? y : null;
+        }
+
+        static int N(string pan) => pan != null && pan.Length == 10 && int.TryParse(pan.Substring(5, 4), out var n) ? n : 0;
+        public static string Tan(string pan, int y, char kind) => "MUM" + kind + N(pan).ToString("D4") + y % 10 + "A";
+        public static long Salary(string pan, int y) => N(pan) * 100L + (y - 2000) * 10000L;
+        static long Units(int y) => y - 2000;
+        static long UnitPrice(string pan) => N(pan) * 10L;
+        static long Sale(string pan, int y) => Units(y) * UnitPrice(pan);
+        static long Tds(string pan, int y) => N(pan) + y - 2000;
+        public static long Dividend(string pan, int y) => Tds(pan, y) * 10;
+
+        static object BadYear() => new { code = 400, message = "Invalid Financial Year" };
+
         // ---- TIS details: summary by category, its parts, then the transactions of each information code ----
 
         static object Summary(JsonObject b)
         {
+            if (FyStart(b.Str("financialYear")) is not int y) return BadYear();
+            var pan = b.Str("pan");
             var cat = b.Str("infoCatCode");
             var part = cat == "SOS" ? "SFT" : "TDS/TCS";
-            // each row of columnData comes wrapped in an array of its own
-            var row = new[] { new { infoCat = b.Str("infoCat"), infoCatCode = cat, part, infoCode = cat == "SOS" ? "SFT-018(M)" : "TDS-194", amountReported = 250000.0 } };
-            return new { code = 200, data = new { infoDetails = new { columnDefs = new object[0], columnData = new[] { row } } }, message = "Success" };
+            // each row of columnData comes wrapped in an array of its own; no deposits, so no interest (IND)
+            var row = new[] { new { infoCat = b.Str("infoCat"), infoCatCode = cat, part, infoCode = cat == "SOS" ? "SFT-018(M)" : "TDS-194", amountReported = (double)(cat == "SOS" ? Sale(pan, y) : Dividend(pan, y)) } };
+            return new { code = 200, data = new { infoDetails = new { columnDefs = new object[0], columnData = cat == "IND" ? new object[0] : new[] { row } } }, message = "Success" };
         }
 
         static object Details(JsonObject b)
         {
+            if (FyStart(b.Str("financialYear")) is not int y) return BadYear();
+            var pan = b.Str("pan");
             var sft = b.Str("sourceType") == "SFT";
+            var tan = Tan(pan, y, sft ? 'F' : 'D');
             var row = sft
-                ? new { infoCode = "SFT-018(M)", infoSrcId = "AMC" + b.Str("pan"), infoCat = "SFT", infoDesc = "Sale of units of mutual fund", infoSrc = "STAND-IN AMC", amtDesc = "Sales consideration", amountProcessed = 250000.0 }
-                : new { infoCode = "TDS-194", infoSrcId = "MUMA12345A", infoCat = "TDS", infoDesc = "Dividend", infoSrc = "STAND-IN LTD", amtDesc = "Amount paid", amountProcessed = 12000.0 };
+                ? new { infoCode = "SFT-018(M)", infoSrcId = tan, infoCat = "SFT", infoDesc = "Sale of units of mutual fund", infoSrc = "AMC " + tan, amtDesc = "Sales consideration", amountProcessed = (double)Sale(pan, y) }
+                : new { infoCode = "TDS-194", infoSrcId = tan, infoCat = "TDS", infoDesc = "Dividend", infoSrc = "COMPANY " + tan, amtDesc = "Amount paid", amountProcessed = (double)Dividend(pan, y) };
             return new { code = 200, data = new { subParts = new[] { new { type = "L2", infoDetails = new { columnDefs = new object[0], columnData = new[] { row } } } } }, message = "Success" };
         }
 
-        static object SftDetails(JsonObject b) => new
+        static object SftDetails(JsonObject b)
         {
-            code = 200, message = "Success",
-            data = new { infoDetails = new { columnDefs = new object[0], columnData = new[]
+            if (FyStart(b.Str("financialYear")) is not int y) return BadYear();
+            var pan = b.Str("pan");
+            var src = b.Str("infoSrc");
+            return new
             {
-                new { amcNameCode = "STAND-IN AMC (S01)", transferDate = "15/06/2024", securityClass = "Equity", securityName = "STAND-IN FUND (INF001)", debitType = "Redemption", creditType = "", assetType = "MF",
-                      quantity = 100.0, sellPricePerUnit = 2500.0, salesConsideration = 250000.0, stt = 25.0, costOfAcquisition = 200000.0, fmvValueUnit = 0.0, fmvValue = 0.0, indexCostOfAcquisition = 0.0,
-                      status = "Active", transFeedback = "", tsnId = "TSN" + Eportal.Digits(b.Str("pan") + b.Str("infoCode"), 8) },
-            } } },
-        };
+                code = 200, message = "Success",
+                data = new { infoDetails = new { columnDefs = new object[0], columnData = new[]
+                {
+                    new { amcNameCode = "AMC " + src + " (" + src + ")", transferDate = "15/06/" + y, securityClass = "Equity", securityName = "FUND OF AMC " + src, debitType = "Redemption", creditType = "", assetType = "MF",
+                          quantity = (double)Units(y), sellPricePerUnit = (double)UnitPrice(pan), salesConsideration = (double)Sale(pan, y), stt = Sale(pan, y) / 1000.0, costOfAcquisition = Sale(pan, y) * 0.8,
+                          fmvValue = 0.0, fmvValueUnit = 0.0, indexCostOfAcquisition = 0.0, status = "Active", transFeedback = "", tsnId = "TSN" + Eportal.Digits(pan + y + b.Str("infoCode"), 8) },
+                } } },
+            };
+        }
 
-        static object TdsDetails(JsonObject b) => new
+        static object TdsDetails(JsonObject b)
         {
-            code = 200, message = "Success",
-            data = new { infoDetails = new { columnDefs = new object[0], columnData = new[]
+            if (FyStart(b.Str("financialYear")) is not int y) return BadYear();
+            var pan = b.Str("pan");
+            return new
             {
-                new { status = "Active", quarter = "Q2", transactionDate = "20/09/2024", amtPaid = 12000.0, amountDeducted = 1200.0, amountDeposited = 1200.0, tsnId = "TSN" + Eportal.Digits(b.Str("pan") + b.Str("infoCode") + "q2", 8) },
-            } } },
-        };
+                code = 200, message = "Success",
+                data = new { infoDetails = new { columnDefs = new object[0], columnData = new[]
+                {
+                    new { status = "Active", quarter = "Q2", transactionDate = "20/09/" + y, amtPaid = (double)Dividend(pan, y), amountDeducted = (double)Tds(pan, y), amountDeposited = (double)Tds(pan, y),
+                          tsnId = "TSN" + Eportal.Digits(pan + y + b.Str("infoCode") + "q2", 8) },
+                } } },
+            };
+        }
 
         // data/download/tis: the TIS as JSON (data.jsonData); table cells come as one array per row, each row wrapped once more
         static object TisJson(JsonObject b)
         {
+            if (FyStart(b.Str("financialYear")) is not int y) return BadYear();
             var pan = b.Str("pan");
-            var rows = new[] { new[] { new[] { "1", "Salary", "900000", "900000" } }, new[] { new[] { "2", "Dividend", "12000", "12000" } } };
+            string sal = Salary(pan, y).ToString(), div = Dividend(pan, y).ToString(), employer = Tan(pan, y, 'S'), company = Tan(pan, y, 'D');
+            var rows = new[] { new[] { new[] { "1", "Salary", sal, sal } }, new[] { new[] { "2", "Dividend", div, div } } };
             var labels = new[] { "S.No", "Source", "Name", "Amount" };
             object Table(string[][][] data) => new { title = (string)null, columnLabel = labels, columnData = data };
             return new
@@ -183,8 +227,8 @@ namespace Portal.Hosts
                         {
                             new { title = "Taxpayer Information Summary (TIS)",
                                   l3 = new { title = (string)null, columnLabel = new[] { "S.No", "Information Category", "Processed Value", "Derived Value" }, columnData = rows } },
-                            new { title = "Salary", l2 = Table(new[] { new[] { new[] { "1", "MUMA12345A", "STAND-IN EMPLOYER", "900000" } } }) },
-                            new { title = "Dividend", l2 = Table(new[] { new[] { new[] { "1", "MUMA12345A", "STAND-IN LTD", "12000" } } }) },
+                            new { title = "Salary", l2 = Table(new[] { new[] { new[] { "1", employer, "EMPLOYER " + employer, sal } } }) },
+                            new { title = "Dividend", l2 = Table(new[] { new[] { new[] { "1", company, "COMPANY " + company, div } } }) },
                         } } } },
                     },
                     date = DateTime.UtcNow.ToString("dd/MM/yyyy"),
