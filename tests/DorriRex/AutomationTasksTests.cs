@@ -252,6 +252,21 @@ namespace Tests.DorriRex
             Assert.Equal("20/07/2019," + AckNo(pan, "2019") + ",ITR Processed", File.ReadAllText(basePath + ".txt").Trim());
         }
 
+        // The returns list shows the return as uploaded (ITR-2, revised by its ReturnFileSec 17), whose ITR-V is fetched.
+        [Fact]
+        public void EvcNoUploadsARevisedItr2AndDownloadsItsItrV()
+        {
+            const string pan = "AAAPA1015A";
+            var xml = Path.Combine(_dir, "itr2.xml");
+            File.WriteAllText(xml, "<ITR2><ReturnFileSec>17</ReturnFileSec><PAN>" + pan + "</PAN></ITR2>");
+            var basePath = Path.Combine(_dir, pan);
+            var boxes = Run(new[] { "Hello.123", "EvcNo", "false", "", "", "Chrome", ParamFile(pan, Password, "01/01/1980", "ITR-2", "2020", "Revised",
+                "false", "false", "N", "ITRV", "", xml, xml, basePath, "false") });
+            Assert.Equal(new[] { "Return Uploaded..." }, boxes);
+            Assert.Contains("ITR-V Acknowledgement " + AckNo(pan, "2020"), File.ReadAllText(basePath + ".pdf"));
+            Assert.Equal("20/07/2020," + AckNo(pan, "2020") + ",ITR Processed", File.ReadAllText(basePath + ".txt").Trim());
+        }
+
         [Fact]
         public void UploadFormWithoutSigningFillsTheCaFormUploadForTheCaToSubmit()
         {

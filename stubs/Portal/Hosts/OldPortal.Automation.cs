@@ -4,6 +4,7 @@
 // submission or by Aadhaar OTP, and the returns list with its ITR-V acknowledgement download. The EVC is issued
 // through Record.Issue("evc"), as the portal sends it to the user's phone; so is the Aadhaar OTP.
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -92,17 +93,16 @@ namespace Portal.Hosts
                     SubmitBar + "</form></div>");
             }
 
-            static readonly (string ay, string type)[] Pending = { ("2019-20", "Original"), ("2020-21", "Revised") };
-
-            // Returns pending e-verification: table[2] rows 2.. with ack no. (td 2), filing type (td 5), link (td 8).
+            // Returns pending e-verification (Returns; with none uploaded, ITR-1 of 2019-20 original and
+            // 2020-21 revised): table[2] rows 2.. with ack no. (td 2), filing type (td 5), link (td 8).
             static IResult PendingVerification(HttpContext ctx, string user, string sid)
             {
                 var rows = new StringBuilder("<tr><th>S.No</th><th>Ack. No</th><th>A.Y.</th><th>ITR</th><th>Filing Type</th><th>Filing Date</th><th>Status</th><th>e-Verify</th></tr>");
                 var n = 0;
-                foreach (var (ay, type) in Pending)
+                foreach (var (ay, form, type) in Returns(user, ("2019-20", "ITR-1", "Original"), ("2020-21", "ITR-1", "Revised")))
                 {
                     var ack = AckNo(user, ay);
-                    rows.Append("<tr><td>" + ++n + "</td><td>" + ack + "</td><td>" + ay + "</td><td>ITR-1</td><td>" + type + "</td><td>20/07/" +
+                    rows.Append("<tr><td>" + ++n + "</td><td>" + ack + "</td><td>" + H(AyShown(ay)) + "</td><td>" + H(form) + "</td><td>" + H(type) + "</td><td>20/07/" +
                                 ay.Substring(0, 4) + "</td><td>Pending for e-Verification</td><td><a href='/e-Filing/MyAccount/EVerifyOptions.html?ID=" +
                                 sid + "&ackNo=" + ack + "'>e-Verify</a></td></tr>");
                 }
@@ -205,19 +205,20 @@ namespace Portal.Hosts
                 var ay = ctx.Request.Query["assmtYear"].ToString();
                 var pan = ctx.Request.Query["panNo"].ToString();
                 var rows = new StringBuilder("<tr><th>S.No</th><th>A.Y.</th><th>ITR</th><th>Filing Date</th><th>Filing Type</th><th>Documents</th><th>Ack. No</th><th>Status</th></tr>");
-                if (ay != "" && pan == user)
+                var filed = ay != "" && pan == user ? Returns(user, (ay, "ITR-1", "Original")).Where(r => r.Ay.Split('-')[0] == ay.Split('-')[0]).ToArray() : new (string Ay, string Form, string Type)[0];
+                var n = 0;
+                foreach (var (fy, form, type) in filed)
                 {
-                    var ack = AckNo(user, ay);
-                    var shownAy = ay.Length == 4 && int.TryParse(ay, out var y) ? ay + "-" + ((y + 1) % 100).ToString("D2") : ay;
-                    rows.Append("<tr><td>1</td><td>" + H(shownAy) + "</td><td>ITR-1</td><td>20/07/" + H(ay.Split('-')[0]) + "</td><td>Original</td>" +
-                                "<td style='cursor:pointer;color:blue' onclick=\"document.getElementById('docs').style.display='block'\">PDF</td>" +
+                    var ack = AckNo(user, fy);
+                    rows.Append("<tr><td>" + ++n + "</td><td>" + H(AyShown(fy)) + "</td><td>" + H(form) + "</td><td>20/07/" + H(ay.Split('-')[0]) + "</td><td>" + H(type) + "</td>" +
+                                "<td style='cursor:pointer;color:blue' onclick=\"document.getElementById('docs" + n + "').style.display='block'\">PDF</td>" +
                                 "<td style='cursor:pointer;color:blue' onclick=\"document.getElementById('dynamicContent').style.display='block'\">" + ack + "</td><td>ITR Processed</td></tr>");
-                    rows.Append("<tr><td colspan='8'><div id='docs' style='display:none'><a href='/e-Filing/MyAccount/ViewMyDetails.html?ID=" + sid +
+                    rows.Append("<tr><td colspan='8'><div id='docs" + n + "' style='display:none'><a href='/e-Filing/MyAccount/ViewMyDetails.html?ID=" + sid +
                                 "&ackNumber=" + ack + "'>ITR-V/Acknowledgement</a></div></td></tr>");
                 }
                 return Page("My Returns", Top(user, sid) +
                     "<div id='ViewMyReturnsITR'><table><tbody><tr><td>Returns of " + H(pan) + "</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>" +
-                    (ay != "" && pan == user ? ReturnDetails(sid, AckNo(user, ay), ay) : ""));
+                    (filed.Length > 0 ? ReturnDetails(sid, AckNo(user, filed[0].Ay), ay) : ""));
             }
 
             // The detail view of a return: the ITR-V receipt fields, the status history table and the print link.
@@ -286,13 +287,15 @@ namespace Portal.Hosts
                     "<input type='submit' id='UpdateContactDtls_0' value='Submit'></form>");
             }
 
-            // Keeps the upload as Received does; the reply names the acknowledgement in a plain message.
+            // Keeps the upload as Received does and lists the return (Itrs); the reply names the acknowledgement in a plain message.
             static async Task<IResult> ItrUploaded(HttpContext ctx)
             {
                 var user = SessionUser(ctx);
                 await Received(ctx, "UploadReturnWithOptedEVerification", "");
                 if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
                 var f = await ctx.Request.ReadFormAsync();
+                var xml = f.Files["uploadFile"] is IFormFile x ? new StreamReader(x.OpenReadStream()).ReadToEnd() : "";
+                lock (Gate) Itrs.Add((user, f["finYear"], f["returnType"], xml.Contains("ReturnFileSec>17<") ? "Revised" : "Original"));
                 return Page("Upload Return", Top(user, ctx.Request.Cookies["JSESSIONID"]) +
                     "<div id='successMessage'>Return uploaded. Acknowledgement No. " + AckNo(user, f["finYear"]) + "</div>");
             }
@@ -316,8 +319,7 @@ namespace Portal.Hosts
                 if (!AadhaarOtpAccepted(f))
                 {
                     Record.Log("OLDPORTAL UploadTdsReturn rejected otp user=" + user);
-                    return Page("Upload TDS Return", Top(user, ctx.Request.Cookies["JSESSIONID"]) +
-                        "<div id='actionMessages'><ul><li><span>Invalid Aadhaar OTP</span></li></ul></div>");
+                    return UploadTdsReturnPage(ctx, user, f, "Invalid Aadhaar OTP");
                 }
                 return await UploadTdsReturn(ctx);
             }

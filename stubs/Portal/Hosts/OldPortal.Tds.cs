@@ -48,13 +48,16 @@ namespace Portal.Hosts
         {
             var user = SessionUser(ctx);
             if (user == null) return Results.Redirect("/e-Filing/UserLogin/LoginHome.html");
-            var f = await ctx.Request.ReadFormAsync();
-            var sid = ctx.Request.Cookies["JSESSIONID"];
-            return Page("Upload TDS Return", Header(user, sid) + Form("/e-Filing/Services/UploadTdsReturn.html",
-                string.Concat(f.Select(kv => "<input type='hidden' name='" + H(kv.Key) + "' value='" + H(kv.Value) + "'>")) +
+            return UploadTdsReturnPage(ctx, user, await ctx.Request.ReadFormAsync(), "");
+        }
+
+        // After a refused OTP the same page comes back with its error above, the parameters kept.
+        internal static IResult UploadTdsReturnPage(HttpContext ctx, string user, IFormCollection f, string error) =>
+            Page("Upload TDS Return", Header(user, ctx.Request.Cookies["JSESSIONID"]) +
+                (error != "" ? "<div id='actionMessages'><ul><li><span>" + H(error) + "</span></li></ul></div>" : "") + Form("/e-Filing/Services/UploadTdsReturn.html",
+                string.Concat(f.Where(kv => !new[] { "aadhaarOtp", "userconfrmnFlag", "sigFile", "zipFile" }.Contains(kv.Key)).Select(kv => "<input type='hidden' name='" + H(kv.Key) + "' value='" + H(kv.Value) + "'>")) +
                 "<input type='file' id='UploadTdsReturn_fileUploadBean_file' name='zipFile'>" +
                 "<input type='file' id='UploadTdsReturn_sigFileUploadBean_file' name='sigFile'>" + AutomationPages.TdsEverify + SubmitBar));
-        }
 
         static async Task<IResult> UploadTdsReturn(HttpContext ctx)
         {

@@ -195,6 +195,22 @@ namespace Portal.Hosts
 
         public static string AckNo(string user, string ay) => Eportal.Digits(user + ay, 15);
 
+        // The ITRs uploaded (UploadReturnWithOptedEVerification): user, year as chosen ("2019"), form and
+        // filing type (Revised for an XML whose ReturnFileSec is 17, else Original).
+        static readonly List<(string User, string Ay, string Form, string Type)> Itrs = new List<(string, string, string, string)>();
+
+        // The user's returns: those uploaded, or for a user who uploaded none, the rows given.
+        static (string Ay, string Form, string Type)[] Returns(string user, params (string, string, string)[] none)
+        {
+            lock (Gate)
+            {
+                var uploaded = Itrs.Where(r => r.User == user).Select(r => (r.Ay, r.Form, r.Type)).ToArray();
+                return uploaded.Length > 0 ? uploaded : none;
+            }
+        }
+
+        static string AyShown(string ay) => ay.Length == 4 && int.TryParse(ay, out var y) ? ay + "-" + ((y + 1) % 100).ToString("D2") : ay;
+
         static IResult EfiledRecords(HttpContext ctx, string user, string sid)
         {
             var rows = new StringBuilder("<tr><th>S.No</th><th>A.Y.</th><th>ITR/Form</th><th>Filing Date</th><th>Filing Type</th><th>Ack. No</th><th>Status</th></tr><tr><td colspan='7'></td></tr>");
@@ -224,16 +240,16 @@ namespace Portal.Hosts
                 "document.addEventListener('keydown',function(e){if(e.key==='Escape')document.getElementById('returnStatusViewDialog').style.display='none';});</script>");
         }
 
-        // An ERI's home page: the returns of the PAN it signed in for (AY 2018-19 .. 2020-21, ITR-1, original),
-        // one row of S.No, year, form, filing date, type, ack. no. and status each.
+        // An ERI's home page: the returns of the PAN it signed in for (Returns; with none uploaded, AY
+        // 2018-19 .. 2020-21, ITR-1, original), one row of S.No, year, form, filing date, type, ack. no. and status each.
         static string ClientReturns(string sid)
         {
             string pan;
             lock (Gate) if (!ClientBySession.TryGetValue(sid, out pan)) return "";
             var rows = new StringBuilder("<tr><th>S.No</th><th>A.Y.</th><th>ITR/Form</th><th>Filing Date</th><th>Filing Type</th><th>Ack. No</th><th>Status</th></tr>");
             var n = 0;
-            foreach (var ay in new[] { "2018-19", "2019-20", "2020-21" })
-                rows.Append("<tr><td>" + ++n + "</td><td>" + ay + "</td><td>ITR-1</td><td>20/07/" + ay.Substring(0, 4) + "</td><td>Original</td><td>" +
+            foreach (var (ay, form, type) in Returns(pan, ("2018-19", "ITR-1", "Original"), ("2019-20", "ITR-1", "Original"), ("2020-21", "ITR-1", "Original")))
+                rows.Append("<tr><td>" + ++n + "</td><td>" + H(AyShown(ay)) + "</td><td>" + H(form) + "</td><td>20/07/" + H(ay.Substring(0, 4)) + "</td><td>" + H(type) + "</td><td>" +
                             AckNo(pan, ay) + "</td><td>" + (ay == "2020-21" ? "Return Submitted" : "ITR Processed") + "</td></tr>");
             return "<input type='hidden' id='sessionId' value='" + sid + "'><div id='ViewReturnsItdHdEri'><table><tbody><tr><td>Returns of " +
                    H(pan) + "</td></tr></tbody></table><table><tbody>" + rows + "</tbody></table></div>";
