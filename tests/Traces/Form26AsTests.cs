@@ -27,6 +27,8 @@ namespace Tests.Traces
             Assert.False(r.TimedOut, r.Output + AllMessages);
             Assert.True(File.Exists(zip), r.Output + AllMessages);
             Assert.Contains("Permanent Account Number (PAN)^AAAPT5001A", Statement(zip));
+            // no deductor named this PAN: the TDS row the stand-in makes from the PAN and year (README)
+            Assert.Contains("\r\n1^DEDUCTOR AAAP05001A^AAAP05001A^600000.00^6000.00^6000.00", Statement(zip));
 
             // The Automation task TdsCpcDownloadPage downloads the same request from its parameter file.
             var zip2 = Path.Combine(Dir, "26as-task.zip");

@@ -2,6 +2,7 @@
 // the captcha the user types).
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Tests.OldPortal;
@@ -25,6 +26,16 @@ namespace Tests.Traces
         }
 
         [Fact]
+        public async Task UploadNilTds_AWrongPasswordShowsTheLoginErrorAndGoesNoFurther()
+        {
+            var r = await Start(120000, "UploadNilTds", Param("DEDUCTOR05", "Wrong@123", "BLRD06005A"), "ChromeI");
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.Equal(new[] { "Invalid User ID / Password" }, Messages);
+            Assert.NotNull(OldPortalUser.WaitLogLine("TRACES Login rejected user=DEDUCTOR05", 1000));
+            Assert.Null(OldPortalUser.WaitLogLine("TRACES non-filing declaration page tan=BLRD06005A", 1000));
+        }
+
+        [Fact]
         public async Task UploadNilTds_OpensTheNonFilingDeclarationForTheDeductor()
         {
             var r = await Start(120000, "UploadNilTds", Param("DEDUCTOR02", PortalJob.Password, "BLRD06002A"), "ChromeI");
@@ -38,11 +49,11 @@ namespace Tests.Traces
         {
             var reqFile = Path.Combine(Dir, "req.txt");
             var r = await Start(120000, "RequestTds", Param("Conso", "DEDUCTOR03", PortalJob.Password, reqFile, "ACME LTD", "BLRD06003A", "NONDSC", "202425", "Q1", "26Q",
-                "00012", "1000", "0510001", "07/06/2024", "123456789012345", "AAAPV6001A", "1000"));
+                "00012", "1000", "0510001", "07/06/2024", "123456789012345", "AAAPV6003A", "2500"));
             Assert.False(r.TimedOut, r.Output + AllMessages);
             Assert.True(File.Exists(reqFile), r.Output + AllMessages);
             var reqNo = File.ReadAllText(reqFile);
-            Assert.Equal("TRACES Conso request " + reqNo + " tan=BLRD06003A finYr=202425 qrtr=Q1 frmType=26Q kyc=NONDSC token=123456789012345 bsr=0510001 csn=00012 chlnamt=1000 pans=AAAPV6001A:1000",
+            Assert.Equal("TRACES Conso request " + reqNo + " tan=BLRD06003A finYr=202425 qrtr=Q1 frmType=26Q kyc=NONDSC token=123456789012345 bsr=0510001 csn=00012 chlnamt=1000 pans=AAAPV6003A:2500",
                 OldPortalUser.WaitLogLine("TRACES Conso request " + reqNo, 1000));
 
             var folder = Path.Combine(Dir, "conso");
@@ -50,8 +61,19 @@ namespace Tests.Traces
             Assert.False(r.TimedOut, r.Output + AllMessages);
             var text = Path.Combine(folder, "Conso_" + reqNo, "BLRD06003A_" + reqNo + ".txt");
             Assert.True(File.Exists(text), r.Output + AllMessages + string.Join(",", Directory.GetFileSystemEntries(Dir, "*", SearchOption.AllDirectories)));
-            Assert.StartsWith("Consolidated TDS File^BLRD06003A^202425", File.ReadAllText(text));
+            // the deductee the KYC gave, with its amount deducted (section 194C, 1%)
+            Assert.Equal("Consolidated TDS File^BLRD06003A^202425\r\n1^AAAPV6003A^HOLDER AAAPV^194C^250000.00^2500.00\r\n", File.ReadAllText(text));
             Assert.False(File.Exists(Path.Combine(folder, "Conso_" + reqNo + ".zip")));
+
+            // the deductee's Form 26AS for that year (AY 2025) shows the deductor's TDS
+            r = await Start(120000, "RequestForm26As", "ChromeI", "AAAPV6003A", PortalJob.Password, "AAAPV6003A", "2025", reqFile);
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            var zip = Path.Combine(Dir, "26as.zip");
+            r = await Start(120000, "DownloadForm26AsRequest", "ChromeI", "AAAPV6003A", PortalJob.Password, "AAAPV6003A", File.ReadAllText(reqFile), zip);
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            var psi = new ProcessStartInfo("unzip", "-p \"" + zip + "\" AAAPV6003A-2025.txt") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+                Assert.EndsWith("\r\n1^DEDUCTOR BLRD06003A^BLRD06003A^250000.00^2500.00^2500.00", p.StandardOutput.ReadToEnd());
         }
     
         [Fact]
@@ -86,12 +108,18 @@ namespace Tests.Traces
             var folder = Path.Combine(Dir, "form16");
             r = await Start(120000, PickSoftToken, "DownloadTds", Param("Form16", "DEDUCTOR04", PortalJob.Password, "BLRD06004A", "202425", "Q4", "24Q", reqNo, folder), "ChromeI");
             Assert.False(r.TimedOut, r.Output + AllMessages);
-            var pdf = Path.Combine(folder, "Form16_" + reqNo, "AAAPV6002A_202425.pdf");
+            // a KYC with DSC names no deductees: the stand-in's are BLR + P + D + the TAN's last two digits + the year's 24, ending A and B (README)
+            Assert.Equal(new[] { "BLRPD0424A_202425.pdf", "BLRPD0424B_202425.pdf" },
+                Directory.GetFiles(Path.Combine(folder, "Form16_" + reqNo), "*.pdf").Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            var pdf = Path.Combine(folder, "Form16_" + reqNo, "BLRPD0424B_202425.pdf");
             Assert.True(File.Exists(pdf), r.Output + AllMessages + string.Join(",", Directory.GetFileSystemEntries(Dir, "*", SearchOption.AllDirectories)));
             var psi = new ProcessStartInfo("pdfsig", "\"" + pdf + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (var p = Process.Start(psi))
                 Assert.Contains("Signer Certificate Common Name: ACME", p.StandardOutput.ReadToEnd());
-            Assert.Contains("PAN of the Employee: AAAPV6002A", PortalJob.PdfText(pdf));
+            var text = PortalJob.PdfText(pdf);
+            Assert.Contains("TAN of the Deductor: BLRD06004A", text);
+            Assert.Contains("PAN of the Employee: BLRPD0424B", text);
+            Assert.Contains("Tax Deducted: 10000.00", text);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using Tests.Portal;
 using Xunit;
 
@@ -13,10 +14,12 @@ namespace Tests.Traces
     {
         readonly List<string> _messages = new List<string>();
 
-        RunResult Run(params string[] args)
+        RunResult Run(params string[] args) => Run(null, args);
+
+        RunResult Run(Func<bool> step, params string[] args)
         {
             var done = false;
-            var t = Dialogs.Answer(() => done, _messages);
+            var t = Dialogs.Answer(() => done, _messages, step);
             try { return ProgramRunner.Run("DorriRex.exe", null, 90000, new[] { "Hello.123" }.Concat(args).ToArray()); }
             finally { done = true; t.Join(5000); }
         }
@@ -46,6 +49,45 @@ namespace Tests.Traces
             Assert.StartsWith("offlineaadhaar", entry);
             Assert.Contains("referenceId=\"2345", entry);
             Assert.Contains("UIDAI e-KYC zip uid=999911112345 shareCode=1234", File.ReadAllText(Path.Combine(PortalJob.Record, "requests.log")));
+        }
+
+        // The user got an OTP and left its prompt empty; on the next run the captcha is mistyped, so no
+        // OTP is sent, and the one received before is refused: no file.
+        [Fact]
+        public void GetAadhaarZip_AWrongCaptchaSendsNoOtpAndTheEarlierOneIsRefused()
+        {
+            var zip = Path.Combine(PortalJob.TempDir(), "ekyc.zip");
+            var answered = false;
+            var r = Run(() =>
+            {
+                if (answered || !Gui.Appears("^Enter OTP$", 1)) return false;
+                Thread.Sleep(500);
+                try { Dialogs.Activate(Gui.WaitWindow("^Enter OTP$", 1000)); }
+                catch (TimeoutException) { return false; }
+                Gui.Key("Return");
+                return answered = true;
+            }, "GetAadhaarZip", "999911116789", zip);
+            Assert.False(r.TimedOut, r.Output);
+            Assert.Contains("UIDAI OTP sent uid=999911116789", File.ReadAllText(Path.Combine(PortalJob.Record, "requests.log")));
+            Assert.False(File.Exists(zip));
+
+            var mistyped = false;
+            r = Run(() =>
+            {
+                if (mistyped || !Gui.Appears("^Enter Captcha$", 1)) return false;
+                Thread.Sleep(500);
+                string box;
+                try { box = Gui.WaitWindow("^Enter Captcha$", 1000); }
+                catch (TimeoutException) { return false; }
+                Dialogs.Activate(box);
+                Gui.Click(box, 20, 100);
+                Gui.Type(File.ReadAllText(Path.Combine(PortalJob.Record, "captcha.txt")).Trim() + "0");
+                Gui.Click(box, 230, 130);
+                return mistyped = true;
+            }, "GetAadhaarZip", "999911116789", zip);
+            Assert.False(r.TimedOut, r.Output);
+            Assert.Contains("Try again...", r.Output);
+            Assert.False(File.Exists(zip));
         }
 
         [Fact]

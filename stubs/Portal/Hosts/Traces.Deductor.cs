@@ -12,6 +12,7 @@
 // clicks, types into and reads.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace Portal.Hosts
             if (user == "" || f["psw"].ToString() != Eportal.Password || tan.Length != 10)
             {
                 Record.Log("TRACES Login rejected user=" + user);
-                return LoginPage("Invalid User ID / Password");
+                return LoginPage("Invalid User ID / Password", "err_Summary");
             }
             var sid = Guid.NewGuid().ToString("N").ToUpperInvariant();
             lock (Gate) PanBySession[sid] = tan;   // the session's TAN, where a taxpayer's has the PAN
@@ -43,23 +44,42 @@ namespace Portal.Hosts
 
         static string SessionTan(HttpContext ctx) => SessionPan(ctx);
 
-        // The file of a deductor's request: a zip holding the Conso statement as text, or the
-        // Form 16 of each deductee as a PDF.
+        // The deductees of a deductor's request: the PANs and amounts its KYC gave; with none given
+        // (KYC with DSC) two from the TAN and year: <TAN's letters 1-3>P<TAN's letter 4><TAN's last two
+        // digits><FY's digits 3-4> ending A and B, with 1000 and 2000 × (1 + the TAN's last digit) deducted.
+        static List<(string Pan, decimal Tax)> Deductees(Request26As r) => r.Deductees.Count > 0
+            ? r.Deductees.Select(d => (d.Split(':')[0], decimal.Parse(d.Split(':')[1], CultureInfo.InvariantCulture))).ToList()
+            : new[] { 1, 2 }.Select(n => (r.Pan.Substring(0, 3) + "P" + r.Pan[3] + r.Pan.Substring(7, 2) + r.Year.Substring(2, 2) + (char)('A' + n - 1),
+                1000m * n * (1 + r.Pan[8] - '0'))).ToList();
+
+        // The TAN and amount of each deductor whose request for that financial year has the PAN among its deductees.
+        static List<(string Tan, decimal Tax)> DeductorTds(string pan, string finYr)
+        {
+            lock (Gate)
+                return Requests.Values.Where(d => d.View is "Conso" or "Form16" && d.Year == finYr)
+                    .SelectMany(d => Deductees(d).Where(e => e.Pan == pan).Select(e => (d.Pan, e.Tax))).Distinct().ToList();
+        }
+
+        static string Amount(decimal a) => a.ToString("0.00", CultureInfo.InvariantCulture);
+
+        // The file of a deductor's request: a zip holding the Conso statement as text (a row per
+        // deductee, section 194C at 1%), or the Form 16 of each deductee as a PDF.
         static IResult DeductorFile(Request26As r)
         {
             var ms = new MemoryStream();
             using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
                 if (r.View == "Form16")
-                    foreach (var pan in new[] { "AAAPV6001A", "AAAPV6002A" })
+                    foreach (var (pan, tax) in Deductees(r))
                         using (var s = zip.CreateEntry(pan + "_" + r.Year + ".pdf").Open())
                         {
                             var pdf = Pdf.Make("Form No. 16 Part A", new[] { "Certificate under section 203", "TAN of the Deductor: " + r.Pan, "PAN of the Employee: " + pan,
-                                "Financial Year: " + r.Year, "Request Number: " + r.ReqNo });
+                                "Financial Year: " + r.Year, "Tax Deducted: " + Amount(tax), "Request Number: " + r.ReqNo });
                             s.Write(pdf, 0, pdf.Length);
                         }
                 else
                     using (var w = new StreamWriter(zip.CreateEntry(r.Pan + "_" + r.ReqNo + ".txt").Open(), new UTF8Encoding(false)))
-                        w.Write("Consolidated TDS File^" + r.Pan + "^" + r.Year + "\r\n" + "1^AAAPV6001A^HOLDER AAAPV^194C^100000.00^1000.00\r\n");
+                        w.Write("Consolidated TDS File^" + r.Pan + "^" + r.Year + "\r\n" + string.Concat(Deductees(r).Select((d, i) =>
+                            (i + 1) + "^" + d.Pan + "^HOLDER " + d.Pan.Substring(0, 5) + "^194C^" + Amount(d.Tax * 100) + "^" + Amount(d.Tax) + "\r\n")));
             return Results.Bytes(ms.ToArray(), "application/zip", r.Pan + "_" + r.ReqNo + ".zip");
         }
 
@@ -155,7 +175,7 @@ namespace Portal.Hosts
                         return KycPage(V("type"), V("finYr"), V("qrtr"), V("frmType"), error);
                     }
                 }
-                var r = new Request26As { Pan = tan, Year = V("finYr"), View = V("type") };
+                var r = new Request26As { Pan = tan, Year = V("finYr"), View = V("type"), Deductees = pans };
                 lock (Gate)
                 {
                     r.ReqNo = (100000000 + Requests.Count + 1).ToString();

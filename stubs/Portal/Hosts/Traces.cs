@@ -25,6 +25,7 @@ namespace Portal.Hosts
         sealed class Request26As
         {
             public string ReqNo, Pan, Year, View;
+            public List<string> Deductees = new List<string>();   // a deductor's KYC: "PAN:amount deducted"
         }
 
         static readonly object Gate = new object();
@@ -64,10 +65,11 @@ namespace Portal.Hosts
             return "<ul id='top_left'>" + string.Concat(items) + "<li><a href='/app/logout.xhtml'>Logout</a></li></ul>";
         }
 
-        static IResult LoginPage(string error)
+        // A deductor's login error goes where the deductor's login reads it (err_Summary).
+        static IResult LoginPage(string error, string errorId = "loginErr")
         {
             var captcha = Record.Issue("captcha", 5);
-            return Page("TRACES Login", (error != null ? "<div id='loginErr'>" + H(error) + "</div>" : "") +
+            return Page("TRACES Login", (error != null ? "<div id='" + errorId + "'>" + H(error) + "</div>" : "") +
                 "<form method='post' action='/app/login.xhtml'>" +
                 "<label><input type='radio' id='tded' name='usertype' value='ded' checked>Deductor</label> " +
                 "<label><input type='radio' id='tpao' name='usertype' value='tp'>Taxpayer</label><br>" +
@@ -85,7 +87,7 @@ namespace Portal.Hosts
             var user = f["userId"].ToString();
             var pan = f["tanpan"].ToString();
             if (f["captcha"].ToString() != Record.Issued("captcha"))
-                return LoginPage("Please enter valid verification code");
+                return LoginPage("Please enter valid verification code", f["usertype"].ToString() == "ded" ? "err_Summary" : "loginErr");
             if (f["usertype"].ToString() == "ded") return DeductorLogin(ctx, f);   // Traces.Deductor.cs
             if (f["usertype"].ToString() != "tp" || user == "" || f["psw"].ToString() != Eportal.Password || pan == "")
             {
@@ -169,14 +171,18 @@ namespace Portal.Hosts
             lock (Gate) Requests.TryGetValue(reqNo ?? "", out r);
             if (r == null) return Results.NotFound();
             if (r.View is "Conso" or "Form16") return DeductorFile(r);   // Traces.Deductor.cs
+            // The TDS rows (1% deducted, as in the Conso file): each deductor that gave this PAN for the
+            // financial year before the AY (DeductorTds), else one from the deductor <PAN's letters 1-4>0<PAN's
+            // digits><PAN's last letter>, 25000 × the AY's last two digits paid.
+            var tds = DeductorTds(r.Pan, (int.Parse(r.Year) - 1) + (int.Parse(r.Year) % 100).ToString("D2"));
+            if (tds.Count == 0) tds.Add((r.Pan.Substring(0, 4) + "0" + r.Pan.Substring(5), 250m * (int.Parse(r.Year) % 100)));
             var text = string.Join("\r\n", new[]
             {
                 "Annual Tax Statement under Section 203AA of the Income Tax Act, 1961",
                 "Permanent Account Number (PAN)^" + r.Pan,
                 "Assessment Year^" + r.Year + "-" + (int.Parse(r.Year) + 1) % 100,
                 "PART-I - Details of Tax Deducted at Source",
-                "1^EMPLOYER PRIVATE LIMITED^BLRE00000A^600000.00^60000.00^60000.00",
-            });
+            }.Concat(tds.Select((t, i) => (i + 1) + "^DEDUCTOR " + t.Tan + "^" + t.Tan + "^" + Amount(t.Tax * 100) + "^" + Amount(t.Tax) + "^" + Amount(t.Tax))));
             var ms = new MemoryStream();
             using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
             using (var w = new StreamWriter(zip.CreateEntry(r.Pan + "-" + r.Year + ".txt").Open(), new UTF8Encoding(false)))
