@@ -1715,7 +1715,7 @@ namespace DorriRex
                 myProcessStartInfo.WindowStyle = ProcessWindowStyle.Normal;
                 string _file = "";
                 if (autoType.Equals("Form16partb", StringComparison.CurrentCultureIgnoreCase))
-                    _file = _folderLoc + "\\utlF16Pb.jar";
+                    _file = Path.Combine(_folderLoc, "utlF16Pb.jar");
                 else if (autoType.Equals("form16PartA", StringComparison.CurrentCultureIgnoreCase))
                     _file = _folderLoc + "\\utlF16Pa.smart";
                 myProcessStartInfo.FileName = str;

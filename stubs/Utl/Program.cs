@@ -4,7 +4,8 @@
 //   utl log.txt "<zip>" <zip password> "<output folder>" ABC "<subject>" <serial>        (hard token)
 //   utl log.txt "<zip>" <zip password> "<output folder>"                                 (unsigned)
 // Unpacks the zip (DotNetZip) into the folder and signs each PDF in it (iTextSharp, a PKCS#7
-// signature) with the soft token's key, or with the CurrentUser\My certificate of that serial.
+// signature) with the soft token's key, or with the CurrentUser\My certificate of that serial
+// (leading zeros aside: the caller takes them off).
 // The log file gets one line per file and a last line SUCCESS or ERROR <reason>; a serial not in
 // the store gives SELECTSTORECERT, on which the caller tries again with the serial's leading
 // zeros taken off.
@@ -35,7 +36,7 @@ namespace Utl
                     var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                     store.Open(OpenFlags.ReadOnly);
                     var cert = store.Certificates.Cast<X509Certificate2>().FirstOrDefault(c => c.HasPrivateKey &&
-                        c.SerialNumber.Equals(args[6], StringComparison.OrdinalIgnoreCase));
+                        c.SerialNumber.TrimStart('0').Equals(args[6].TrimStart('0'), StringComparison.OrdinalIgnoreCase));
                     store.Close();
                     if (cert == null)
                     {
