@@ -21,39 +21,43 @@ namespace Tests.Traces
             {
                 while (!done())
                 {
-                    Thread.Sleep(300);
-                    if (step != null && step()) continue;
-                    if (Gui.Appears("^Enter Captcha$", 1))
+                    try
                     {
-                        Thread.Sleep(500);
-                        var box = Gui.WaitWindow("^Enter Captcha$", 1000);
-                        Activate(box);
-                        Gui.Click(box, 20, 100);
-                        Gui.Type(Issued("captcha"));
-                        Gui.Click(box, 230, 130);
-                        Thread.Sleep(1000);
-                        continue;
+                        Thread.Sleep(300);
+                        if (step != null && step()) continue;
+                        if (Gui.Appears("^Enter Captcha$", 1))
+                        {
+                            Thread.Sleep(500);
+                            var box = Gui.WaitWindow("^Enter Captcha$", 1000);
+                            Activate(box);
+                            Gui.Click(box, 20, 100);
+                            Gui.Type(Issued("captcha"));
+                            Gui.Click(box, 230, 130);
+                            Thread.Sleep(1000);
+                            continue;
+                        }
+                        if (Gui.Appears("^Enter OTP$", 1))
+                        {
+                            Thread.Sleep(500);
+                            Activate(Gui.WaitWindow("^Enter OTP$", 1000));
+                            Gui.Type(Issued("otp"));
+                            Gui.Key("Return");
+                            Thread.Sleep(1000);
+                            continue;
+                        }
+                        if (!Gui.Appears("^(OK|Yes)$", 1)) continue;
+                        Thread.Sleep(800);   // the captcha form's own OK may show before its title, and so may the step's window's
+                        if (Gui.Appears("^Enter (Captcha|OTP)$", 1) || step != null && step()) continue;
+                        var ok = Gui.WaitWindow("^(OK|Yes)$", 1000);
+                        Xdo("key --window " + ok + " ctrl+c");
+                        Thread.Sleep(200);
+                        string text = null;
+                        try { text = Clipboard.GetText(); } catch { }
+                        var parts = (text ?? "").Replace("\r", "").Split(new[] { "---------------------------" }, StringSplitOptions.None);
+                        lock (messages) messages.Add(parts.Length > 2 ? parts[2].Trim() : (text ?? "").Trim());
+                        Gui.Click(ok, 3, 3);
                     }
-                    if (Gui.Appears("^Enter OTP$", 1))
-                    {
-                        Thread.Sleep(500);
-                        Activate(Gui.WaitWindow("^Enter OTP$", 1000));
-                        Gui.Type(Issued("otp"));
-                        Gui.Key("Return");
-                        Thread.Sleep(1000);
-                        continue;
-                    }
-                    if (!Gui.Appears("^(OK|Yes)$", 1)) continue;
-                    Thread.Sleep(800);   // the captcha form's own OK may show before its title, and so may the step's window's
-                    if (Gui.Appears("^Enter (Captcha|OTP)$", 1) || step != null && step()) continue;
-                    var ok = Gui.WaitWindow("^(OK|Yes)$", 1000);
-                    Xdo("key --window " + ok + " ctrl+c");
-                    Thread.Sleep(200);
-                    string text = null;
-                    try { text = Clipboard.GetText(); } catch { }
-                    var parts = (text ?? "").Replace("\r", "").Split(new[] { "---------------------------" }, StringSplitOptions.None);
-                    lock (messages) messages.Add(parts.Length > 2 ? parts[2].Trim() : (text ?? "").Trim());
-                    Gui.Click(ok, 3, 3);
+                    catch (TimeoutException) { }   // a window that closed while it was being answered
                 }
             }) { IsBackground = true };
             t.SetApartmentState(ApartmentState.STA);
