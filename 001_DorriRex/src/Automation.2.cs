@@ -157,8 +157,14 @@ namespace DorriRex
             // GetResponse throws WebException on an error status, and this method does not catch
             // it.
             HttpWebResponse wresponse = (HttpWebResponse)wrekuest.GetResponse();
-            SaveFileStream(_folderLoc + "\\" + Path.GetFileName(pdfPath), wresponse.GetResponseStream());
-            wresponse.Close();
+            try
+            {
+                SaveFileStream(_folderLoc + "\\" + Path.GetFileName(pdfPath), wresponse.GetResponseStream());
+            }
+            finally
+            {
+                wresponse.Close();
+            }
             SetStatus("ITR-V Downloaded...");
 
             // With remPass, DecryptPdf gets a password made of the lower-cased pan followed by dob
@@ -544,9 +550,10 @@ namespace DorriRex
         /// </summary>
         private void SaveFileStream(String path, Stream stream)
         {
-            var fileStream = new FileStream(path, FileMode.Create, FileAccess.Write);
-            stream.CopyTo(fileStream);
-            fileStream.Dispose();
+            using (var fileStream = new FileStream(path, FileMode.Create, FileAccess.Write))
+            {
+                stream.CopyTo(fileStream);
+            }
         }
 
         /// <summary>
