@@ -290,10 +290,12 @@ namespace DorriRex
         {
             try
             {
-                var client = new WebClient();
-                client.Headers[HttpRequestHeader.Cookie] = CookieString(driver);
-                client.Headers[HttpRequestHeader.UserAgent] = _agent;
-                client.DownloadFile(url, localPath);
+                using (var client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.Cookie] = CookieString(driver);
+                    client.Headers[HttpRequestHeader.UserAgent] = _agent;
+                    client.DownloadFile(url, localPath);
+                }
             }
             catch (Exception ex)
             {
@@ -349,6 +351,7 @@ namespace DorriRex
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                _browser.Navigate().GoToUrl(url);
             }
         }
         public void ClickById(string cntrlId)
@@ -497,10 +500,12 @@ namespace DorriRex
             var screenshot = ((ITakesScreenshot)_browser).GetScreenshot().AsByteArray;
             using (var image = new System.IO.MemoryStream(screenshot))
             {
-                var bitmap = new Bitmap(image);
-                var location = _browser.FindElement(By.Id(id));
-                var rect = new Rectangle(location.Location, location.Size);
-                return bitmap.Clone(rect, bitmap.PixelFormat);
+                using (var bitmap = new Bitmap(image))
+                {
+                    var location = _browser.FindElement(By.Id(id));
+                    var rect = new Rectangle(location.Location, location.Size);
+                    return bitmap.Clone(rect, bitmap.PixelFormat);
+                }
             }
             
         }
