@@ -182,9 +182,6 @@ namespace DorriRex
                     {
                         // ignored
                     }
-                    // If this row is missing, FindElement throws and the empty catch skips both
-                    // checks, so the login carries on as if it had passed them.
-                    var errorel = _browser.FindElement(By.XPath("//*[@id='Login']/table/tbody/tr[6]/td/div[1]"));
                     if (!string.IsNullOrEmpty(message))
                     {
                         
@@ -195,6 +192,9 @@ namespace DorriRex
                         ExitPhanthom();
                         Environment.Exit(0);
                     }
+                    // If this row is missing, FindElement throws and the empty catch skips the
+                    // field-error check below.
+                    var errorel = _browser.FindElement(By.XPath("//*[@id='Login']/table/tbody/tr[6]/td/div[1]"));
                     // A field error is recognised only when the class attribute is exactly
                     // "error".
                     if (errorel.GetAttribute("class") == "error")
@@ -759,6 +759,7 @@ namespace DorriRex
                     });
                     data += ReadByXpath("//*[@id='returnStatusViewDialog']/table[2]/tbody/tr[3]/td[4]");
                     allSw.WriteLine(data);
+                    actualFile = fileAll;
 
 
                     // The receipt is fetched outside the browser with HttpWebRequest, carrying the

@@ -155,10 +155,9 @@ namespace Tests.OldPortal
             Assert.True(_dsc.Signed(Received("UploadTdsReturn", sig), File.ReadAllBytes(fvu)));
             var tokenNo = File.ReadAllText(token).Trim();
             Assert.Matches("^[0-9]{15}$", tokenNo);
-            // the filed-returns rows are read and their receipts fetched; the rows file is removed at the end
-            // (actualFile is never set)
+            // the filed-returns rows are read, their receipts fetched and the rows kept in the _All file
             Assert.NotNull(OldPortalUser.WaitLogLine("OLDPORTAL TdsReceipt user=MUMT12345A token=" + tokenNo));
-            Assert.False(File.Exists(Path.Combine(dir, "T26Q_All.txt")));
+            Assert.Contains(tokenNo, File.ReadAllText(Path.Combine(dir, "T26Q_All.txt")));
             return tokenNo;
         }
 
