@@ -90,9 +90,11 @@ namespace DorriRex
                     streamWriter.Write("reqNo=" + reqNo);
                 }
 
-                HttpWebResponse response = (HttpWebResponse)httpRequest.GetResponse();
-
-                String results = StreamToString(response.GetResponseStream());
+                String results;
+                using (HttpWebResponse response = (HttpWebResponse)httpRequest.GetResponse())
+                {
+                    results = StreamToString(response.GetResponseStream());
+                }
                 String[] values = results.Replace("[{", "").Replace("}]", "").Replace("\"", "").Split(':');
                 // Pieces 1 and 2 are re-joined to restore the scheme colon, for example https +
                 // ":" + //host/f.zip. Anything after a third colon is dropped, and fewer than
@@ -217,6 +219,12 @@ namespace DorriRex
             http.AcceptLanguage = "en-GB,en-US;q=0.9,en;q=0.8";
             http.Referer = "https://www.incometaxindiaefiling.gov.in/home";
             https = http.QuickGetObj("https://portal.incometaxindiaefiling.gov.in/e-Filing/UserLogin/LoginHome.html?lang=eng");
+            if (https == null)
+            {
+                MessageBox.Show(http.LastErrorText);
+                ExitPhanthom();
+                Environment.Exit(0);
+            }
 
             // requestId is cut from the hidden input whose id is Login_requestId. If those markers
             // are not found, GetStringBetween returns "" and the post carries an empty requestId.
@@ -290,6 +298,7 @@ namespace DorriRex
             if (https4.BodyStr.Contains("Password is invalid") || https4.BodyStr.Contains("Invalid Password"))
             {
                 MessageBox.Show("Invalid Password");
+                ExitPhanthom();
                 Environment.Exit(0);
             }
 
