@@ -213,6 +213,7 @@ namespace DorriRex
                 }
 
                 dataGridView1.ClearSelection();
+                dataGridView1.DataSource = null;
                 dataGridView1.DataSource = _certList;
                 dataGridView1.Refresh();
                 mystore.Close(); // Close to release resources.
@@ -310,10 +311,13 @@ namespace DorriRex
             {
                 if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\javaPath.txt"))
                 {
-                    fname = Path.GetFullPath(File.ReadAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\javaPath.txt"));
+                    fname = Path.GetFullPath(File.ReadAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\javaPath.txt").Trim());
                 }
                 else
-                    fname = GetJavaInstallationPath().Replace("\\bin", "") + "\\bin\\java.exe";
+                {
+                    string javaHome = GetJavaInstallationPath();
+                    fname = javaHome != null ? javaHome.Replace("\\bin", "") + "\\bin\\java.exe" : "java.exe";
+                }
                 
                 arguments = "-jar sf.jar " + arguments;
             }
