@@ -55,13 +55,15 @@ namespace DorriRex.IncomeTaxNewSite
             var headers = http.LastHeader;
             var cookannie = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
             var hdrs = cookannie.FirstOrDefault(c => c.Contains("Cookie:"));
+            if (hdrs == null)
+                return new Dictionary<string, string>();
             var cokez = hdrs.Replace("Cookie:", "").Trim();
             var hhd = cokez.Split(';');
             Dictionary<string, string> setCookies = new Dictionary<string, string>();
             for (int j = 0; j < hhd.Length; j++)
             {
                 var chh = hhd[j].Trim();
-                var kkkav = chh.Split('=');
+                var kkkav = chh.Split(new[] { '=' }, 2);
                 setCookies.Add(kkkav[0].Trim(), kkkav[1].Trim());
             }
 
@@ -82,10 +84,10 @@ namespace DorriRex.IncomeTaxNewSite
                 for (int m = 0; m < src.Length; m++)
                 {
                     var d = src[m];
-                    if (d.Length > 15)
+                    if (m == 0)
                     {
-                        var kkkav = d.Split('=');
-                        cokez.Add(kkkav[0].Trim(), kkkav[1].Trim());
+                        var kkkav = d.Split(new[] { '=' }, 2);
+                        cokez[kkkav[0].Trim()] = kkkav[1].Trim();
                     }
                 }
             }
@@ -374,12 +376,21 @@ namespace DorriRex.IncomeTaxNewSite
             {
                 its.PdfReader pdfrd;
                 pdfrd = new its.PdfReader(fileName, Encoding.ASCII.GetBytes(password));
-                if (File.Exists(filePath))
-                    File.Delete(filePath);
-                its.PdfStamper ps = new its.PdfStamper(pdfrd, new FileStream(filePath, FileMode.Create));
-                ps.SetEncryption(null, Encoding.ASCII.GetBytes(password), its.PdfWriter.ALLOW_PRINTING | its.PdfWriter.ALLOW_COPY, its.PdfWriter.ENCRYPTION_AES_128 | its.PdfWriter.DO_NOT_ENCRYPT_METADATA);
-                ps.Close();
-                pdfrd.Close();
+                try
+                {
+                    if (File.Exists(filePath))
+                        File.Delete(filePath);
+                    using (var fs = new FileStream(filePath, FileMode.Create))
+                    {
+                        its.PdfStamper ps = new its.PdfStamper(pdfrd, fs);
+                        ps.SetEncryption(null, Encoding.ASCII.GetBytes(password), its.PdfWriter.ALLOW_PRINTING | its.PdfWriter.ALLOW_COPY, its.PdfWriter.ENCRYPTION_AES_128 | its.PdfWriter.DO_NOT_ENCRYPT_METADATA);
+                        ps.Close();
+                    }
+                }
+                finally
+                {
+                    pdfrd.Close();
+                }
             }
             catch
             {
