@@ -136,6 +136,7 @@ namespace DorriRex.IncomeTaxNewSite
                 }
                 else if (swt3 == null)
                 {
+                    File.WriteAllText(swt2, "Failure");
                     MessageBox.Show("Error occured...");
                     LogOutHttp();
                     Environment.Exit(0);
@@ -249,6 +250,7 @@ namespace DorriRex.IncomeTaxNewSite
                 {
                     File.WriteAllText(swt2, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
+                    LogOutHttp();
                     Environment.Exit(0);
                 }
 
@@ -280,6 +282,7 @@ namespace DorriRex.IncomeTaxNewSite
                 {
                     File.WriteAllText(swt2, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
+                    LogOutHttp();
                     Environment.Exit(0);
                 }
 
@@ -298,15 +301,15 @@ namespace DorriRex.IncomeTaxNewSite
                         }
                         File.WriteAllText(swt2, "Failure");
                         MessageBox.Show("Error: " + Environment.NewLine + swt9);
+                        LogOutHttp();
                         Environment.Exit(0);
                     }
                 }
 
                 var resp1 = "";
-                // The written result depends on the first message alone. For example, with the
-                // messages ["Note", "Return verified successfully"], the check above passes, but
-                // "Failure" is written and "Note" is shown.
-                if (swt3.messages.First().desc.Contains("successfully"))
+                // The written result follows the check above. For example, with the messages
+                // ["Note", "Return verified successfully"], "Success" is written.
+                if (swt6)
                 {
                     resp1 = "Return e-Verifed SuccessFully";
                     File.WriteAllText(swt2, "Success");
