@@ -84,12 +84,12 @@ namespace DorriRex.IncomeTaxNewSite
                     }
                     break;
                 } while (true);
-                if (reqResp == null)
+                if (reqResp == null || (reqResp.StatusCode != 200 && !reqResp.BodyStr.Contains("invalidData")))
                 {
                     System.Windows.Forms.MessageBox.Show("Error in fetching data...Try again...");
                     Environment.Exit(0);
                 }
-                // Any body without the text invalidData is taken as an existing filing. data.arn
+                // Any successful body without the text invalidData is taken as an existing filing. data.arn
                 // and data.submittedDate are written to the result file as two lines, ARN first
                 // and date second, and the run ends.
                 if (!reqResp.BodyStr.Contains("invalidData"))
@@ -314,6 +314,7 @@ namespace DorriRex.IncomeTaxNewSite
                 string allOk;
                 Form10IeSaveRequest returnedData;
                 string ackId;
+                int verifyTryCount = 0;
                 _tryCount = 0;
                 // The outer loop runs the save, read-back, second save, EVC check and OTP request
                 // in order. A continue anywhere inside it starts again at the first post, which by
@@ -370,11 +371,11 @@ namespace DorriRex.IncomeTaxNewSite
                         Environment.Exit(0);
                     }
                     returnedData = JsonConvert.DeserializeObject<Form10IeSaveRequest>(reqResp.BodyStr);
-                    // The run stops only when both the sector count and the first sector's
-                    // sub-sector count differ from what was sent. First() is reached only when the
-                    // sector counts differ, and it throws if either list is empty then.
-                    if (jsonData.data.form10ieSectorDetails.Count != returnedData.data.form10ieSectorDetails.Count &&
-                        jsonData.data.form10ieSectorDetails.First().form10ieSubSectorDetails.Count != returnedData.data.form10ieSectorDetails.First().form10ieSubSectorDetails.Count)
+                    // The run stops when either the sector count or the first sector's
+                    // sub-sector count differs from what was sent. First() is reached only when the
+                    // sector counts match and are not zero.
+                    if (jsonData.data.form10ieSectorDetails.Count != returnedData.data.form10ieSectorDetails.Count ||
+                        (jsonData.data.form10ieSectorDetails.Count > 0 && jsonData.data.form10ieSectorDetails.First().form10ieSubSectorDetails.Count != returnedData.data.form10ieSectorDetails.First().form10ieSubSectorDetails.Count))
                     {
                         System.Windows.Forms.MessageBox.Show("Data not saved properly...Try again...");
                         LogOutHttp();
@@ -411,8 +412,8 @@ namespace DorriRex.IncomeTaxNewSite
                         });
                     formData = formData.Replace("null", "\"\"");
 
-                    // _tryCount is not reset again before the EVC and OTP calls below. Their
-                    // continue branches therefore share this count with the second-save retries.
+                    // The EVC and OTP calls below count their failures in verifyTryCount, which
+                    // the outer loop does not reset.
                     _tryCount = 0;
                     do
                     {
@@ -451,10 +452,10 @@ namespace DorriRex.IncomeTaxNewSite
                     // no delay between tries.
                     if (reqResp == null || reqResp.StatusCode != 200) 
                     {
-                        _tryCount++;
-                        if (_tryCount < _tryLimit) continue;
+                        verifyTryCount++;
+                        if (verifyTryCount < _tryLimit) continue;
                     }
-                    var itrResponse = JsonConvert.DeserializeObject<ItrSaveResponse>(reqResp.BodyStr);
+                    var itrResponse = reqResp == null ? null : JsonConvert.DeserializeObject<ItrSaveResponse>(reqResp.BodyStr);
                     if (itrResponse != null && itrResponse.messages != null && itrResponse.messages.Count > 0)
                     {
                         string errorMsg = "";
@@ -479,12 +480,12 @@ namespace DorriRex.IncomeTaxNewSite
                     SetStatus("Requesting OTP...");
                     reqData = "{\"serviceName\":\"verifyOtpUsingAadhar\",\"header\":{\"formName\":\"FO-091-EVERI\"}}";
                     // A failed OTP request also restarts the outer loop. break is reached either
-                    // on success or once the shared count reaches _tryLimit.
+                    // on success or once verifyTryCount reaches _tryLimit.
                     reqResp = http.PostJson("https://eportal.incometax.gov.in/iec/verificationservices/auth/saveEntity", reqData);
                     if (reqResp == null || reqResp.StatusCode != 200)
                     {
-                        _tryCount++;
-                        if (_tryCount < _tryLimit) continue;
+                        verifyTryCount++;
+                        if (verifyTryCount < _tryLimit) continue;
                     }
                     break;
                 } while (true);
@@ -620,16 +621,17 @@ namespace DorriRex.IncomeTaxNewSite
                         // The assessment year shows as a range. For a numeric year such as 2023,
                         // the following year is cut to its last two digits, giving 2023-24.
                         // dateOfEfiling is today in dd-MMM-yyyy form.
-                        reqData = "{\"formName\":\"arn\",\"data\":{\"dateOfEfiling\":\"" + DateTime.Now.ToString("dd-MMM-yyyy") + "\",\"arn\":\"" + ackId + "\",\"name\":\"" + returnedData.data.onBehalfOfName + "\",\"entityNum\":\"" + returnedData.data.pan1 + "\",\"address\":\"" + returnedData.data.registeredFullAddress + "\",\"formNo\":\"Form 10IE\",\"formdescription\":\"Application for exercise/withdrawal of option under clause (i) of sub-section (5) of section 115BAC of the Income-tax Act, 1961. This form is in compliance with rule 21AG.\",\"assessmentYear\":\"" + assttYear + "-" + (assttYear.INullSafe() + 1).ToString().Substring(2, 2) + "\",\"financialYear\":\"-\",\"financialQtr\":\"-\",\"filingType\":\"Original\",\"entityType\":\"" + returnedData.data.entityDesig + "\",\"verifiedBy\":\"" + returnedData.data.pan2 + "\"}}";
+                        reqData = "{\"formName\":\"arn\",\"data\":{\"dateOfEfiling\":\"" + DateTime.Now.ToString("dd-MMM-yyyy") + "\",\"arn\":\"" + ackId + "\",\"name\":\"" + JsonText(returnedData.data.onBehalfOfName) + "\",\"entityNum\":\"" + returnedData.data.pan1 + "\",\"address\":\"" + JsonText(returnedData.data.registeredFullAddress) + "\",\"formNo\":\"Form 10IE\",\"formdescription\":\"Application for exercise/withdrawal of option under clause (i) of sub-section (5) of section 115BAC of the Income-tax Act, 1961. This form is in compliance with rule 21AG.\",\"assessmentYear\":\"" + assttYear + "-" + (assttYear.INullSafe() + 1).ToString().Substring(2, 2) + "\",\"financialYear\":\"-\",\"financialQtr\":\"-\",\"filingType\":\"Original\",\"entityType\":\"" + returnedData.data.entityDesig + "\",\"verifiedBy\":\"" + returnedData.data.pan2 + "\"}}";
                         _tryCount = 0;
                         do
                         {
                             reqResp = http.PostJson("https://eportal.incometax.gov.in/iec/pdfweb/pdf", reqData);
                             // The download is retried while the response or its body text is
-                            // missing, and the raw body bytes are written as the PDF. Any
+                            // missing or the status is not 200, and the raw body bytes are
+                            // written as the PDF. Any
                             // exception in this block is swallowed, so a failed download never
                             // stops the logout.
-                            if (reqResp == null || reqResp.BodyStr.IsNull()) 
+                            if (reqResp == null || reqResp.StatusCode != 200 || reqResp.BodyStr.IsNull()) 
                             {
                                 _tryCount++;
                                 Thread.Sleep(1000);
@@ -720,6 +722,16 @@ namespace DorriRex.IncomeTaxNewSite
                 LogOutHttp();
                 Environment.Exit(0);
             }
+        }
+
+        /// <summary>
+        /// Returns value escaped for use inside a JSON string literal, without the quotes.
+        /// </summary>
+        private static string JsonText(string value)
+        {
+            if (value == null) return "";
+            string quoted = JsonConvert.ToString(value);
+            return quoted.Substring(1, quoted.Length - 2);
         }
     }
 }
