@@ -76,7 +76,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // Retry pattern used for every post: it reposts after a one-second pause while the
                 // response is null or not 200, up to _tryLimit attempts in all. With _tryLimit of
                 // 3, the post goes out at most three times. After the last attempt the loop leaves
-                // with whatever response it has, and only null is handled as a failure.
+                // with whatever response it has, and the check after it decides what is a failure.
                 _tryCount = 0;
                 Chilkat.HttpResponse resp;
                 while (true)
@@ -91,7 +91,7 @@ namespace DorriRex.IncomeTaxNewSite
                     break;
                 }
 
-                if (resp == null)
+                if (resp == null || resp.StatusCode != 200)
                 {
                     MessageBox.Show("Error in uploading return...Try again...");
                     Environment.Exit(0);
@@ -623,7 +623,7 @@ namespace DorriRex.IncomeTaxNewSite
                 SetStatus("Checking CA Name...");
                 // Looks the accountant up by membership number; the returned firstName and
                 // lastName make up caName in the link request.
-                preData = "{\"`header\":{\"formName\":\"FO-019-MYCAC\"},\"serviceName\":\"myCaService\",\"mbrNum\":\"" + memNo + "\"}";
+                preData = "{\"header\":{\"formName\":\"FO-019-MYCAC\"},\"serviceName\":\"myCaService\",\"mbrNum\":\"" + memNo + "\"}";
 
                 _tryCount = 0;
                 while (true)
@@ -653,16 +653,16 @@ namespace DorriRex.IncomeTaxNewSite
                     for (int i = 0; i < caData.messages.Count; i++)
                     {
                         List<Message> msg = caData.messages;
-                        if (msg.Exists(c => c.type != "INFO"))
-                        {
-                            for (int j = 0; j < msg.Count; j++)
-                            {
-                                Message message = msg[j];
-                                if (message.type != "INFO") messages = messages + message.desc + Environment.NewLine;
-                            }
-                        }
+                        Message message = msg[i];
+                        if (message.type != "INFO") messages = messages + message.desc + Environment.NewLine;
                     }
                     if (messages.IsNotNull()) MessageBox.Show("Error in Fetching CA Data:" + Environment.NewLine + messages);
+                }
+                else
+                {
+                    MessageBox.Show("Error in checking CA Info. No CA found for MemNo:- " + memNo);
+                    LogOutHttp();
+                    Environment.Exit(0);
                 }
 
                 SetStatus("Placing Request for CA...");
@@ -699,14 +699,8 @@ namespace DorriRex.IncomeTaxNewSite
                     for (int i = 0; i < data.messages.Count; i++)
                     {
                         List<Message> msg = data.messages;
-                        if (msg.Exists(c => c.type != "INFO"))
-                        {
-                            for (int j = 0; j < msg.Count; j++)
-                            {
-                                Message message = msg[j];
-                                if (message.type != "INFO") messages = messages + message.desc + Environment.NewLine;
-                            }
-                        }
+                        Message message = msg[i];
+                        if (message.type != "INFO") messages = messages + message.desc + Environment.NewLine;
                     }
                     if (messages.IsNotNull())
                     {
