@@ -137,10 +137,10 @@ namespace DorriRex.IncomeTaxNewSite
                 {
                     if (existingFormData.inPrgrsFrms != null && existingFormData.inPrgrsFrms.Count > 0)
                     {
-                        // Only the first in-progress entry whose assttYr matches is compared with
-                        // formCd. A match means the same form for the same year is already being
-                        // filed, so the user is told and the process ends.
-                        var frm = existingFormData.inPrgrsFrms.FirstOrDefault(c => c.assttYr == assttYr);
+                        // Any in-progress entry whose assttYr and formCd both match is found. A
+                        // match means the same form for the same year is already being filed, so
+                        // the user is told and the process ends.
+                        var frm = existingFormData.inPrgrsFrms.FirstOrDefault(c => c.assttYr == assttYr && c.formCd == formCd);
                         if (frm != null && frm.formCd == formCd)
                         {
                             MessageBox.Show("Request is already placed and is in progress...");
@@ -150,9 +150,9 @@ namespace DorriRex.IncomeTaxNewSite
                     }
                     if (existingFormData.pndFrms != null && existingFormData.pndFrms.Count > 0)
                     {
-                        // The pending list gets the same first-match-by-year check. The message
+                        // The pending list gets the same year-and-form check. The message
                         // includes sbtTo from the matching entry.
-                        var frm = existingFormData.pndFrms.FirstOrDefault(c => c.assttYr == assttYr);
+                        var frm = existingFormData.pndFrms.FirstOrDefault(c => c.assttYr == assttYr && c.formCd == formCd);
                         if (frm != null && frm.formCd == formCd)
                         {
                             MessageBox.Show("Request is already in pending list...Make sure it is accepted by your CA - " + frm.sbtTo);
@@ -356,10 +356,10 @@ namespace DorriRex.IncomeTaxNewSite
                             }
                         }
                     }
-                    else
+                    else if (!isFirtTime)
                     {
-                        // Reached on either pass when pendingActions is missing. The process ends
-                        // before the file is written, even if the first pass collected rows.
+                        // Reached on the first pass when pendingActions is missing. The process
+                        // ends before the file is written.
                         MessageBox.Show("No pending actions available in work list...Make sure request is sent by Assessee...");
                         LogOutHttp();
                         Environment.Exit(0);
@@ -412,9 +412,11 @@ namespace DorriRex.IncomeTaxNewSite
                 // Set only by the filingReqList check after the loop or by the user's
                 // confirmation.
                 var reqestFound = false;
+                var acceptPosted = false;
                 // Each pass refetches the worklist and accepts the matching formReqList entry. The
-                // loop ends only when pendingActions, formReqList or the matching entry is
-                // missing. For example, pass one finds and accepts the request, and pass two no
+                // loop ends when pendingActions, formReqList or the matching entry is missing, or
+                // when the entry is still pending after its accept was posted. For example, pass
+                // one finds and accepts the request, and pass two no
                 // longer finds it in formReqList and breaks.
                 while (true)
                 {
@@ -453,7 +455,7 @@ namespace DorriRex.IncomeTaxNewSite
                             c =>
                                 c.clientRequestDto.entityNum == pan && c.clientRequestDto.formName == formCd &&
                                 c.clientRequestDto.referenceYear == assttYr);
-                    if (pendingReqObj == null)
+                    if (pendingReqObj == null || acceptPosted)
                     {
                         break;
                     }
@@ -509,6 +511,7 @@ namespace DorriRex.IncomeTaxNewSite
                             LogOutHttp();
                             Environment.Exit(0);
                         }
+                        acceptPosted = true;
                         // The reply is read with the worklist type to pick up its errors and
                         // messages lists.
                         var queryRespon = JsonConvert.DeserializeObject<CaWorkListClass>(respon.BodyStr);
