@@ -165,12 +165,13 @@ namespace DorriRex.IncomeTaxNewSite
                 // member, so only the metadata part is swapped for the new save metadata.
                 initData = SetStringBetween(initData, @"{""metadata"":", @",""data"":", savePayload);
                 savePayload = initData;
+                tryAgainSave:
                 response = http.PostJson("https://eportal.incometax.gov.in/iec/itfweb/auth/invoke", savePayload);
                 if (response == null || response.StatusCode != 200)
                 {
                     _tryCount += 1;
                     if (_tryCount < _tryLimit)
-                        goto tryAgainVerifyDsc;
+                        goto tryAgainSave;
 
                     MessageBox.Show("Error in uploading Return(.josn). Try again later");
                     Environment.Exit(0);
@@ -319,6 +320,13 @@ namespace DorriRex.IncomeTaxNewSite
                     break;
                 } while (true);
 
+                if (response == null)
+                {
+                    MessageBox.Show("Error in Signing Return. Try again later");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
+
                 // Unlike the upload and verification checks, any message here counts as failure,
                 // INFO messages included.
                 rslt3 = JsonConvert.DeserializeObject<ItrFilingResponse>(response.BodyStr);
@@ -345,9 +353,7 @@ namespace DorriRex.IncomeTaxNewSite
                 }
 
                 // The verifyDsc call with form FO-091-EVERI checks the signature recorded under
-                // ackId. This label is also where a failed save jumps while retries remain.
-                tryAgainVerifyDsc:
-
+                // ackId.
                 do
                 {
                     savePayload = @"{""serviceName"":""verifyDsc"",""dscId"":""" + ackId +
@@ -364,6 +370,13 @@ namespace DorriRex.IncomeTaxNewSite
 
                     break;
                 } while (true);
+
+                if (response == null)
+                {
+                    MessageBox.Show("Error in verify DSC. Try again later");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
 
                 rslt3 = JsonConvert.DeserializeObject<ItrFilingResponse>(response.BodyStr);
                 if (rslt3 != null && rslt3.messages != null && rslt3.messages.Count > 0)
@@ -442,6 +455,13 @@ namespace DorriRex.IncomeTaxNewSite
 
                     break;
                 } while (true);
+
+                if (response == null)
+                {
+                    MessageBox.Show("Error in Submitting Return. Try again later");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
 
                 // Same filtering as after the save: INFO messages pass, while other messages and
                 // any errors end the run; the text shown reuses the verify DSC wording.
