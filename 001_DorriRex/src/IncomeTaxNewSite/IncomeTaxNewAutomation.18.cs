@@ -198,6 +198,12 @@ namespace DorriRex.IncomeTaxNewSite
                         _tryCount++;
                     }
                 } while ((_tryCount < _tryLimit) && (checkRequestStatus == null || checkRequestStatus.StatusCode != 200));
+                if (checkRequestStatus == null)
+                {
+                    MessageBox.Show("Error in Signing Return. Try again later");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
                 errorMsgAndErrors = JsonConvert.DeserializeObject<ItrFilingResponse>(checkRequestStatus.BodyStr);
                 if (errorMsgAndErrors != null)
                 {
@@ -237,6 +243,12 @@ namespace DorriRex.IncomeTaxNewSite
                         _tryCount++;
                     }
                 } while ((_tryCount < _tryLimit) && (checkRequestStatus == null || checkRequestStatus.StatusCode != 200));
+                if (checkRequestStatus == null)
+                {
+                    MessageBox.Show("Error in verify DSC. Try again later");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
                 errorMsgAndErrors = JsonConvert.DeserializeObject<ItrFilingResponse>(checkRequestStatus.BodyStr);
                 if (errorMsgAndErrors != null)
                 {
@@ -296,6 +308,12 @@ namespace DorriRex.IncomeTaxNewSite
                         _tryCount++;
                     }
                 } while ((_tryCount < _tryLimit) && (checkRequestStatus == null || checkRequestStatus.StatusCode != 200));
+                if (checkRequestStatus == null)
+                {
+                    MessageBox.Show("Error in Final Acceptance. Try again later");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
                 errorMsgAndErrors = JsonConvert.DeserializeObject<ItrFilingResponse>(checkRequestStatus.BodyStr);
                 if (errorMsgAndErrors != null)
                 {
@@ -328,7 +346,7 @@ namespace DorriRex.IncomeTaxNewSite
                 }
                 // Success is read from the top-level submitTransactId field, which is shown to the
                 // user as the transaction id.
-                var submitTransactId = JObject.Parse(checkRequestStatus.BodyStr).GetValue("submitTransactId").ToString();
+                var submitTransactId = JObject.Parse(checkRequestStatus.BodyStr).GetValue("submitTransactId")?.ToString();
                 if (submitTransactId.IsNotNull())
                 {
                     MessageBox.Show("Return Accepted successfully. TXN ID - " + submitTransactId);
