@@ -3,8 +3,8 @@
  * pre-login page through a Selenium browser. Each HTTP method first sets the same referer, origin,
  * agent and accept headers on the shared http object, then posts or puts a JSON body and parses
  * the reply with Newtonsoft. The retry loops all share the _tryCount counter against _tryLimit,
- * and nothing in these methods resets it, so retries spent by one loop reduce those left for the
- * next. RegisterDsc and AddPrincipalContact call Auth before any service request. Most failure and
+ * and each loop resets it to zero before its first attempt, so every request gets its full set of
+ * retries. RegisterDsc and AddPrincipalContact call Auth before any service request. Most failure and
  * finish paths show a message box and end the whole process with Environment.Exit(0), so callers
  * never regain control on those paths.
  */
@@ -54,6 +54,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // name columns that are requested.
                 string postData = "{\"tokenName\":\"locality\",\"distinctColumnName\":\"locality_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"locality_cd\",\"locality_name\"]}";
                 Chilkat.HttpResponse resp;
+                _tryCount = 0;
                 // The loop ends on a 200 reply or once the shared counter reaches the limit: with
                 // _tryLimit 3 and _tryCount starting at 0, three failed posts raise the count to
                 // 1, 2 and 3, and the loop breaks with the last reply kept.
@@ -86,6 +87,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // Same request shape as the locality call. Only tokenName, distinctColumnName and
                 // requiredColumns change between the four calls.
                 postData = "{\"tokenName\":\"district\",\"distinctColumnName\":\"district_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"district_cd\",\"district_desc\"]}";
+                _tryCount = 0;
                 do
                 {
                     resp = http.PostJson("https://eportal.incometax.gov.in/iec/master/getDetails/join", postData);
@@ -110,6 +112,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // The post-office lookup uses the same pincode filter and the same shared retry
                 // counter.
                 postData = "{\"tokenName\":\"post_office\",\"distinctColumnName\":\"post_office_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"post_office_cd\",\"post_office_name\"]}";
+                _tryCount = 0;
                 do
                 {
                     resp = http.PostJson("https://eportal.incometax.gov.in/iec/master/getDetails/join", postData);
@@ -134,6 +137,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // The state lookup is the last of the four, and the result is returned only after
                 // it parses.
                 postData = "{\"tokenName\":\"state\",\"distinctColumnName\":\"state_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"state_cd\",\"state_desc\"]}";
+                _tryCount = 0;
                 do
                 {
                     resp = http.PostJson("https://eportal.incometax.gov.in/iec/master/getDetails/join", postData);
@@ -184,6 +188,7 @@ namespace DorriRex.IncomeTaxNewSite
                 http.AddQuickHeader("Content-Type", "application/json");
                 string postData = "{\"serviceName\":\"userProfileService\"}";
                 Chilkat.HttpResponse resp;
+                _tryCount = 0;
                 do
                 {
                     resp = http.PostJson("https://eportal.incometax.gov.in/iec/servicesapi/auth/saveEntity", postData);
@@ -236,6 +241,7 @@ namespace DorriRex.IncomeTaxNewSite
                 string postData =
                     "{\"serviceName\":\"myProfileAadhaarDetails\",\"pan\":\"" + pan + "\"}";
                 Chilkat.HttpResponse resp;
+                _tryCount = 0;
                 do
                 {
                     resp = http.PostJson("https://eportal.incometax.gov.in/iec/servicesapi/auth/validateOTP", postData);
@@ -309,6 +315,7 @@ namespace DorriRex.IncomeTaxNewSite
                 string postData = JsonConvert.SerializeObject(obj,
                     new JsonSerializerSettings { NullValueHandling = NullValueHandling.Include });
                 string resp;
+                _tryCount = 0;
                 do
                 {
                     // PutText returns the body text, or null when the request fails outright. The
@@ -618,8 +625,8 @@ namespace DorriRex.IncomeTaxNewSite
 
                 var pcDetail = JsonConvert.DeserializeObject<PrincipalContactDetail>(resp.BodyStr);
 
-                // A null reply or any message of type "ERROR" ends the process here.
-                if (pcDetail == null || (pcDetail.messages!= null && pcDetail.messages.Exists(c => c.type == "ERROR")))
+                // A null reply ends the process here.
+                if (pcDetail == null)
                 {
                     MessageBox.Show("No response for selected PAN...Try again...");
                     Environment.Exit(0);
