@@ -108,9 +108,9 @@ namespace DorriRex.IncomeTaxNewSite
 
                 this.SetStatus("Redirecting to AIS Portal...Authenticating");
 
-                var param1 = JObject.Parse(respx.BodyStr).GetValue("param1").ToString();
-                var param2 = JObject.Parse(respx.BodyStr).GetValue("param2").ToString();
-                var param3 = JObject.Parse(respx.BodyStr).GetValue("param3").ToString();
+                var param1 = JObject.Parse(respx.BodyStr).GetValue("param1")?.ToString();
+                var param2 = JObject.Parse(respx.BodyStr).GetValue("param2")?.ToString();
+                var param3 = JObject.Parse(respx.BodyStr).GetValue("param3")?.ToString();
 
                 if (param1.IsNull() || param2.IsNull() || param3.IsNull())
                 {
@@ -255,7 +255,7 @@ namespace DorriRex.IncomeTaxNewSite
                             // A new PDF is requested only when the history is not empty, the raw
                             // response does not mention fileName, and no generated AIS PDF is
                             // under a month old. This way a recent request is not placed again.
-                            if (actHis.Count > 0 && !resp.BodyStr.Contains(fileName) && !foundWithinOneMonth)
+                            if (actHis.Count > 0 && !resp.BodyStr.Contains(fileName) && !foundWithinOneMonth && tryAgain == 0)
                             {
                                 http.AddQuickHeader("Authorization", token);
                                 postData = "{\"financialYear\":\"" + assttYr + "\",\"pan\":\"" + pan +
@@ -275,6 +275,11 @@ namespace DorriRex.IncomeTaxNewSite
                                     if (tryAgain++ < 4)
                                         continue;
                                 }
+                            }
+                            else if (!foundAis && tryAgain > 0 && tryAgain++ < 4)
+                            {
+                                Thread.Sleep(3000);
+                                continue;
                             }
 
                             break;
@@ -484,12 +489,12 @@ namespace DorriRex.IncomeTaxNewSite
 
                 this.SetStatus("Loading portal...Step2");
 
-                // The handoff values are escaped with EscapeUriString and sent as query parameters
+                // The handoff values are escaped with EscapeDataString and sent as query parameters
                 // to the access page, which is where the browser enters the AIS site.
                 var url = string.Format("https://ais.insight.gov.in/portal/access?param1={0}&param2={1}&param3={2}",
-                   Uri.EscapeUriString(param1),
-                   Uri.EscapeUriString(param2),
-                   Uri.EscapeUriString(param3));
+                   Uri.EscapeDataString(param1),
+                   Uri.EscapeDataString(param2),
+                   Uri.EscapeDataString(param3));
 
                 this.Goto(url);
                 this.SetStatus("Waiting for portal to load...");
@@ -616,10 +621,10 @@ namespace DorriRex.IncomeTaxNewSite
                             if (pdfPwd.IsNotNull())
                                 new Automation().DecryptPdf(filePath, pdfPwd, userPdfFile);
                             else
-                                File.Copy(filePath, userPdfFile);
+                                File.Copy(filePath, userPdfFile, true);
                         }
                         else
-                            File.Copy(filePath, userPdfFile);
+                            File.Copy(filePath, userPdfFile, true);
 
                         // After a one-second pause, the downloaded copy is deleted and the browser
                         // is closed before the final message and the exit.
