@@ -89,6 +89,7 @@ namespace DorriRex.IncomeTaxNewSite
                 {
                     MessageBox.Show("Error in fetching info...Try again...");
                     LogOutHttp();
+                    ExitBrowser();
                     Environment.Exit(0);
                 }
                 SetStatus("Redirecting to AIS Portal...Authenticating");
@@ -101,6 +102,7 @@ namespace DorriRex.IncomeTaxNewSite
                 if (param1.IsNull() || params2.IsNull() || params3.IsNull())
                 {
                     MessageBox.Show("Error in authenticating to AIS Portal. Try again...");
+                    ExitBrowser();
                     Environment.Exit(0);
                 }
 
@@ -124,6 +126,7 @@ namespace DorriRex.IncomeTaxNewSite
                 if (elements.IsNull())
                 {
                     MessageBox.Show("Your data is not available !!!");
+                    ExitBrowser();
                     Environment.Exit(0);
                 }
 
@@ -139,7 +142,7 @@ namespace DorriRex.IncomeTaxNewSite
                 SetStatus("Loading portal...Step2");
                 // The three params are URI-escaped into the query string because they come
                 // straight from the JSON reply and may contain reserved characters.
-                Goto(string.Format("https://ais.insight.gov.in/portal/access?param1={0}&param2={1}&param3={2}", Uri.EscapeUriString(param1), Uri.EscapeUriString(params2), Uri.EscapeUriString(params3)));
+                Goto(string.Format("https://ais.insight.gov.in/portal/access?param1={0}&param2={1}&param3={2}", Uri.EscapeDataString(param1), Uri.EscapeDataString(params2), Uri.EscapeDataString(params3)));
 
                 SetStatus("Waiting for portal to load...");
                 // This single 20-second wait object serves both checks below. Until throws once
@@ -243,7 +246,7 @@ namespace DorriRex.IncomeTaxNewSite
                             autoHandle.DecryptPdf(aisFilePath, pdfPwd, outputFileWithoutExt + ".pdf");
                         }
                         else
-                            File.Copy(aisFilePath, outputFileWithoutExt + ".pdf");
+                            File.Copy(aisFilePath, outputFileWithoutExt + ".pdf", true);
                         Thread.Sleep(1000);
                         if (File.Exists(aisFilePath))
                             File.Delete(aisFilePath); //as second copy was being downloaded as xxxxx1(2)
@@ -264,6 +267,7 @@ namespace DorriRex.IncomeTaxNewSite
                 }
                 // If the file never appears within the 20 passes, the process ends here without
                 // any message.
+                ExitBrowser();
                 Environment.Exit(0);
             }
             catch (Exception e)
@@ -485,7 +489,7 @@ namespace DorriRex.IncomeTaxNewSite
                                 var details = JsonConvert.DeserializeObject<TisDetailsStep1>(response.BodyStr);
                                 // An entry with no detail rows is skipped instead of failing the
                                 // run.
-                                if (details.data == null || details.data.infoDetails == null || details.data.infoDetails.columnData.Count == 0)
+                                if (details.data == null || details.data.infoDetails == null || details.data.infoDetails.columnData == null || details.data.infoDetails.columnData.Count == 0)
                                     continue;
 
                                 var detCol = details.data.infoDetails.columnData;
@@ -536,7 +540,7 @@ namespace DorriRex.IncomeTaxNewSite
                                 if (response == null || response.BodyStr.IsNull())
                                     throw new Exception("NULL response at step2");
                                 var details = JsonConvert.DeserializeObject<TisDetailsStep1>(response.BodyStr);
-                                if (details.data == null || details.data.infoDetails == null || details.data.infoDetails.columnData.Count == 0)
+                                if (details.data == null || details.data.infoDetails == null || details.data.infoDetails.columnData == null || details.data.infoDetails.columnData.Count == 0)
                                     continue;
 
                                 var detCol = details.data.infoDetails.columnData;
