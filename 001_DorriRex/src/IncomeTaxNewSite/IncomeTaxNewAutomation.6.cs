@@ -644,8 +644,9 @@ namespace DorriRex.IncomeTaxNewSite
                     sw.Write("reqNo=" + reqNo);
                     sw.Close();
 
-                    var webResp = (HttpWebResponse)req.GetResponse();
-                    string resp = StreamToString(webResp.GetResponseStream());
+                    string resp;
+                    using ( var webResp = (HttpWebResponse)req.GetResponse() )
+                        resp = StreamToString(webResp.GetResponseStream());
                     string[] split = resp.Replace("[{", "").Replace("}]", "").Replace("\"", "").Split(':');
                     string dwnlString = split[1] + @":" + split[2];
 
