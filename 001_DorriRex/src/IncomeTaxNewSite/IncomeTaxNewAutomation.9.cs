@@ -367,6 +367,12 @@ namespace DorriRex.IncomeTaxNewSite
                 vt.dscId = rp.data.ackId;
                 bodyDATA = JsonConvert.SerializeObject(vt, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Include });
                 HttpResponse rvt = http.PostJson("https://eportal.incometax.gov.in/iec/dscservices/auth/saveEntity", bodyDATA);
+                if (rvt == null)
+                {
+                    System.Windows.Forms.MessageBox.Show("Error in Signing Return...try again...");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
 
                 VerifyTdsReturnResponse rvtp = JsonConvert.DeserializeObject<VerifyTdsReturnResponse>(rvt.BodyStr);
                 string verifyTdsMsgs;
@@ -389,10 +395,22 @@ namespace DorriRex.IncomeTaxNewSite
 
                 //Verify Dsc
 
+                if (rvtp == null)
+                {
+                    System.Windows.Forms.MessageBox.Show("Error in Signing Return...try again...");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
                 bodyDATA = "{\"serviceName\":\"verifyDsc\",\"dscId\":\"" + rvtp.ackNum + "\",\"selectionFlag\":\"N\",\"moduleCode\":\"NON-ITR\",\"header\":{\"formName\":\"FO-091-EVERI\"}}";
                 // The signing response's ackNum is sent as dscId here, and the ackNum in this
                 // verify response becomes the ackId for submission.
                 HttpResponse rverD = http.PostJson("https://eportal.incometax.gov.in/iec/verificationservices/auth/saveEntity", bodyDATA);
+                if (rverD == null)
+                {
+                    System.Windows.Forms.MessageBox.Show("Error in verifying DSC...try again...");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
                 VerifyDscResponse rverDp = JsonConvert.DeserializeObject<VerifyDscResponse>(rverD.BodyStr);
 
                 rtr.data.docId = rtr.data.docId;
@@ -419,6 +437,13 @@ namespace DorriRex.IncomeTaxNewSite
                         }
                     }
                     break;
+                }
+
+                if ((hrt == null) || (hrt.StatusCode != 200))
+                {
+                    System.Windows.Forms.MessageBox.Show("Error in submitting Return...try again...");
+                    LogOutHttp();
+                    Environment.Exit(0);
                 }
 
                 //write ack number
@@ -865,6 +890,12 @@ namespace DorriRex.IncomeTaxNewSite
                 }
 
                 JurisdictionDetails jd = JsonConvert.DeserializeObject<JurisdictionDetails>(hrt.BodyStr);
+                if (jd == null)
+                {
+                    System.Windows.Forms.MessageBox.Show("Error in fetching Jurisdiction Details...Try again...");
+                    LogOutHttp();
+                    Environment.Exit(0);
+                }
                 // The existing file is removed only after the response has arrived, so a null
                 // response leaves the earlier file untouched.
                 if (File.Exists(filePathTxt))
