@@ -15,6 +15,7 @@ namespace DorriRex
             
             // loc is updated before each step, so the catch can name the step that threw.
             string loc = "";
+            int exitCode = 0;
             try
             {
                 string Mserver = "";
@@ -89,13 +90,14 @@ namespace DorriRex
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show("Error in sending mail: Loc-" + loc + "   " + ex.Message);
+                exitCode = 1;
 
             }
             finally
             {
-                // Runs after both success and error, and both end with exit code 0, so the exit
-                // code cannot tell them apart.
-                Environment.Exit(0);
+                // Runs after both success and error; success ends with exit code 0 and an error
+                // with a non-zero code.
+                Environment.Exit(exitCode);
             }
         }
     }

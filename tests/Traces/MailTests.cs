@@ -43,6 +43,7 @@ namespace Tests.Traces
             var run = PortalJob.Run(60000, "SendMail", "yahoo", "ca.office@example.in", "wrong", "client@example.in", "s", body, "");
             Assert.False(run.Result.TimedOut, run.Result.Output);
             Assert.Contains("Error in sending mail: Loc-Sending Mail", run.Result.Output);
+            Assert.Equal(1, run.Result.ExitCode);
             Assert.EndsWith("SMTP auth rejected user=ca.office@example.in", File.ReadAllLines(Path.Combine(PortalJob.Record, "requests.log")).Last(l => l.StartsWith("SMTP ")));
         }
     }
