@@ -330,16 +330,19 @@ namespace DorriRex
         /// <param name="filePath">File path</param>
         public void DecryptPdf(string fileName, string password, string filePath)
         {
+            FileStream outStream = null;
             try
             {
                 PdfReader pdfReader = new PdfReader(fileName, Encoding.ASCII.GetBytes(password));
-                PdfStamper pdfStamper = new PdfStamper(pdfReader, new FileStream(filePath, FileMode.Create));
+                outStream = new FileStream(filePath, FileMode.Create);
+                PdfStamper pdfStamper = new PdfStamper(pdfReader, outStream);
                 pdfStamper.SetEncryption(null, Encoding.ASCII.GetBytes(password), PdfWriter.ALLOW_PRINTING | PdfWriter.ALLOW_COPY, PdfWriter.ENCRYPTION_AES_128 | PdfWriter.DO_NOT_ENCRYPT_METADATA);
                 pdfStamper.Close();
                 pdfReader.Close();
             }
             catch (Exception)
             {
+                if (outStream != null) outStream.Dispose();
                 System.IO.File.Copy(fileName, filePath, true);
             }
         }
@@ -639,7 +642,7 @@ namespace DorriRex
                         {
                             if (frmCert.SignType.Equals("Soft Token"))
                             {
-                                _frmArg = " \"" + frmCert.SoftSignPath + "\" " + frmCert.SoftSignPass;
+                                _frmArg = " \"" + frmCert.SoftSignPath + "\" \"" + frmCert.SoftSignPass + "\"";
                             }
                             else
                             {
@@ -658,7 +661,7 @@ namespace DorriRex
                         {
                             if (frmCert.SignType.Equals("Soft Token"))
                             {
-                                _frmArg = " \"" + frmCert.SoftSignPath + "\" " + frmCert.SoftSignPass;
+                                _frmArg = " \"" + frmCert.SoftSignPath + "\" \"" + frmCert.SoftSignPass + "\"";
                             }
                             else
                             {
@@ -688,7 +691,7 @@ namespace DorriRex
                         {
                             if (frmCert.SignType.Equals("Soft Token"))
                             {
-                                _frmArg = " \"" + frmCert.SoftSignPath + "\" " + frmCert.SoftSignPass;
+                                _frmArg = " \"" + frmCert.SoftSignPath + "\" \"" + frmCert.SoftSignPass + "\"";
                             }
                             else
                             {
@@ -981,14 +984,16 @@ namespace DorriRex
             var screenshot = _browser.GetScreenshot().AsByteArray;//Taking the snap
             using (MemoryStream memory = new MemoryStream(screenshot))
             {
-                Bitmap bitmap = new Bitmap(memory);
-                //storing the snap into memory
-                IWebElement element = _browser.FindElement(By.Id(id));
-                //Now find the specific element
-                Rectangle rec = new Rectangle(element.Location, element.Size);
-                //Get its location and size
-                return bitmap.Clone(rec, bitmap.PixelFormat);
-                //Return the extacted image
+                using (Bitmap bitmap = new Bitmap(memory))
+                {
+                    //storing the snap into memory
+                    IWebElement element = _browser.FindElement(By.Id(id));
+                    //Now find the specific element
+                    Rectangle rec = new Rectangle(element.Location, element.Size);
+                    //Get its location and size
+                    return bitmap.Clone(rec, bitmap.PixelFormat);
+                    //Return the extacted image
+                }
 
             }
         }
@@ -1008,6 +1013,7 @@ namespace DorriRex
                 frmGetCaptcha = new FrmGetCaptcha(captchaImg, true);
 
                 frmGetCaptcha.ShowDialog();
+                captchaImg.Dispose();
                 if (!frmGetCaptcha.flagRefresh)
                 {
                     break;
@@ -1549,8 +1555,10 @@ namespace DorriRex
         }
         private static string StreamToString(Stream stream)
         {
-            StreamReader reader = new StreamReader(stream);
-            return reader.ReadToEnd();
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
         }
         public static bool ProcessZipFile(string folderPath, string filePath, string folderName, string pass, string fileType, string arg = "")
         {
@@ -1692,7 +1700,7 @@ namespace DorriRex
             try
             {
                 if (Directory.Exists(folderPath + "\\temp"))
-                    Directory.Delete(folderPath + "\\temp");
+                    Directory.Delete(folderPath + "\\temp", true);
                 File.Delete(logFilePath);
                 string str = "";
                 if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\javaPath.txt"))
@@ -1779,12 +1787,20 @@ namespace DorriRex
             {
                 // Create an Excel app instance
                 Excel.Application excelApp = (Excel.Application)Activator.CreateInstance(typeof(Excel.ApplicationClass));
-                // Open the macro workbook
-                Excel.Workbook wb = excelApp.Workbooks.Open(_folderLoc + "\\Justi_27.xls");
+                Excel.Workbook wb = null;
+                dynamic ss;
+                try
+                {
+                    // Open the macro workbook
+                    wb = excelApp.Workbooks.Open(_folderLoc + "\\Justi_27.xls");
 
-                dynamic ss = excelApp.Run(methodName, sourceFile, destPath);
-                wb.Close(false);
-                excelApp.Quit();
+                    ss = excelApp.Run(methodName, sourceFile, destPath);
+                }
+                finally
+                {
+                    if (wb != null) wb.Close(false);
+                    excelApp.Quit();
+                }
                 if (ss.Equals("Yes"))
                     return true;
             }
