@@ -59,6 +59,7 @@ namespace Chromeapp
                     {
                         MessageBox.Show("Something went wrong.Try again!!! ");
                         driver.Quit();
+                        return;
                     }
                 }
 
@@ -115,7 +116,7 @@ namespace Chromeapp
                 else {
                 element9.Click();
                 System.Threading.Thread.Sleep(1000);
-                SendKeys.SendWait(xmlfile);
+                SendKeys.SendWait(string.Concat(xmlfile.Select(c => "+^%~(){}[]".IndexOf(c) >= 0 ? "{" + c + "}" : c.ToString())));
                 System.Threading.Thread.Sleep(500);
                 SendKeys.SendWait("{ENTER}");
                 }
