@@ -35,7 +35,7 @@ namespace Chromeapp
                 // Reached for any first argument other than download, upload or upload3cd.
                 Console.Write("Error!!!");
                 Console.ReadKey();
-                Environment.Exit(0);
+                Environment.Exit(1);
             }
 
         }

@@ -10,7 +10,7 @@ namespace Tests.Chromeapp
             var r = ProgramRunner.Run("Chromeapp.exe", "\n", 60000, "nosuchjob");
             Assert.False(r.TimedOut, r.Output);
             Assert.Contains("Error!!!", r.Output);
-            Assert.Equal(0, r.ExitCode);
+            Assert.Equal(1, r.ExitCode);
         }
     }
 }
