@@ -70,10 +70,10 @@ namespace renlevik.Form35DAL
 
         public virtual void HardDelete(object id)
         {
-            // Find returns null when no row has this key, and that null is passed on to the next
-            // overload.
+            // Find returns null when no row has this key, and then there is nothing to remove.
             T entityToDelete = Table.Find(id);
-            HardDelete(entityToDelete);
+            if (entityToDelete != null)
+                HardDelete(entityToDelete);
             Save();
         }
 
