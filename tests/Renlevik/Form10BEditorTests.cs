@@ -75,10 +75,10 @@ namespace Tests.Renlevik
         {
             string err = Path.Combine(ProgramRunner.BinDir, "errForm10BJson.txt");
             File.Delete(err);
-            Open(ParamFile(), true);
+            Open(ParamFile(trustName: "Sunrise Charitable Trust No.05"), true);
             var json = GenerateJson();
             Assert.False(File.Exists(err));
-            Assert.Equal("Sunrise Charitable Trust", json("trustName"));
+            Assert.Equal("Sunrise Charitable Trust No.05", json("trustName"));
             Assert.Equal("AAATS1234K", json("trustPan"));
             Assert.Equal("Ravi Kumar", json("verName"));
             Assert.Equal("123456", json("verRegNum"));

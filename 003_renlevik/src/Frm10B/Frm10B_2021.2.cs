@@ -19,6 +19,7 @@ using renlevik.WebApi;
 using System.Data.SqlServerCe;
 using System.Data;
 using Newtonsoft.Json.Schema;
+using System.Text.RegularExpressions;
 
 namespace renlevik.Frm10B
 {
@@ -281,7 +282,7 @@ namespace renlevik.Frm10B
                             row = new Form10BApplnIncmRemcompDetails10B();
                             row.PerName = gv_ServiceTrustDtls.Rows[i].Cells[0].Value.ToString().Trim();
                             row.IncomeAmount = gv_ServiceTrustDtls.Rows[i].Cells[1].Value.ToString().Trim('_').DNullSafe();
-                            row.Remarks = gv_ServiceTrustDtls.Rows[i].Cells[2].Value.ToString().Trim();
+                            row.Remarks = Convert.ToString(gv_ServiceTrustDtls.Rows[i].Cells[2].Value).Trim();
                             _form10b.Form10BApplnIncmRemcompDetails.Add(row);
                         }
 
@@ -304,7 +305,7 @@ namespace renlevik.Frm10B
                             row = new Form10BApplnIncmConpaidDetails10B();
                             row.PerName = gv_ShareSecrty.Rows[i].Cells[0].Value.ToString().Trim();
                             row.IncomeAmount = gv_ShareSecrty.Rows[i].Cells[1].Value.ToString().Trim('_').DNullSafe();
-                            row.Remarks = gv_ShareSecrty.Rows[i].Cells[2].Value.ToString().Trim();
+                            row.Remarks = Convert.ToString(gv_ShareSecrty.Rows[i].Cells[2].Value).Trim();
                             _form10b.Form10BApplnIncmConpaidDetails.Add(row);
                         }
 
@@ -470,10 +471,11 @@ namespace renlevik.Frm10B
                 Form10B2021 classObject = GetFinalObject();
                 // Properties that are null are left out of the JSON entirely.
                 string json_str = JsonConvert.SerializeObject(classObject, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                // Removes every ".0" in the text, so 1500.0 becomes 1500. This also turns "Ver1.0"
-                // into "Ver1", which the next line restores.
-                json_str = json_str.Replace(".0", "");
-                json_str = json_str.Replace("Ver1", "Ver1.0");
+                // Removes a zero fraction at the end of a number value, so 1500.0 becomes 1500.
+                // Text such as "Ver1.0" is left alone, and the next line only restores a value that
+                // is exactly "Ver1".
+                json_str = Regex.Replace(json_str, @"(?<=[:\[,]\s*-?\d+)\.0+(?=\s*[,\}\]])", "");
+                json_str = json_str.Replace("Ver1\"", "Ver1.0\"");
                 // Only this compact, compressed string goes to the database. The file on disk gets
                 // the uncompressed, indented form built below.
                 json_str = json_str.Compress();
@@ -488,11 +490,11 @@ namespace renlevik.Frm10B
                     status = "update";
                 }
 
-                // Serialized a second time with indentation for the file. The same ".0" removal is
+                // Serialized a second time with indentation for the file. The same zero-fraction removal is
                 // applied, but the version fix here matches "Ver1" followed by a closing quote, so
                 // only values that are exactly "Ver1" are put back.
                 json_str = JsonConvert.SerializeObject(classObject, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore, Formatting = Newtonsoft.Json.Formatting.Indented });
-                json_str = json_str.Replace(".0", "");
+                json_str = Regex.Replace(json_str, @"(?<=[:\[,]\s*-?\d+)\.0+(?=\s*[,\}\]])", "");
                 json_str = json_str.Replace("Ver1\"", "Ver1.0\"");
 
                 File.WriteAllText(file_path, json_str);
