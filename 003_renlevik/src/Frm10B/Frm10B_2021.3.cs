@@ -17,6 +17,7 @@ using renlevik.WebApi;
 using System.Drawing;
 using Newtonsoft.Json;
 using System.ComponentModel;
+using System.Text.RegularExpressions;
 namespace renlevik.Frm10B
 {
     public partial class Frm10B_2021 : Form
@@ -626,8 +627,8 @@ namespace renlevik.Frm10B
                     NullValueHandling = NullValueHandling.Ignore
                 };
                 string jsoncus = JsonConvert.SerializeObject(frm, generalSetting);
-                // Every ".0" substring in the JSON text is removed before compression.
-                jsoncus = jsoncus.Replace(".0", "");
+                // A trailing ".0" on a number value in the JSON text is removed before compression.
+                jsoncus = Regex.Replace(jsoncus, @"(?<=[:\[,]-?\d+)\.0+(?=[,}\]])", "");
                 jsoncus = jsoncus.Compress();
 
                 // insertintodb receives the compressed string. A confirmation appears only when it
@@ -666,6 +667,7 @@ namespace renlevik.Frm10B
                     // A new menu is built on each click, so the stored gvname and rowid always
                     // belong to the most recent right-click.
                     ContextMenuStrip contextMenu = new ContextMenuStrip();
+                    contextMenu.Closed += (s, a) => BeginInvoke(new Action(contextMenu.Dispose));
                     gvname = dataGridView1;
                     rowid = row;
                     contextMenu.Items.Add("Delete Row", null, rightclickbtn);
