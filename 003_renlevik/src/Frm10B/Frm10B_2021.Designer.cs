@@ -16,10 +16,10 @@ namespace renlevik.Frm10B
         {
             Form10BInvestmentDetails10B obj = new Form10BInvestmentDetails10B();
             obj.ConcernName = txtAmx3ConcernName.Text.NullSafe();
-            obj.ConcernCompFlag = cmbAnx3ConcernCompFlag.Text.Substring(0, 1);
+            obj.ConcernCompFlag = cmbAnx3ConcernCompFlag.Text.Length > 0 ? cmbAnx3ConcernCompFlag.Text.Substring(0, 1) : null;
             obj.IncomeInvstAmount = txtAnx3IncomeInvstAmount.Text.DNullSafe();
             obj.InvstAmount = txtAnx3InvstAmount.Text.DNullSafe();
-            obj.PrevExcFlag = cmbAnx3PrevExcFlag.Text.Substring(0, 1);
+            obj.PrevExcFlag = cmbAnx3PrevExcFlag.Text.Length > 0 ? cmbAnx3PrevExcFlag.Text.Substring(0, 1) : null;
             obj.Form10BInvesteeAddressComponent = new Form10BInvesteeAddressComponent10B()
             {
                 AddrLine1 = txtAnx3Addr1.Text.NullSafe(),
