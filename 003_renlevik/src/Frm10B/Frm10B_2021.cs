@@ -438,6 +438,8 @@ namespace renlevik.Frm10B
         {
             string sConnectionstring = con.Connstr;
             SqlCeConnection cn = new SqlCeConnection(sConnectionstring);
+            SqlCeDataReader dr = null;
+            SqlCeCommand cmd1 = null;
             try
             {
                 string str;
@@ -445,8 +447,7 @@ namespace renlevik.Frm10B
                 str = "select * from Form10B2021Data where subcode=@subcode and assttyr=@assttyr";
 
                 cn.Open();
-                SqlCeDataReader dr;
-                SqlCeCommand cmd1 = new SqlCeCommand(str, cn);
+                cmd1 = new SqlCeCommand(str, cn);
                 cmd1.Parameters.AddWithValue("@subcode", _subcode);
                 cmd1.Parameters.AddWithValue("@assttyr", _ayid);
                 dr = cmd1.ExecuteReader();
@@ -515,10 +516,9 @@ namespace renlevik.Frm10B
                         if (_form10b.NonUtlFlag == "Y")
                         {
                             txtnotUtilizedAmt.Text = _form10b.NonUtlAmt.ToString();
-                            // `ToString` is called on `NonUtlTxt` directly, so a null detail text
-                            // on a "Y" record throws a NullReferenceException. That exception is
-                            // not a SqlCeException, so the catch below does not handle it.
-                            txtnotUtilizedDtl.Text = _form10b.NonUtlTxt.ToString();
+                            // `Convert.ToString` is used so a null detail text on a "Y" record
+                            // leaves the box empty.
+                            txtnotUtilizedDtl.Text = Convert.ToString(_form10b.NonUtlTxt);
                         }
                         cmbPropertyLent.Text = _form10b.PrevLentFlag == "Y" ? "Yes" : "No";
 
@@ -601,6 +601,12 @@ namespace renlevik.Frm10B
                 MessageBox.Show("Previous data ERROR:" + ex.Message);
                 cn.Close();
                 throw ex;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
+                if (cmd1 != null) cmd1.Dispose();
+                cn.Close();
             }
         }
 
