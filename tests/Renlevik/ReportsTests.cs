@@ -32,7 +32,7 @@ namespace Tests.Renlevik
 <AmountInvstd>250000</AmountInvstd><PeriodInvstmnt>3 years</PeriodInvstmnt></OthervoluntryContribnDtl><Incidental>Y</Incidental>
 <BooksForAccnt>N</BooksForAccnt><AmountIncBook>40000</AmountIncBook><UnderSection12AA>N</UnderSection12AA><OtherVoluntary>Y</OtherVoluntary>
 <OtherVoluntaryDtl>Corpus donation</OtherVoluntaryDtl><Anonymous>Y</Anonymous><AnonymousDtl>5000</AnonymousDtl><dateofSign>2024-09-15</dateofSign>
-<placeofSign>Mumbai</placeofSign></partC></Annexture></FORM10BB>";
+<placeofSign>Thane</placeofSign></partC></Annexture></FORM10BB>";
 
         // Keys as the 10B editor writes them (Form10B2021, whole numbers without ".0").
         const string Form10BJson = @"{""CreationInfo"":{""SWVersionNo"":""1.0""},""trustName"":""Asha Seva Trust"",""trustPan"":""AAATA1234B"",
@@ -70,7 +70,7 @@ namespace Tests.Renlevik
             var text = Regex.Replace(Tool("pdftotext", pdf, "-"), @"\s+", " ");
             Assert.DoesNotContain("##", text);
             foreach (var v in new[] { "We have examined the balance sheet of Asha Seva Trust (PAN AAATA1234B)", "head office at Pune",
-                "Name: Meera Joshi", "Membership No.: 123456", "Firm Registration No.: 104567W", "Maharashtra - 411001",
+                "Name: Meera Joshi", "Place: Mumbai", "Endorsement Place: Thane", "Membership No.: 123456", "Firm Registration No.: 104567W", "Maharashtra - 411001",
                 "Total income 950000", "Held in bank deposits", "Amount of the business income 40000", "Corpus donation", "Amount 5000" })
                 Assert.Contains(v, text);
         }

@@ -45,10 +45,10 @@ namespace renlevik.Frm10BB
             builder10BB.Replace("##HeadOfficeLocation", frm.Declaration.Point2.HeadOfficeLocation);
             builder10BB.Replace("##BranchLocation", frm.Declaration.Point2.BranchLocation);
             builder10BB.Replace("##C1AcctPrep", frm.Declaration.Point3.AcctPrep.ToShortDateString());
-            // ##placeofSign and ##dateofSign are filled from Declaration.Point3 at this point, so
-            // the endorsement calls at the end find these tokens already replaced.
-            builder10BB.Replace("##placeofSign", frm.Declaration.Point3.placeofSign);
-            builder10BB.Replace("##dateofSign", frm.Declaration.Point3.dateofSign.ToShortDateString());
+            // Only the first ##placeofSign and ##dateofSign are filled from Declaration.Point3 at
+            // this point, so the endorsement calls at the end fill the remaining tokens.
+            replaceFirst(builder10BB, "##placeofSign", frm.Declaration.Point3.placeofSign);
+            replaceFirst(builder10BB, "##dateofSign", frm.Declaration.Point3.dateofSign.ToShortDateString());
             builder10BB.Replace("##MemberShpNo", frm.Declaration.Point3.MemberShpNo);
             builder10BB.Replace("##CAAddress", frm.Declaration.Point3.CAAddress);
             builder10BB.Replace("##Comments", frm.Declaration.Point3.Comments);
@@ -174,8 +174,8 @@ namespace renlevik.Frm10BB
 
             //Endorsement
             builder10BB.Replace("##dateofSign", frm.Annexture.partC.dateofSign.ToShortDateString());
-            // Part C's place and date of signing share tokens with Declaration.Point3, which were
-            // replaced earlier, so the HTML shows the declaration's values.
+            // Part C's place and date of signing share tokens with Declaration.Point3, whose first
+            // occurrences were replaced earlier, so these calls fill the remaining tokens.
             builder10BB.Replace("##placeofSign", frm.Annexture.partC.placeofSign);
 
             //Create an empty output .html file
@@ -186,6 +186,13 @@ namespace renlevik.Frm10BB
 
             //Create pdf from generated HTML
             Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ? "wkhtmltopdf" : @"C:\wkhtmltopdf.exe", "-n Form10BFile.html \"" + pdfFilename + "\"").WaitForExit();
+        }
+
+        private static void replaceFirst(StringBuilder sb, string token, string value)
+        {
+            int i = sb.ToString().IndexOf(token, StringComparison.Ordinal);
+            if (i >= 0)
+                sb.Replace(token, value, i, token.Length);
         }
 
         /// <summary>
