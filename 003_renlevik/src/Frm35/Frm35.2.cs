@@ -235,6 +235,8 @@ namespace renlevik.Frm35
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
+                    e.Cancel = true;
+                    return;
                 }
             }
 
