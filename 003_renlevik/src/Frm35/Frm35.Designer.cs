@@ -374,6 +374,8 @@ namespace renlevik.Frm35
         private void ddLoginCity_SelectedIndexChanged(object sender, EventArgs e)
         {
             List<CitaList> slist = new List<CitaList>();
+            if (ddLoginCity.SelectedValue == null)
+                return;
             slist = _citalistTableList.Where(d => d.CityKey == ddLoginCity.SelectedValue.ToString()).ToList();
             ddLoginCita.DisplayMember = "Value";
             ddLoginCita.ValueMember = "CitaKey";
@@ -500,9 +502,9 @@ namespace renlevik.Frm35
             {
                 _appealInformation.DateOfCreation = txtDateOfCreation.Text;
                 _appealInformation.SignaturePath =lblSignaturePath.Text;
-                _appealInformation.State = ddLoginState.SelectedValue.ToString();
-                _appealInformation.City = ddLoginCity.SelectedValue.ToString();
-                _appealInformation.Cita = ddLoginCita.SelectedValue.ToString();
+                _appealInformation.State = Convert.ToString(ddLoginState.SelectedValue);
+                _appealInformation.City = Convert.ToString(ddLoginCity.SelectedValue);
+                _appealInformation.Cita = Convert.ToString(ddLoginCita.SelectedValue);
                 _appealInformation.WhetherNoticesSentOnEmail = ddWhetherNotices.SelectedValue.ToString();
                 _appealInformation.AssesessmentYear = ddAssessmentYear.SelectedValue.ToString();
                 _appealInformation.FinancialYear = ddFinancialYear.SelectedValue.ToString();
