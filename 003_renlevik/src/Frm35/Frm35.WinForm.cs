@@ -442,7 +442,8 @@ namespace renlevik.Frm35
             // email, assessment year id, place and appellant name. A blank or non-numeric line in
             // a numeric slot makes Convert throw FormatException. A line past the end of the file
             // reads as null, which Convert turns into 0.
-            var rd = System.IO.File.OpenText(_filePath);
+            using (var rd = System.IO.File.OpenText(_filePath))
+            {
             // Setting form file params
             _subcode = Convert.ToInt64(rd.ReadLine());
             txtUserID.Text = rd.ReadLine();
@@ -481,6 +482,7 @@ namespace renlevik.Frm35
             // The reader is closed only after the last read, so every field is set before the file
             // is released.
             rd.Close();
+            }
         }
 
         /// <summary>
