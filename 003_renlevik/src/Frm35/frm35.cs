@@ -105,6 +105,7 @@ namespace renlevik.Frm35
                             TaxPayment entry = tp;
                             _taxPaymentContext.HardDelete(entry.Id);
                          }
+                        _taxPaymentContext.Save();
                     }
                 }
             }
@@ -167,6 +168,7 @@ namespace renlevik.Frm35
                             TaxDepositedUnder195 entry = tp;
                             _taxDepositedUnder195Context.HardDelete(entry.Id);
                         }
+                        _taxDepositedUnder195Context.Save();
                     }
                 }
             }
@@ -1004,7 +1006,7 @@ namespace renlevik.Frm35
         {
             // Only rows with a stored key touch the database. A row added in the grid but never
             // saved has _id 0 and is removed from the grid only.
-            if (_id > 0)
+            if (_id > 0 && _rowid >= 1)
             {
                 _taxPaymentContext.HardDelete(_id);
                 _taxPaymentContext.Save();
@@ -1015,6 +1017,7 @@ namespace renlevik.Frm35
             if (_rowid >= 1)
             {
                 gvPoint9.Rows.RemoveAt(_rowid);
+                btnDeletePoint9.Enabled = false;
             }
             else
             {
@@ -1049,6 +1052,7 @@ namespace renlevik.Frm35
                     _id = 0;
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint10.Enabled = true;
+                    btnDeletePoint9.Enabled = false;
                 }
             }
         }
@@ -1095,6 +1099,7 @@ namespace renlevik.Frm35
                     _id = 0;
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint13.Enabled = true;
+                    btnDeletePoint9.Enabled = false;
                 }
             }
         }
@@ -1142,6 +1147,7 @@ namespace renlevik.Frm35
                     _id = 0;
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint16.Enabled = true;
+                    btnDeletePoint9.Enabled = false;
                 }
             }
         }
