@@ -116,7 +116,7 @@ namespace renlevik
         }
         /// <summary>
         /// Both ALTERs share one connection inside one try. If the first one throws, for example
-        /// because the column already exists, the second is never run.
+        /// because the column already exists, the second is still run.
         /// </summary>
         private void AddUidInAnnexures()
         {
@@ -125,7 +125,7 @@ namespace renlevik
                 cn = new SqlCeConnection(_con.Connstr);
                 cn.Open();
                 cmd = new SqlCeCommand("ALTER TABLE form10bAnnexures Add COLUMN Udin Nvarchar(50)", cn);
-                cmd.ExecuteNonQuery();
+                try { cmd.ExecuteNonQuery(); } catch (Exception) { }
 
                 cmd = new SqlCeCommand("ALTER TABLE annexures10BB Add COLUMN Udin Nvarchar(50)", cn);
                 cmd.ExecuteNonQuery();
@@ -138,8 +138,8 @@ namespace renlevik
             }
         }
         /// <summary>
-        /// The same single-try pattern applies here: if adding HaveBeen fails, QualifyReport is not
-        /// added either.
+        /// The same pattern applies here: if adding HaveBeen fails, QualifyReport is still
+        /// added.
         /// </summary>
         private void ModifyForm3CEBAnnexures()
         {
@@ -148,7 +148,7 @@ namespace renlevik
                 cn = new SqlCeConnection(_con.Connstr);
                 cn.Open();
                 cmd = new SqlCeCommand("ALTER TABLE form3CEBAnnexures Add COLUMN HaveBeen Nvarchar(50)", cn);
-                cmd.ExecuteNonQuery();
+                try { cmd.ExecuteNonQuery(); } catch (Exception) { }
                 cmd = new SqlCeCommand("ALTER TABLE form3CEBAnnexures Add COLUMN QualifyReport Nvarchar(1000)", cn);
                 cmd.ExecuteNonQuery();
                 cn.Close();
