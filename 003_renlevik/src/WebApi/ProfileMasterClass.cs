@@ -67,6 +67,7 @@ namespace renlevik.WebApi
                 // LocalityData maps.
                 string reqb = "{\"tokenName\":\"locality\",\"distinctColumnName\":\"locality_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"locality_cd\",\"locality_name\"]}";
                 HttpResponse r;
+                _tryCount = 0;
                 // Repeats the POST until a 200 status or until the failure count reaches the
                 // limit. Five null responses in a row, for example, leave the loop with r still
                 // null.
@@ -83,7 +84,7 @@ namespace renlevik.WebApi
                     break;
                 }
                 
-                if (r == null)
+                if (r == null || r.StatusCode != 200)
                 {
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     // Exit code 0 ends the whole application, not just this lookup.
@@ -97,6 +98,7 @@ namespace renlevik.WebApi
 
                 // Same request and retry pattern, asking for district codes and descriptions.
                 reqb = "{\"tokenName\":\"district\",\"distinctColumnName\":\"district_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"district_cd\",\"district_desc\"]}";
+                _tryCount = 0;
                 while (true)
                 {
                     r = http.PostJson("https://eportal.incometax.gov.in/iec/master/getDetails/join", reqb);
@@ -109,7 +111,7 @@ namespace renlevik.WebApi
                     }
                     break;
                 }
-                if (r == null)
+                if (r == null || r.StatusCode != 200)
                 {
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     Environment.Exit(0);
@@ -120,6 +122,7 @@ namespace renlevik.WebApi
 
                 // Same pattern for post office codes and names.
                 reqb = "{\"tokenName\":\"post_office\",\"distinctColumnName\":\"post_office_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"post_office_cd\",\"post_office_name\"]}";
+                _tryCount = 0;
                 while (true)
                 {
                     r = http.PostJson("https://eportal.incometax.gov.in/iec/master/getDetails/join", reqb);
@@ -132,7 +135,7 @@ namespace renlevik.WebApi
                     }
                     break;
                 }
-                if (r == null)
+                if (r == null || r.StatusCode != 200)
                 {
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     Environment.Exit(0);
@@ -143,6 +146,7 @@ namespace renlevik.WebApi
 
                 // Same pattern for state codes and descriptions.
                 reqb = "{\"tokenName\":\"state\",\"distinctColumnName\":\"state_cd\",\"includeTokenName\":\"pin_cd\",\"includeDependentField\":{\"pin_cd\":" + pincode + "},\"requiredColumns\":[\"state_cd\",\"state_desc\"]}";
+                _tryCount = 0;
                 while (true)
                 {
                     r = http.PostJson("https://eportal.incometax.gov.in/iec/master/getDetails/join", reqb);
@@ -155,7 +159,7 @@ namespace renlevik.WebApi
                     }
                     break;
                 }
-                if (r == null)
+                if (r == null || r.StatusCode != 200)
                 {
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     Environment.Exit(0);
