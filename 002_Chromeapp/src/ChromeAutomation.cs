@@ -84,6 +84,7 @@ namespace Chromeapp
                         // browser is shut.
                         MessageBox.Show("Something went wrong.Try again!!! ");
                         driver.Quit();
+                        return;
                     }
                 }
 
@@ -126,7 +127,7 @@ namespace Chromeapp
                 else {
                 element6.Click();
                 Thread.Sleep(1000);
-                SendKeys.SendWait(filepath);
+                SendKeys.SendWait(string.Concat(filepath.Select(c => "+^%~(){}[]".IndexOf(c) >= 0 ? "{" + c + "}" : c.ToString())));
                 SendKeys.SendWait("{ENTER}");
                 }
                 // Any return type other than ITR-1, ITR-2 or ITR-3 also gets section44AB clicked.
@@ -199,6 +200,7 @@ namespace Chromeapp
                     {
                         MessageBox.Show("Something went wrong.Try again!!! ");
                         driver.Quit();
+                        return;
                     }
                 }
 
