@@ -993,6 +993,9 @@ namespace renlevik.Frm35
                     // 0, which the delete handler reads as a row not yet in the database.
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint9.Enabled = true;
+                    btnDeletePoint10.Enabled = false;
+                    btnDeletePoint13.Enabled = false;
+                    btnDeletePoint16.Enabled = false;
                 }
             }
         }
@@ -1052,6 +1055,8 @@ namespace renlevik.Frm35
                     _id = 0;
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint10.Enabled = true;
+                    btnDeletePoint13.Enabled = false;
+                    btnDeletePoint16.Enabled = false;
                     btnDeletePoint9.Enabled = false;
                 }
             }
@@ -1063,7 +1068,7 @@ namespace renlevik.Frm35
         /// </summary>
         private void btnDeletePoint10_Click(object sender, EventArgs e)
         {
-            if (_id > 0)
+            if (_id > 0 && _rowid >= 1)
             {
                 _taxDepositedUnder195Context.HardDelete(_id);
                 _taxDepositedUnder195Context.Save();
@@ -1072,6 +1077,7 @@ namespace renlevik.Frm35
             if (_rowid >= 1)
             {
                 gvPoint10.Rows.RemoveAt(_rowid);
+                btnDeletePoint10.Enabled = false;
             }
             else
             {
@@ -1099,6 +1105,8 @@ namespace renlevik.Frm35
                     _id = 0;
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint13.Enabled = true;
+                    btnDeletePoint10.Enabled = false;
+                    btnDeletePoint16.Enabled = false;
                     btnDeletePoint9.Enabled = false;
                 }
             }
@@ -1111,7 +1119,7 @@ namespace renlevik.Frm35
         private void btnDeletePoint13_Click(object sender, EventArgs e)
         {
 
-            if (_id > 0)
+            if (_id > 0 && _rowid >= 1)
             {
                 _groundsOfAppealContext.HardDelete(_id);
                 _groundsOfAppealContext.Save();
@@ -1120,6 +1128,7 @@ namespace renlevik.Frm35
             if (_rowid >= 1)
             {
                 gvPoint13.Rows.RemoveAt(_rowid);
+                btnDeletePoint13.Enabled = false;
             }
             else
             {
@@ -1147,6 +1156,8 @@ namespace renlevik.Frm35
                     _id = 0;
                     _id = Convert.ToInt32(row.Cells[0].Value);
                     btnDeletePoint16.Enabled = true;
+                    btnDeletePoint10.Enabled = false;
+                    btnDeletePoint13.Enabled = false;
                     btnDeletePoint9.Enabled = false;
                 }
             }
@@ -1158,7 +1169,7 @@ namespace renlevik.Frm35
         /// </summary>
         private void btnDeletePoint16_Click(object sender, EventArgs e)
         {
-            if (_id > 0)
+            if (_id > 0 && _rowid >= 1)
             {
                 _detailsOfAppealFeeContext.HardDelete(_id);
                 _detailsOfAppealFeeContext.Save();
@@ -1167,6 +1178,7 @@ namespace renlevik.Frm35
             if (_rowid >= 1)
             {
                 gvPoint16.Rows.RemoveAt(_rowid);
+                btnDeletePoint16.Enabled = false;
             }
             else
             {
