@@ -332,13 +332,14 @@ namespace DorriRex.IncomeTaxNewSite
         {
             try
             {
-                WebClient client = new WebClient();
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.Cookie] = CookieString(driver);
+                    client.Headers[HttpRequestHeader.UserAgent] = _agent;
 
-                client.Headers[HttpRequestHeader.Cookie] = CookieString(driver);
-                client.Headers[HttpRequestHeader.UserAgent] = _agent;
-
-                //download the file
-                client.DownloadFile(url, localPath);
+                    //download the file
+                    client.DownloadFile(url, localPath);
+                }
             }
             catch (Exception ex)
             {
