@@ -53,18 +53,18 @@ namespace DorriRex.IncomeTaxNewSite
         public Dictionary<string, string> GetCookies(Http http)
         {
             var headers = http.LastHeader;
-            var cookannie = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
-            var hdrs = cookannie.FirstOrDefault(c => c.Contains("Cookie:"));
+            var headerLines = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
+            var hdrs = headerLines.FirstOrDefault(c => c.Contains("Cookie:"));
             if (hdrs == null)
                 return new Dictionary<string, string>();
-            var cokez = hdrs.Replace("Cookie:", "").Trim();
-            var hhd = cokez.Split(';');
+            var cookieText = hdrs.Replace("Cookie:", "").Trim();
+            var pairs = cookieText.Split(';');
             Dictionary<string, string> setCookies = new Dictionary<string, string>();
-            for (int j = 0; j < hhd.Length; j++)
+            for (int j = 0; j < pairs.Length; j++)
             {
-                var chh = hhd[j].Trim();
-                var kkkav = chh.Split(new[] { '=' }, 2);
-                setCookies.Add(kkkav[0].Trim(), kkkav[1].Trim());
+                var pair = pairs[j].Trim();
+                var nameValue = pair.Split(new[] { '=' }, 2);
+                setCookies.Add(nameValue[0].Trim(), nameValue[1].Trim());
             }
 
             return setCookies;
@@ -75,23 +75,23 @@ namespace DorriRex.IncomeTaxNewSite
             var headers = res.Header;
             var cookies = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
             var hdrs = cookies.Where(c => c.Contains("Set-Cookie")).ToList();
-            var cokez = new Dictionary<string, string>();
+            var cookieValues = new Dictionary<string, string>();
             for (int j = 0; j < hdrs.Count; j++)
             {
-                var chh = hdrs[j];
-                var c1 = chh.Replace("Set-Cookie:", "").Trim();
+                var header = hdrs[j];
+                var c1 = header.Replace("Set-Cookie:", "").Trim();
                 var src = c1.Split(';');
                 for (int m = 0; m < src.Length; m++)
                 {
                     var d = src[m];
                     if (m == 0)
                     {
-                        var kkkav = d.Split(new[] { '=' }, 2);
-                        cokez[kkkav[0].Trim()] = kkkav[1].Trim();
+                        var nameValue = d.Split(new[] { '=' }, 2);
+                        cookieValues[nameValue[0].Trim()] = nameValue[1].Trim();
                     }
                 }
             }
-            return cokez;
+            return cookieValues;
         }
 
         internal void SetCookies(Dictionary<string, string> coke, bool deleteOldCookies = true)
