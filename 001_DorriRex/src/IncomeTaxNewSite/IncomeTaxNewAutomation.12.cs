@@ -32,8 +32,8 @@ namespace DorriRex.IncomeTaxNewSite
             // For example, a _folderLoc of C:\out and a PAN of ABCDE1234F give
             // C:\out\ABCDE1234F.txt. The file is deleted first so a result from an earlier run
             // cannot be mistaken for this one.
-            string swt2 = _folderLoc + "\\" + pan + ".txt";
-            if (File.Exists(swt2)) File.Delete(swt2);
+            string statusFile = _folderLoc + "\\" + pan + ".txt";
+            if (File.Exists(statusFile)) File.Delete(statusFile);
             try
             {
                 InitStatusWindow();
@@ -46,7 +46,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // treated as a failed login, and the process stops before any request is made.
                 if (http == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Automation tool error...");
                     LogOutHttp();
                     Environment.Exit(0);
@@ -71,7 +71,7 @@ namespace DorriRex.IncomeTaxNewSite
                 Chilkat.HttpResponse resp = http.PostJson("https://eportal.incometax.gov.in/iec/servicesapi/auth/getEntity", gt17);
                 if (resp == null)
                 { 
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     LogOutHttp();
                     Environment.Exit(0);
@@ -82,21 +82,21 @@ namespace DorriRex.IncomeTaxNewSite
                     // record" reply fails with its own message.
                     if (resp.BodyStr.Contains("No record found for the entered PAN"))
                     {
-                        File.WriteAllText(swt2, "Failure");
+                        File.WriteAllText(statusFile, "Failure");
                         MessageBox.Show("Return not found for verification...");
                         LogOutHttp();
                         Environment.Exit(0);
                     }
                     // If the body has no activeList key, ToString on the missing token throws. The
                     // catch below then records Failure.
-                    string swt4 = JObject.Parse(resp.BodyStr)["activeList"].ToString();
-                    List<EvcPendingList> evcLst = JsonConvert.DeserializeObject<List<EvcPendingList>>(swt4);
+                    string activeListJson = JObject.Parse(resp.BodyStr)["activeList"].ToString();
+                    List<EvcPendingList> evcLst = JsonConvert.DeserializeObject<List<EvcPendingList>>(activeListJson);
                     // Only the entry whose ackNum equals ackNo exactly is used. A null result
                     // means no pending return matches this acknowledgement number.
                     var evcPendLst = evcLst.FirstOrDefault(o => o.ackNum == ackNo);
                     if (evcPendLst == null || evcPendLst.ackNum != ackNo)
                     {
-                        File.WriteAllText(swt2, "Failure");
+                        File.WriteAllText(statusFile, "Failure");
                         MessageBox.Show("Return not found for verification...");
                         LogOutHttp();
                         Environment.Exit(0);
@@ -115,28 +115,28 @@ namespace DorriRex.IncomeTaxNewSite
                 resp = http.PostJson("https://eportal.incometax.gov.in/iec/servicesapi/auth/getEntity", strReq);
                 if (resp == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     LogOutHttp();
                     Environment.Exit(0);
                 }
                 
-                var swt3 = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
-                if (swt3 != null && swt3.errors != null && swt3.errors.Count > 0)
+                var evcReply = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
+                if (evcReply != null && evcReply.errors != null && evcReply.errors.Count > 0)
                 {
-                    string swt9 = "";
-                    for (int i3 = 0; i3 < swt3.errors.Count; i3++)
+                    string errorText = "";
+                    for (int i3 = 0; i3 < evcReply.errors.Count; i3++)
                     {
-                        swt9 = swt9 + swt3.errors[i3].errCd + ": " + swt3.errors[i3].errDesc + Environment.NewLine;
+                        errorText = errorText + evcReply.errors[i3].errCd + ": " + evcReply.errors[i3].errDesc + Environment.NewLine;
                     }
-                    File.WriteAllText(swt2, "Failure");
-                    MessageBox.Show("Error: " + Environment.NewLine + swt9);
+                    File.WriteAllText(statusFile, "Failure");
+                    MessageBox.Show("Error: " + Environment.NewLine + errorText);
                     LogOutHttp();
                     Environment.Exit(0);
                 }
-                else if (swt3 == null)
+                else if (evcReply == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error occured...");
                     LogOutHttp();
                     Environment.Exit(0);
@@ -150,39 +150,39 @@ namespace DorriRex.IncomeTaxNewSite
 
                 if (resp == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     LogOutHttp();
                     Environment.Exit(0);
                 }
 
-                swt3 = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
-                if (swt3 != null && swt3.errors != null && swt3.errors.Count > 0)
+                evcReply = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
+                if (evcReply != null && evcReply.errors != null && evcReply.errors.Count > 0)
                 {
-                    string swt9 = "";
-                    for (int i3 = 0; i3 < swt3.errors.Count; i3++)
+                    string errorText = "";
+                    for (int i3 = 0; i3 < evcReply.errors.Count; i3++)
                     {
-                        swt9 = swt9 + swt3.errors[i3].errCd + ": " + swt3.errors[i3].errDesc + Environment.NewLine;
+                        errorText = errorText + evcReply.errors[i3].errCd + ": " + evcReply.errors[i3].errDesc + Environment.NewLine;
                     }
-                    File.WriteAllText(swt2, "Failure");
-                    MessageBox.Show("Error: " + Environment.NewLine + swt9);
+                    File.WriteAllText(statusFile, "Failure");
+                    MessageBox.Show("Error: " + Environment.NewLine + errorText);
                     LogOutHttp();
                     Environment.Exit(0);
                 }
                 // The reply passes when any message has type INFO. If it has none, but does have
                 // other messages, their descriptions are shown and the run fails. With no messages
                 // at all, execution carries on.
-                var swt7 = swt3.messages.Exists(c => c.type == "INFO");
-                if (!swt7){
-                    if (swt3.messages != null && swt3.messages.Count > 0)
+                var hasInfo = evcReply.messages.Exists(c => c.type == "INFO");
+                if (!hasInfo){
+                    if (evcReply.messages != null && evcReply.messages.Count > 0)
                     {
-                        var swt9 = "";
-                        for (int i3 = 0; i3 < swt3.messages.Count; i3++)
+                        var errorText = "";
+                        for (int i3 = 0; i3 < evcReply.messages.Count; i3++)
                         {
-                            swt9 = swt9 + swt3.messages[i3].desc + Environment.NewLine;
+                            errorText = errorText + evcReply.messages[i3].desc + Environment.NewLine;
                         }
-                        File.WriteAllText(swt2, "Failure");
-                        MessageBox.Show("Error: " + Environment.NewLine + swt9);
+                        File.WriteAllText(statusFile, "Failure");
+                        MessageBox.Show("Error: " + Environment.NewLine + errorText);
                         LogOutHttp();
                         Environment.Exit(0);
                     }
@@ -194,30 +194,30 @@ namespace DorriRex.IncomeTaxNewSite
 
                 if (resp == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     LogOutHttp();
                     Environment.Exit(0);
                 }
 
-                swt3 = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
+                evcReply = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
                 // Any errorRemarks in the saveEntity reply ends the run before the transaction id
                 // is read.
-                if (swt3.errorRemarks.IsNotNull())
+                if (evcReply.errorRemarks.IsNotNull())
                 {
-                    File.WriteAllText(swt2, "Failure");
-                    MessageBox.Show("Error: " + swt3.errorRemarks);
+                    File.WriteAllText(statusFile, "Failure");
+                    MessageBox.Show("Error: " + evcReply.errorRemarks);
                     LogOutHttp();
                     Environment.Exit(0);
                 }
 
                 // This id links the OTP request made above to the validateOTP call below. Without
                 // it, the OTP cannot be submitted, so a null value ends the run.
-                var prop4 = swt3.aadhaarTxnId;
+                var prop4 = evcReply.aadhaarTxnId;
 
                 if (prop4.IsNull())
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Transaction ID is NULL");
                     LogOutHttp();
                     Environment.Exit(0);
@@ -233,7 +233,7 @@ namespace DorriRex.IncomeTaxNewSite
                 txtotpemail = Interaction.InputBox("Pl provide the OTP received on phone???", "Enter OTP", "", -1, -1);
                 if (string.IsNullOrEmpty(txtotpemail))
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in getting OTP...Try again...");
                     LogOutHttp();
                     Environment.Exit(0);
@@ -248,26 +248,26 @@ namespace DorriRex.IncomeTaxNewSite
                 resp = http.PostJson("https://eportal.incometax.gov.in/iec/verificationservices/auth/validateOTP", strReq);
                 if (resp == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     LogOutHttp();
                     Environment.Exit(0);
                 }
 
-                swt3 = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
+                evcReply = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
                 // Only a message whose type is INFO and whose desc is exactly "OTP VALIDATED"
                 // counts as success. The comparison is case-sensitive.
-                var swt8 = swt3.messages.Exists(c => c.type == "INFO" && c.desc == "OTP VALIDATED");
-                if (!swt8){
-                    if (swt3.messages != null && swt3.messages.Count > 0)
+                var otpValidated = evcReply.messages.Exists(c => c.type == "INFO" && c.desc == "OTP VALIDATED");
+                if (!otpValidated){
+                    if (evcReply.messages != null && evcReply.messages.Count > 0)
                     {
-                        var swt9 = "";
-                        for (int i3 = 0; i3 < swt3.messages.Count; i3++)
+                        var errorText = "";
+                        for (int i3 = 0; i3 < evcReply.messages.Count; i3++)
                         {
-                            swt9 = swt9 + swt3.messages[i3].desc + Environment.NewLine;
+                            errorText = errorText + evcReply.messages[i3].desc + Environment.NewLine;
                         }
-                        File.WriteAllText(swt2, "Failure");
-                        MessageBox.Show("Error: " + Environment.NewLine + swt9);
+                        File.WriteAllText(statusFile, "Failure");
+                        MessageBox.Show("Error: " + Environment.NewLine + errorText);
                         LogOutHttp();
                         Environment.Exit(0);
                     }
@@ -280,27 +280,27 @@ namespace DorriRex.IncomeTaxNewSite
                 resp = http.PostJson("https://eportal.incometax.gov.in/iec/itrweb/auth/v0.1/returns/verification", strReq);
                 if (resp == null)
                 {
-                    File.WriteAllText(swt2, "Failure");
+                    File.WriteAllText(statusFile, "Failure");
                     MessageBox.Show("Error in loading Portal. Check manually if website is working.");
                     LogOutHttp();
                     Environment.Exit(0);
                 }
 
-                swt3 = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
+                evcReply = JsonConvert.DeserializeObject<EvcReturn>(resp.BodyStr);
                 
                 // The check is a case-sensitive search for "successfully" in any message
                 // description.
-                var swt6 = swt3.messages.Exists(c => c.desc.Contains("successfully"));
-                if (!swt6){
-                    if (swt3.messages != null && swt3.messages.Count > 0)
+                var isVerified = evcReply.messages.Exists(c => c.desc.Contains("successfully"));
+                if (!isVerified){
+                    if (evcReply.messages != null && evcReply.messages.Count > 0)
                     {
-                        var swt9 = "";
-                        for (int i3 = 0; i3 < swt3.messages.Count; i3++)
+                        var errorText = "";
+                        for (int i3 = 0; i3 < evcReply.messages.Count; i3++)
                         {
-                            swt9 = swt9 + swt3.messages[i3].desc + Environment.NewLine;
+                            errorText = errorText + evcReply.messages[i3].desc + Environment.NewLine;
                         }
-                        File.WriteAllText(swt2, "Failure");
-                        MessageBox.Show("Error: " + Environment.NewLine + swt9);
+                        File.WriteAllText(statusFile, "Failure");
+                        MessageBox.Show("Error: " + Environment.NewLine + errorText);
                         LogOutHttp();
                         Environment.Exit(0);
                     }
@@ -309,15 +309,15 @@ namespace DorriRex.IncomeTaxNewSite
                 var resp1 = "";
                 // The written result follows the check above. For example, with the messages
                 // ["Note", "Return verified successfully"], "Success" is written.
-                if (swt6)
+                if (isVerified)
                 {
                     resp1 = "Return e-Verifed SuccessFully";
-                    File.WriteAllText(swt2, "Success");
+                    File.WriteAllText(statusFile, "Success");
                 }
                 else
                 {
-                    resp1 = swt3.messages.First().desc;
-                    File.WriteAllText(swt2, "Failure");
+                    resp1 = evcReply.messages.First().desc;
+                    File.WriteAllText(statusFile, "Failure");
                 }
                 // The timer is stopped before the message box so that _timeTakenMsg covers the
                 // whole run, minus the pause for OTP entry.
@@ -330,7 +330,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // Unhandled errors, including a parse of a missing key or a null message list,
                 // still leave "Failure" in the status file before the exception is passed on to
                 // the caller.
-                File.WriteAllText(swt2, "Failure");
+                File.WriteAllText(statusFile, "Failure");
                 ExitBrowser();
                 throw e;
             }
