@@ -270,7 +270,7 @@ namespace DorriRex.IncomeTaxNewSite
                 // False during the first pass, which uses the caWorklist service. It is set true
                 // before the second pass, which uses worklistInfoCa, and the loop ends after that
                 // pass.
-                bool isFirtTime = false;
+                bool isSecondPass = false;
                 var strRequest = "{\"header\":{\"formName\":\"FO-083-WRKLT\"},\"serviceName\":\"caWorklist\",\"userId\":\"" + userName + "\"}";
                 // Both passes and their retries draw on the same _tryCount, which this method does
                 // not reset.
@@ -356,7 +356,7 @@ namespace DorriRex.IncomeTaxNewSite
                             }
                         }
                     }
-                    else if (!isFirtTime)
+                    else if (!isSecondPass)
                     {
                         // Reached on the first pass when pendingActions is missing. The process
                         // ends before the file is written.
@@ -366,9 +366,9 @@ namespace DorriRex.IncomeTaxNewSite
                     }
                     // After the first pass the request switches to worklistInfoCa and the loop
                     // runs once more. The second pass then breaks.
-                    if (!isFirtTime)
+                    if (!isSecondPass)
                     {
-                        isFirtTime = true;
+                        isSecondPass = true;
                         strRequest = "{\"header\":{\"formName\":\"FO-083-WRKLT\"},\"serviceName\":\"worklistInfoCa\",\"userId\":\"" + userName + "\"}";
                         continue;
                     }
