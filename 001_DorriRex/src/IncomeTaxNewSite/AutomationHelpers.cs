@@ -53,16 +53,18 @@ namespace DorriRex.IncomeTaxNewSite
         public Dictionary<string, string> GetCookies(Http http)
         {
             var headers = http.LastHeader;
-            var cookannie = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
-            var hdrs = cookannie.FirstOrDefault(c => c.Contains("Cookie:"));
-            var cokez = hdrs.Replace("Cookie:", "").Trim();
-            var hhd = cokez.Split(';');
+            var headerLines = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
+            var hdrs = headerLines.FirstOrDefault(c => c.Contains("Cookie:"));
+            if (hdrs == null)
+                return new Dictionary<string, string>();
+            var cookieText = hdrs.Replace("Cookie:", "").Trim();
+            var pairs = cookieText.Split(';');
             Dictionary<string, string> setCookies = new Dictionary<string, string>();
-            for (int j = 0; j < hhd.Length; j++)
+            for (int j = 0; j < pairs.Length; j++)
             {
-                var chh = hhd[j].Trim();
-                var kkkav = chh.Split('=');
-                setCookies.Add(kkkav[0].Trim(), kkkav[1].Trim());
+                var pair = pairs[j].Trim();
+                var nameValue = pair.Split(new[] { '=' }, 2);
+                setCookies.Add(nameValue[0].Trim(), nameValue[1].Trim());
             }
 
             return setCookies;
@@ -73,23 +75,23 @@ namespace DorriRex.IncomeTaxNewSite
             var headers = res.Header;
             var cookies = headers.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
             var hdrs = cookies.Where(c => c.Contains("Set-Cookie")).ToList();
-            var cokez = new Dictionary<string, string>();
+            var cookieValues = new Dictionary<string, string>();
             for (int j = 0; j < hdrs.Count; j++)
             {
-                var chh = hdrs[j];
-                var c1 = chh.Replace("Set-Cookie:", "").Trim();
+                var header = hdrs[j];
+                var c1 = header.Replace("Set-Cookie:", "").Trim();
                 var src = c1.Split(';');
                 for (int m = 0; m < src.Length; m++)
                 {
                     var d = src[m];
-                    if (d.Length > 15)
+                    if (m == 0)
                     {
-                        var kkkav = d.Split('=');
-                        cokez.Add(kkkav[0].Trim(), kkkav[1].Trim());
+                        var nameValue = d.Split(new[] { '=' }, 2);
+                        cookieValues[nameValue[0].Trim()] = nameValue[1].Trim();
                     }
                 }
             }
-            return cokez;
+            return cookieValues;
         }
 
         internal void SetCookies(Dictionary<string, string> coke, bool deleteOldCookies = true)
@@ -330,13 +332,14 @@ namespace DorriRex.IncomeTaxNewSite
         {
             try
             {
-                WebClient client = new WebClient();
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.Cookie] = CookieString(driver);
+                    client.Headers[HttpRequestHeader.UserAgent] = _agent;
 
-                client.Headers[HttpRequestHeader.Cookie] = CookieString(driver);
-                client.Headers[HttpRequestHeader.UserAgent] = _agent;
-
-                //download the file
-                client.DownloadFile(url, localPath);
+                    //download the file
+                    client.DownloadFile(url, localPath);
+                }
             }
             catch (Exception ex)
             {
@@ -374,12 +377,21 @@ namespace DorriRex.IncomeTaxNewSite
             {
                 its.PdfReader pdfrd;
                 pdfrd = new its.PdfReader(fileName, Encoding.ASCII.GetBytes(password));
-                if (File.Exists(filePath))
-                    File.Delete(filePath);
-                its.PdfStamper ps = new its.PdfStamper(pdfrd, new FileStream(filePath, FileMode.Create));
-                ps.SetEncryption(null, Encoding.ASCII.GetBytes(password), its.PdfWriter.ALLOW_PRINTING | its.PdfWriter.ALLOW_COPY, its.PdfWriter.ENCRYPTION_AES_128 | its.PdfWriter.DO_NOT_ENCRYPT_METADATA);
-                ps.Close();
-                pdfrd.Close();
+                try
+                {
+                    if (File.Exists(filePath))
+                        File.Delete(filePath);
+                    using (var fs = new FileStream(filePath, FileMode.Create))
+                    {
+                        its.PdfStamper ps = new its.PdfStamper(pdfrd, fs);
+                        ps.SetEncryption(null, Encoding.ASCII.GetBytes(password), its.PdfWriter.ALLOW_PRINTING | its.PdfWriter.ALLOW_COPY, its.PdfWriter.ENCRYPTION_AES_128 | its.PdfWriter.DO_NOT_ENCRYPT_METADATA);
+                        ps.Close();
+                    }
+                }
+                finally
+                {
+                    pdfrd.Close();
+                }
             }
             catch
             {
