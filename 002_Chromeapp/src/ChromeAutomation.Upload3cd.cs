@@ -116,7 +116,7 @@ namespace Chromeapp
                 else {
                 element9.Click();
                 System.Threading.Thread.Sleep(1000);
-                SendKeys.SendWait(string.Concat(xmlfile.Select(c => "+^%~(){}[]".IndexOf(c) >= 0 ? "{" + c + "}" : c.ToString())));
+                SendKeys.SendWait(SendKeys.Literal(xmlfile));
                 System.Threading.Thread.Sleep(500);
                 SendKeys.SendWait("{ENTER}");
                 }

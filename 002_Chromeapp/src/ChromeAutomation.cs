@@ -127,7 +127,7 @@ namespace Chromeapp
                 else {
                 element6.Click();
                 Thread.Sleep(1000);
-                SendKeys.SendWait(string.Concat(filepath.Select(c => "+^%~(){}[]".IndexOf(c) >= 0 ? "{" + c + "}" : c.ToString())));
+                SendKeys.SendWait(SendKeys.Literal(filepath));
                 SendKeys.SendWait("{ENTER}");
                 }
                 // Any return type other than ITR-1, ITR-2 or ITR-3 also gets section44AB clicked.

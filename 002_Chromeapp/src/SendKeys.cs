@@ -6,6 +6,7 @@
  */
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Text;
 
 namespace Chromeapp
@@ -49,6 +50,14 @@ namespace Chromeapp
                 mods = "";
             }
             Type(text);
+        }
+
+        /// <summary>
+        /// The text with SendKeys' special characters put in braces, so that SendWait types it as it stands.
+        /// </summary>
+        public static string Literal(string text)
+        {
+            return string.Concat(text.Select(c => "+^%~(){}[]".IndexOf(c) >= 0 ? "{" + c + "}" : c.ToString()));
         }
 
         static void Type(StringBuilder text)
