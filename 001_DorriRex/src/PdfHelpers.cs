@@ -61,13 +61,18 @@ namespace DorriRex
                 // Signs whatever page is last in the document, not the page variable from above.
                 page = pdf.Pages[pdf.Pages.Count - 1];
                 // Opens the current user's personal (My) store.
-                // If the picker is cancelled, the collection is empty and collection[0] throws,
-                // leaving the method before anything is saved.
+                // If the picker is cancelled, the collection is empty; the user is told and the
+                // process ends before anything is saved.
                 X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Select a certificate from the local store
                 X509Certificate2Collection collection = X509Certificate2UI.SelectFromCollection(store.Certificates, null, null, X509SelectionFlag.SingleSelection);
+                if (collection.Count == 0)
+                {
+                    MessageBox.Show("Error: No certificate selected");
+                    Environment.Exit(0);
+                }
                 X509Certificate2 certificate = collection[0];
                 string signName = "";
                 // Takes the common name from the subject: "CN=Signer One, O=Firm" splits into
@@ -177,6 +182,11 @@ namespace DorriRex
 
                 // Select a certificate from the local store
                 X509Certificate2Collection collection = X509Certificate2UI.SelectFromCollection(store.Certificates, null, null, X509SelectionFlag.SingleSelection);
+                if (collection.Count == 0)
+                {
+                    MessageBox.Show("Error: No certificate selected");
+                    Environment.Exit(0);
+                }
                 X509Certificate2 certificate = collection[0];
                 string signName = "";
                 foreach (string item in collection[0].GetName().Split(','))
@@ -227,6 +237,11 @@ namespace DorriRex
 
                 // Select a certificate from the local store
                 X509Certificate2Collection collection = X509Certificate2UI.SelectFromCollection(store.Certificates, null, null, X509SelectionFlag.SingleSelection);
+                if (collection.Count == 0)
+                {
+                    MessageBox.Show("Error: No certificate selected");
+                    Environment.Exit(0);
+                }
                 certificate = collection[0];
 
                 pdfCert = new PdfCertificate(certificate.RawData);
@@ -330,6 +345,11 @@ namespace DorriRex
 
                 // Select a certificate from the local store
                 X509Certificate2Collection collection = X509Certificate2UI.SelectFromCollection(store.Certificates, null, null, X509SelectionFlag.SingleSelection);
+                if (collection.Count == 0)
+                {
+                    MessageBox.Show("Error: No certificate selected");
+                    Environment.Exit(0);
+                }
                 certificate = collection[0];
 
                 pdfCert = new PdfCertificate(certificate.RawData);
@@ -430,11 +450,12 @@ namespace DorriRex
             {
                 string pdfName = Path.GetFileNameWithoutExtension(file);
                 string path1 = pdf1Path + "\\" + pdfName + ".pdf";
-                // Matches on the name part before the first underscore, tested as a substring of
-                // each full path. "1234_main" gives "1234", which matches "…\1234_annex.pdf" but
-                // also any path containing 1234 elsewhere. The first match in GetFiles order wins,
-                // no match leaves path2 null, and a name without an underscore is used whole.
-                string path2 = files2.FirstOrDefault(c=>c.Contains(pdfName.Split('_')[0]));
+                // Matches on the name part before the first underscore, which must equal that of
+                // the second file's name. "1234_main" gives "1234", which matches
+                // "…\1234_annex.pdf" only. The first match in GetFiles order wins, no match leaves
+                // path2 null and the first file is written alone, and a name without an underscore
+                // is used whole.
+                string path2 = files2.FirstOrDefault(c => Path.GetFileNameWithoutExtension(c).Split('_')[0] == pdfName.Split('_')[0]);
 
                 PdfDocument pdf1 = new PdfDocument();
                 PdfDocument pdf2 = new PdfDocument();
@@ -448,12 +469,15 @@ namespace DorriRex
 
                 pdf1.LoadFromFile(path1);
                 finalPdf.AppendPage(pdf1);
-                pdf2.LoadFromFile(path2);
-                finalPdf.AppendPage(pdf2);
+                if (path2 != null)
+                {
+                    pdf2.LoadFromFile(path2);
+                    finalPdf.AppendPage(pdf2);
+                }
 
                 if (signDocument.Equals("true", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    // The last page here comes from the matched second PDF.
+                    // The last page here comes from the matched second PDF, when there is one.
                     page = finalPdf.Pages[finalPdf.Pages.Count - 1];
                     PdfSignature signature = new PdfSignature(finalPdf, page, pdfCert, signName);
                     //Set the bounds of the signature
@@ -556,6 +580,11 @@ namespace DorriRex
 
                 // Select a certificate from the local store
                 X509Certificate2Collection collection = X509Certificate2UI.SelectFromCollection(store.Certificates, null, null, X509SelectionFlag.SingleSelection);
+                if (collection.Count == 0)
+                {
+                    MessageBox.Show("Error: No certificate selected");
+                    Environment.Exit(0);
+                }
                 certificate = collection[0];
 
                 pdfCert = new PdfCertificate(certificate.RawData);
@@ -574,9 +603,9 @@ namespace DorriRex
                 string pdfName = Path.GetFileNameWithoutExtension(file);
                 string path1 = pdf1Path + "\\" + pdfName + ".pdf";
                 string rtfPath1 = rtfPath + "\\" + pdfName + ".rtf";
-                // Uses the same prefix substring match as the two-folder merge: the first path
-                // containing the name part before the first underscore.
-                string path2 = files2.FirstOrDefault(c => c.Contains(pdfName.Split('_')[0]));
+                // Uses the same prefix match as the two-folder merge: the first file whose name
+                // part before the first underscore is the same.
+                string path2 = files2.FirstOrDefault(c => Path.GetFileNameWithoutExtension(c).Split('_')[0] == pdfName.Split('_')[0]);
 
                 PdfDocument pdf1 = new PdfDocument();
                 PdfDocument pdf2 = new PdfDocument();
@@ -589,8 +618,11 @@ namespace DorriRex
 
                 pdf1.LoadFromFile(path1);
                 finalPdf.AppendPage(pdf1);
-                pdf2.LoadFromFile(path2);
-                finalPdf.AppendPage(pdf2);
+                if (path2 != null)
+                {
+                    pdf2.LoadFromFile(path2);
+                    finalPdf.AppendPage(pdf2);
+                }
 
                 if (System.IO.File.Exists(rtfPath1))
                 {
@@ -610,7 +642,7 @@ namespace DorriRex
                 if (signDocument.Equals("true", StringComparison.CurrentCultureIgnoreCase))
                 {
                     // The signature goes on the last RTF page when an RTF was found, otherwise on
-                    // the matched PDF's last page.
+                    // the last page of the matched PDF, or of the first PDF when none matched.
                     page = finalPdf.Pages[finalPdf.Pages.Count - 1];
                     PdfSignature signature = new PdfSignature(finalPdf, page, pdfCert, signName);
                     //Set the bounds of the signature

@@ -269,6 +269,11 @@ namespace Tests.DorriRex
                 Assert.StartsWith("Letter " + name, Pages(pdf)[0]);
                 AssertSignedBy(pdf, cert.Name, 1);
             }
+
+            // the picker cancelled: the user is told, and nothing is written
+            var cancelled = Folder("cancelled");
+            Assert.Equal(new[] { "Error: No certificate selected" }, Run("Cancel", "RtfToPdfFolder", rtfs, cancelled, "true"));
+            Assert.Empty(Directory.GetFiles(cancelled));
         }
 
         [Fact]
@@ -281,10 +286,14 @@ namespace Tests.DorriRex
             MakePdf(Path.Combine(dir1, "5678_main.pdf"), null, "Main 5678", "Main 5678 end");
             MakePdf(Path.Combine(dir2, "5678_annex.pdf"), null, "Annex 5678");
             MakePdf(Path.Combine(dir2, "1234_annex.pdf"), null, "Annex 1234");
+            MakePdf(Path.Combine(dir1, "12_main.pdf"), null, "Main 12");        // no annex: "1234_annex" is not its pair
+            MakePdf(Path.Combine(dir1, "9999_main.pdf"), null, "Main 9999");    // no annex at all
 
             Assert.Empty(Run("OK", "PdfMergeFolder", dir1, dir2, output, "false"));
             Assert.Equal(new[] { "Main 1234", "Annex 1234" }, Pages(Path.Combine(output, "1234_main.pdf")));
             Assert.Equal(new[] { "Main 5678", "Main 5678 end", "Annex 5678" }, Pages(Path.Combine(output, "5678_main.pdf")));
+            Assert.Equal(new[] { "Main 12" }, Pages(Path.Combine(output, "12_main.pdf")));
+            Assert.Equal(new[] { "Main 9999" }, Pages(Path.Combine(output, "9999_main.pdf")));
         }
 
         [Fact]
