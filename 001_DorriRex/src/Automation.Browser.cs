@@ -230,7 +230,7 @@ namespace DorriRex
                     if(DateTime.Now.Second%2==0)
                         webSite = "vendor-mirror";
                     MessageBox.Show("Downloading new Chrome automation tool, Kindly wait...");
-                    f = new FrmDownload("http://www." + webSite + ".example/updates/chromedriver" + ver + ".zip",
+                    f = new FrmDownload("https://www." + webSite + ".example/updates/chromedriver" + ver + ".zip",
                         "chromedriver" + ver + ".zip");
                     f.ShowDialog();
                     try

@@ -33,7 +33,7 @@ namespace Tests.Portal
         {
             var dir = PortalJob.TempDir();
             var json = Path.Combine(dir, "itr.json");
-            File.WriteAllText(json, ItrJson("AAAPU4012A", "2024"));
+            File.WriteAllText(json, ItrJson("AAAPU4012A", "2024").Replace(",", ",\r\n  "));   // a formatted file
             var result = Path.Combine(dir, "result.txt");
             var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4012A", PortalJob.Password, "ITR-1", "2024", "AAAPU4012A", "11", "N", "verifyUsingDsc", json, result);
             Ended(run);
@@ -55,8 +55,31 @@ namespace Tests.Portal
             var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4002A", PortalJob.Password, "ITR-1", "2025", "AAAPU4002A", "11", "N", "everifyLater", json, result);
             Ended(run);
             Assert.Contains(run.Messages, m => m.Contains("Invalid return file: the JSON could not be read"));
-            Assert.Contains(run.Requests, r => r.EndsWith("http://updates.example/updates/ItrErrList.zip"));
+            Assert.Contains(run.Requests, r => r.EndsWith("https://updates.example/updates/ItrErrList.zip"));
             Assert.False(File.Exists(result));
+        }
+
+        [Fact]
+        public void UploadItrOiginalNonEvc_ADefectOfCategoryBIsFiledOnceTheUserAgreesButNotBesideAnErrorOfCategoryA()
+        {
+            var dir = PortalJob.TempDir();
+            var json = Path.Combine(dir, "itr.json");
+            File.WriteAllText(json, ItrJson("AAAPU4013A", "2025").Replace("}}}}", "},\"Deductions\":{\"Deduction80C\":200000}}}}"));
+            var result = Path.Combine(dir, "result.txt");
+            var run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4013A", PortalJob.Password, "ITR-1", "2025", "AAAPU4013A", "11", "N", "everifyLater", json, result);
+            Ended(run);
+            Assert.Contains(run.Messages, m => m.EndsWith("Do you want to continue filing return ???"));
+            Assert.Contains(run.Messages, m => m.StartsWith("ITR0101: Deduction under section 80C is more than 150000"));
+            Assert.Contains(run.Messages, m => m.StartsWith("Return Filed Successfully. TransactionNo:"));
+            Assert.Equal(15, File.ReadAllText(result).Length);
+
+            // the same return for another year: its error of category A ends the run at the upload
+            var result2 = Path.Combine(dir, "result2.txt");
+            run = PortalJob.Run(180000, "UploadItrOiginalNonEvc", "None", "AAAPU4013A", PortalJob.Password, "ITR-1", "2024", "AAAPU4013A", "11", "N", "everifyLater", json, result2);
+            Ended(run);
+            Assert.Contains(run.Messages, m => m.StartsWith("Error in Uploading Return:"));
+            Assert.DoesNotContain(run.Messages, m => m.EndsWith("Do you want to continue filing return ???"));
+            Assert.False(File.Exists(result2));
         }
 
         [Fact]

@@ -240,7 +240,7 @@ namespace DorriRex.IncomeTaxNewSite
                     if (DateTime.Now.Second % 2 == 0)
                         page = "vendor-mirror";
                     MessageBox.Show("Downloading new Chrome automation tool, Kindly wait...");
-                    FrmDownload frm = new FrmDownload("http://www." + page + ".example/updates/chromedriver" + ver + ".zip", "chromedriver" + ver + ".zip");
+                    FrmDownload frm = new FrmDownload("https://www." + page + ".example/updates/chromedriver" + ver + ".zip", "chromedriver" + ver + ".zip");
                     frm.ShowDialog();
                     try
                     {

@@ -313,7 +313,7 @@ namespace DorriRex.IncomeTaxNewSite
                     // Errors of category B or D let the user choose to go on. The first box
                     // explains this, and the Yes/No box defaults to No. Errors of any other
                     // category always end the run.
-                    if (itrFileObj.errors.Exists(c => c.errCtg == "B" || c.errCtg == "D"))
+                    if (itrFileObj.errors.TrueForAll(c => c.errCtg == "B" || c.errCtg == "D"))
                     {
                         string questionText = "You will be allowed to upload the return. There is a possible defect present in the return or some of the deduction/claim may not be allowed";
                         MessageBox.Show(questionText, "Category of defect B/D");
@@ -570,10 +570,10 @@ namespace DorriRex.IncomeTaxNewSite
                     while (true)
                     {
                         SetStatus("Saving Return...Verify using DSC...Step2");
-                        // The return file is read again and only its double quotes are escaped
-                        // before it is put into formData as a JSON string.
+                        // The return file is read again and put into formData as a JSON string,
+                        // its quotes, line breaks and backslashes escaped.
                         string xmlPath = File.ReadAllText(jsonFilePath);
-                        getDetailsJson = @"{""serviceName"":""verifyDsc"",""entityNum"":""" + userName + @""",""formData"":""" + xmlPath.Replace("\"", "\\\"") + @""",""returnUrl"":""/dashboard/fileIncomeTaxReturn/successfulFiledITR"",""dscId"":""" + ackNum + @""",""verifPan"":"""",""formCd"":""" + returnFormName.Split('-')[1] + @""",""assessmntYr"":""" + assttYear + @"""}";
+                        getDetailsJson = @"{""serviceName"":""verifyDsc"",""entityNum"":""" + userName + @""",""formData"":" + JsonConvert.ToString(xmlPath) + @",""returnUrl"":""/dashboard/fileIncomeTaxReturn/successfulFiledITR"",""dscId"":""" + ackNum + @""",""verifPan"":"""",""formCd"":""" + returnFormName.Split('-')[1] + @""",""assessmntYr"":""" + assttYear + @"""}";
                         resp = http.PostJson("https://eportal.incometax.gov.in/iec/verificationservices/auth/getEntity", getDetailsJson);
                         if (resp == null || resp.StatusCode != 200)
                         {
@@ -585,9 +585,8 @@ namespace DorriRex.IncomeTaxNewSite
                         }
                         break;
                     }
-                    // Any body containing the text "err" anywhere, such as an errors field, is
-                    // shown raw and ends the run.
-                    if (resp != null && resp.BodyStr.Contains("err"))
+                    // A body whose errors list holds any entry is shown raw and ends the run.
+                    if (resp != null && JsonConvert.DeserializeObject<ItrFilingResponse>(resp.BodyStr)?.errors?.Count > 0)
                     {
                         MessageBox.Show(resp.BodyStr);
                         LogOutHttp();
@@ -776,7 +775,7 @@ namespace DorriRex.IncomeTaxNewSite
                     if (itrFilingObj.errors.Exists(c => c.errCtg == "B" || c.errCtg == "D"))
                     {
                         MessageBox.Show(msgText, "Category of defect B/D");
-                        if (!itrFilingObj.errors.Exists(c => c.errCtg == "B" && c.errCtg == "D"))
+                        if (itrFilingObj.errors.Exists(c => c.errCtg != "B" && c.errCtg != "D"))
                         {
                             LogOutHttp();
                             Environment.Exit(0);

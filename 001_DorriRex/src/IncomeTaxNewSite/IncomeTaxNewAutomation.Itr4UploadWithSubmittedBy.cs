@@ -233,7 +233,7 @@ namespace DorriRex.IncomeTaxNewSite
                     // Errors of category B or D can be overridden. The user sees an explanation
                     // and then a Yes/No prompt that defaults to No, and only Yes continues. Errors
                     // of any other category always end the run.
-                    if (uploadResp.errors.Exists(c => c.errCtg == "B" || c.errCtg == "D"))
+                    if (uploadResp.errors.TrueForAll(c => c.errCtg == "B" || c.errCtg == "D"))
                     {
                         var msg22 = "You will be allowed to upload the return. There is a possible defect present in the return or some of the deduction/claim may not be allowed";
                         MessageBox.Show(msg22, "Category of defect B/D");
@@ -441,11 +441,11 @@ namespace DorriRex.IncomeTaxNewSite
                     {
                         SetStatus("Saving Return...Verify using DSC...Step2");
 
-                        // The return file is read again and embedded as a string value. Only its
-                        // double quotes are escaped, so {"a":1} is sent as {\"a\":1}.
+                        // The return file is read again and embedded as a JSON string value, so
+                        // {"a":1} is sent as "{\"a\":1}" and line breaks and backslashes are escaped.
                         var jsonstr = File.ReadAllText(jsonFilePath);
-                        reqString = "{\"serviceName\":\"verifyDsc\",\"entityNum\":\"" + userName + "\",\"formData\":\"" + jsonstr.Replace("\"","\\\"") +
-                                    "\",\"returnUrl\":\"/dashboard/fileIncomeTaxReturn/successfulFiledITR\",\"dscId\":\"" + ackNo + "\",\"verifPan\":\"\",\"formCd\":\"" +
+                        reqString = "{\"serviceName\":\"verifyDsc\",\"entityNum\":\"" + userName + "\",\"formData\":" + JsonConvert.ToString(jsonstr) +
+                                    ",\"returnUrl\":\"/dashboard/fileIncomeTaxReturn/successfulFiledITR\",\"dscId\":\"" + ackNo + "\",\"verifPan\":\"\",\"formCd\":\"" +
                                     returnFormName.Split('-')[1] + "\",\"assessmntYr\":\"" + assttYear + "\"}";
                         resp = http.PostJson("https://eportal.incometax.gov.in/iec/verificationservices/auth/getEntity", reqString);
                         if (resp == null || resp.StatusCode != 200)
@@ -455,9 +455,9 @@ namespace DorriRex.IncomeTaxNewSite
                         }
                         break;
                     }
-                    // Any body containing the text "err" anywhere is treated as a failure, and the
+                    // A body whose errors list holds any entry is treated as a failure, and the
                     // raw body is shown to the user.
-                    if (resp != null && resp.BodyStr.Contains("err"))
+                    if (resp != null && JsonConvert.DeserializeObject<ItrFilingResponse>(resp.BodyStr)?.errors?.Count > 0)
                     {
                         MessageBox.Show(resp.BodyStr);
                         LogOutHttp();
@@ -610,7 +610,7 @@ namespace DorriRex.IncomeTaxNewSite
                     if (finalResp.errors.Exists(c => c.errCtg == "B" || c.errCtg == "D"))
                     {
                         MessageBox.Show(msg9, "Category of defect B/D");
-                        if (!finalResp.errors.Exists(c => c.errCtg == "B" && c.errCtg == "D"))
+                        if (finalResp.errors.Exists(c => c.errCtg != "B" && c.errCtg != "D"))
                         {
                             LogOutHttp();
                             Environment.Exit(0);

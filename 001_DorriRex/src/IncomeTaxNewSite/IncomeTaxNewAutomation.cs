@@ -47,7 +47,7 @@ namespace DorriRex.IncomeTaxNewSite
                 if (System.IO.File.Exists(fileName) == false)
                 {
                     string zipFile = Path.ChangeExtension(fileName, ".zip");
-                    FrmDownload f = new FrmDownload("http://updates.example/updates/ItrErrList.zip", zipFile);
+                    FrmDownload f = new FrmDownload("https://updates.example/updates/ItrErrList.zip", zipFile);
                     f.ShowDialog();
 
                     if (System.IO.File.Exists(zipFile))

@@ -263,7 +263,15 @@ namespace Portal.Hosts
 
         static readonly Dictionary<string, JsonObject> Uploaded = new Dictionary<string, JsonObject>();   // ack -> header sent
 
+        static readonly Dictionary<string, object> Defects = new Dictionary<string, object>();   // ack -> the return's defect of category B
+
+        // A deduction under section 80C above 150000 is a possible defect (category B): the return may still be filed.
+        static object Defect(JsonNode itr) =>
+            itr?["ITR"]?.ToJsonString() is string s && System.Text.RegularExpressions.Regex.Match(s, "\"Deduction80C\":(\\d+)") is var m && m.Success && long.Parse(m.Groups[1].Value) > 150000
+                ? new { errCd = "ITR0101", errFld = "Deduction80C", errCtg = "B", errDesc = "Deduction under section 80C is more than 150000" } : null;
+
         // returns/submit/wzrd/xml {header{formName, ay, entityNum, incomeTaxSecCd, ...}, formData}: checks the file, gives an ack
+        // (also when its only errors are of category B)
         static IResult UploadReturn(Call c)
         {
             var h = c.Body["header"] as JsonObject;
@@ -273,10 +281,12 @@ namespace Portal.Hosts
             if (itr?["ITR"] == null) errors.Add(new { errCd = "ITR0001", errFld = "formData", errCtg = "A", errDesc = "Invalid return file" });
             else if (h?.Str("ay") != null && !itr.ToJsonString().Contains("\"" + h.Str("ay") + "\""))
                 errors.Add(new { errCd = "ITR0002", errFld = "ay", errCtg = "A", errDesc = "Assessment year does not match the return" });
-            if (errors.Count > 0) return Json.Reply(new { messages = new object[0], errors, arnNumber = (string)null });
+            var defect = Defect(itr);
+            if (defect != null) errors.Add(defect);
+            if (errors.Count > (defect != null ? 1 : 0)) return Json.Reply(new { messages = new object[0], errors, arnNumber = (string)null });
             var ack = Digits(c.User + h.Str("ay") + h.Str("formName") + h.Str("incomeTaxSecCd") + DateTime.UtcNow.Ticks, 13) + "71";
-            lock (Gate) Uploaded[ack] = h;
-            return Json.Reply(new { messages = new object[0], errors = new object[0], arnNumber = ack, successFlag = true, transactionNo = (string)null });
+            lock (Gate) { Uploaded[ack] = h; if (defect != null) Defects[ack] = defect; }
+            return Json.Reply(new { messages = new object[0], errors, arnNumber = ack, successFlag = true, transactionNo = (string)null });
         }
 
         // verificationservices/auth/saveEntity everifyLater / verifyThroughITRV: the verification chosen for an uploaded return
@@ -304,8 +314,8 @@ namespace Portal.Hosts
         {
             lock (Gate)
                 if (!Uploaded.ContainsKey(c.Body.Str("dscId") ?? ""))
-                    return new { messages = new[] { Json.Msg("ERROR", "Acknowledgement number not found") }, errors = new object[0] };
-            return new { messages = new object[0], dscId = c.Body.Str("dscId"), formCd = c.Body.Str("formCd"), assessmntYr = c.Body.Str("assessmntYr") };
+                    return new { messages = new object[0], errors = new[] { new { errCd = "EF50003", errFld = "dscId", errCtg = "V", errDesc = "Acknowledgement number not found" } } };
+            return new { messages = new object[0], errors = new object[0], dscId = c.Body.Str("dscId"), formCd = c.Body.Str("formCd"), assessmntYr = c.Body.Str("assessmntYr") };
         }
 
         // returns/submit/wzrd {header{ackNum, ...}}: files the uploaded return
@@ -315,8 +325,10 @@ namespace Portal.Hosts
             JsonObject h;
             lock (Gate) Uploaded.TryGetValue(ack ?? "", out h);
             if (h == null) return Json.Reply(new { messages = new object[0], errors = new[] { new { errCd = "ITR0009", errFld = "ackNum", errCtg = "A", errDesc = "Return not uploaded" } } });
-            lock (Gate) Filed[ack] = (h.Str("entityNum"), h.Str("ay"));
-            return Json.Reply(new { messages = new object[0], errors = new object[0], arnNumber = ack, successFlag = true, transactionNo = Digits(ack + "filed", 9) });
+            object defect;
+            lock (Gate) { Filed[ack] = (h.Str("entityNum"), h.Str("ay")); Defects.TryGetValue(ack, out defect); }
+            var errors = defect != null ? new[] { defect } : new object[0];
+            return Json.Reply(new { messages = new object[0], errors, arnNumber = ack, successFlag = true, transactionNo = Digits(ack + "filed", 9) });
         }
 
         static readonly Dictionary<string, (string pan, string ay)> Filed = new Dictionary<string, (string, string)>();
