@@ -169,11 +169,11 @@ namespace DorriRex
 
             // With remPass, DecryptPdf gets a password made of the lower-cased pan followed by dob
             // without slashes, so a dob of 01/02/1990 contributes 01021990. Without it, File.Copy
-            // runs without overwrite, so an existing pdfPath makes it throw.
+            // overwrites an existing pdfPath.
             if (remPass)
                 DecryptPdf(_folderLoc + "\\" + Path.GetFileName(pdfPath), pan.ToLower() + dob.Replace("/", string.Empty), pdfPath);
             else
-                File.Copy(_folderLoc + "\\" + Path.GetFileName(pdfPath), pdfPath);
+                File.Copy(_folderLoc + "\\" + Path.GetFileName(pdfPath), pdfPath, true);
 
 
             // The staged copy is removed only when the step above succeeded; an exception there

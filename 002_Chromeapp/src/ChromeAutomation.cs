@@ -304,9 +304,10 @@ namespace Chromeapp
                 }
 
 
-                // The second scan walks the same rows but reads the acknowledgement from column 7
-                // and opens no status dialog. Receipt and date keep their defaults. traid stays
-                // null, and string concatenation writes null as nothing.
+                // The second scan walks the same rows, passing over those whose column 2 has no
+                // '-', but reads the acknowledgement from column 7 and opens no status dialog.
+                // Receipt and date keep their defaults. traid stays null, and string concatenation
+                // writes null as nothing.
                 if (flag1 == 1)
                 {
                     for (int i = 3; i < rowcount; i = i + 2)
@@ -317,7 +318,7 @@ namespace Chromeapp
                         if (!a.Text.Contains("-"))
                         {
                             flag1 = 1;
-                            break;
+                            continue;
                         }
 
                         IWebElement ackno = rowno.FindElement(By.XPath("//*[@id='staticContentsUrl']/div[3]/div/table/tbody/tr[" + i + "]/td[7]"));

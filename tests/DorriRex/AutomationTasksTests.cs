@@ -206,6 +206,11 @@ namespace Tests.DorriRex
             Assert.True(File.Exists(pdf), string.Join(" | ", boxes));
             Assert.Contains("ITR-V Acknowledgement " + ack + " ERIA001014", File.ReadAllText(pdf));
             Assert.Equal("20/07/2019," + ack, File.ReadAllText(txt).Trim());
+
+            // downloaded again over an earlier file
+            File.WriteAllText(pdf, "an earlier download");
+            boxes = Run("DownloadItrVEri", "Chrome", ParamFile("ERIA001014", Password, "01/01/1980", pan, "2019", "ITR-1", "Original", pdf, txt, "false"));
+            Assert.Contains("ITR-V Acknowledgement " + ack + " ERIA001014", File.ReadAllText(pdf));
         }
 
         [Fact]

@@ -17,6 +17,13 @@ namespace Tests.Portal
             Assert.Contains("\"fileName\":\"XXXPA7001X_2024-25_AIS.pdf\"", PortalJob.LastBody(run, "/ais/data/download/activityHistoryPDF"));
             Assert.Contains("Annual Information Statement (AIS)", PortalJob.PdfText(Path.Combine(dir, "ais.pdf")));
             Assert.Contains("AIS report downloaded...", run.Messages);
+
+            // password removal declined: the PDF is saved as it came, still protected
+            PortalJob.AnswerNoTo = "Do you want to remove password from file";
+            run = PortalJob.Run(180000, "DownloadAis", "AAAPA7001A", PortalJob.Password, "AAAPA7001A", "2024-2025", "PDF", Path.Combine(dir, "ais2"), "aaapa7001a01011980");
+            Assert.False(run.Result.TimedOut, run.Result.Output + run.AllMessages);
+            Assert.True(File.Exists(Path.Combine(dir, "ais2.pdf")), run.AllMessages);
+            Assert.Null(PortalJob.PdfText(Path.Combine(dir, "ais2.pdf")));
         }
 
         // The stand-in's figures of a PAN (four digits n) for a financial year starting in y: y - 2000 units

@@ -1,8 +1,8 @@
 // Runs a DorriRex job against the portal stand-in (the tests run inside stubs/Portal/run-with-portal.sh)
 // and answers its dialogs as a user would, from outside the process with xdotool: each message box
 // is copied with Ctrl+C (Mono's message box puts its text on the clipboard), kept, and closed by a click
-// on its button; an OTP prompt gets the OTP the stand-in issued (PORTAL_RECORD/otp.txt); a list to
-// pick from gets its first entry.
+// on its button (No where the test asks for it); an OTP prompt gets the OTP the stand-in issued
+// (PORTAL_RECORD/otp.txt); a list to pick from gets its first entry.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -27,6 +27,9 @@ namespace Tests.Portal
         public const string Password = "Portal@123";   // the stand-in's password for every user id
 
         public static string Record => Environment.GetEnvironmentVariable("PORTAL_RECORD");
+
+        // A Yes/No box whose text holds this is answered No during the next Run, which clears it.
+        public static string AnswerNoTo;
 
         public static string TempDir()
         {
@@ -75,7 +78,7 @@ namespace Tests.Portal
             watcher.IsBackground = true;
             watcher.Start();
             try { run.Result = ProgramRunner.Run("DorriRex.exe", null, timeoutMs, new[] { "Hello.123" }.Concat(args).ToArray()); }
-            finally { done = true; watcher.Join(5000); }
+            finally { done = true; watcher.Join(5000); AnswerNoTo = null; }
             run.Requests = LogLines().Skip(before).Where(l => l.Length > 5 && char.IsDigit(l[0])).Select(l => l).ToList();
             return run;
         }
@@ -122,7 +125,8 @@ namespace Tests.Portal
                     var parts = text.Replace("\r", "").Split(new[] { "---------------------------" }, StringSplitOptions.None);
                     lock (run.Messages) run.Messages.Add(parts.Length > 2 ? parts[2].Trim() : text.Trim());
                 }
-                Xdo("mousemove", "--window", btn, "3", "3", "click", "1");
+                var no = AnswerNoTo != null && text != null && text.Contains(AnswerNoTo) ? Find("^No$") : null;
+                Xdo("mousemove", "--window", no ?? btn, "3", "3", "click", "1");
                 Thread.Sleep(500);
             }
         }

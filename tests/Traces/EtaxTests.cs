@@ -21,6 +21,17 @@ namespace Tests.Traces
                 OldPortalUser.WaitLogLine("PAYMENT draft user=AAAPE7001A", 1000));
             Assert.NotNull(OldPortalUser.WaitLogLine("FOSERVICES dashboard/e-pay-tax/e-pay-tax-dashboard user=AAAPE7001A", 5000));
         }
+
+        [Fact]
+        public async Task EtaxPanPayment_WithAMinorHeadThePortalDoesNotKnowSaysNoDraftWasSaved()
+        {
+            var r = await Start(150000, "EtaxPanPayment", "AAAPE7002A", PortalJob.Password,
+                Param("AAAPE7002A", "2025-26", "No Such Tax (999)", "1", "10000", "0", "400", "150", "0", "0", "10550"));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.Contains("Challan is not saved as draft.", r.Output);
+            Assert.DoesNotContain("Challan is saved as draft.", r.Output);
+            Assert.Null(OldPortalUser.WaitLogLine("PAYMENT draft user=AAAPE7002A", 1000));
+        }
     
         [Fact]
         public async Task EtaxTanPayment_SavesTheDraftWithTheSectionForTheDeductor()

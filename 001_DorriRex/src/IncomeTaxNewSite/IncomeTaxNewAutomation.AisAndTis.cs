@@ -325,8 +325,8 @@ namespace DorriRex.IncomeTaxNewSite
                     else
                     {
                         // The download is always written to outputFileWithoutExt_tmp.pdf. The .pdf
-                        // path is passed only to DecryptPdf, so declining or giving no password
-                        // leaves only the _tmp file.
+                        // is written by DecryptPdf, or, when the user declines or gives no
+                        // password, copied from the _tmp file as it is.
                         File.WriteAllBytes(outputFileWithoutExt + "_tmp.pdf", resp.Body);
                         this.SetStatus("File Downloaded...");
                         var userPdfFile = outputFileWithoutExt + ".pdf";
@@ -343,6 +343,8 @@ namespace DorriRex.IncomeTaxNewSite
                                 new Automation().DecryptPdf(outputFileWithoutExt + "_tmp.pdf", pdfPwd, userPdfFile);
                             }
                         }
+                        if (res != DialogResult.Yes || pdfPwd.IsNull())
+                            File.Copy(outputFileWithoutExt + "_tmp.pdf", userPdfFile, true);
                         MessageBox.Show("AIS report downloaded...");
                     }
 

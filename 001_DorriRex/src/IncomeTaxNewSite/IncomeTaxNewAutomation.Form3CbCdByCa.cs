@@ -262,10 +262,10 @@ namespace DorriRex.IncomeTaxNewSite
 
                     var strToPost = req1.GenerateRequestText();
                     var sresp = http.SynchronousRequest("eportal.incometax.gov.in", 443, true, req1);
-                    // Only a null response counts as failure here. The body is then parsed as JSON
-                    // with ct, hash, id, nm and size members, and id and size must fit in an
-                    // Int32.
-                    if (sresp == null)
+                    // A null response or an error status counts as failure here. The body is then
+                    // parsed as JSON with ct, hash, id, nm and size members, and id and size must
+                    // fit in an Int32.
+                    if (sresp == null || sresp.StatusCode != 200)
                     {
                         MessageBox.Show("Error in uploading Return File...try again...");
                         LogOutHttp();

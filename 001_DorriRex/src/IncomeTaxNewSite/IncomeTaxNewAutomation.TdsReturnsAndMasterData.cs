@@ -581,9 +581,10 @@ namespace DorriRex.IncomeTaxNewSite
                     }
 
                     // This continue belongs to the for loop, so a pair whose message mentions a
-                    // technical error is not retried and is left out of the result file.
+                    // technical error is not retried; its line is kept as it was, without a status.
                     if (message.Contains("technical error"))
                     {
+                        sbResult.AppendLine(panPairs[j]);
                         continue;
                     }
                     string tempDescription = message;

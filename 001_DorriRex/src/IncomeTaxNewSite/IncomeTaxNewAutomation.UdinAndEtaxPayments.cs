@@ -286,6 +286,7 @@ namespace DorriRex.IncomeTaxNewSite
                 Environment.Exit(0);
             }
             var mjrMinor = JsonConvert.DeserializeObject<ChallanTiles>(resp.BodyStr);
+            var saved = false;
             if (mjrMinor != null)
             {
                 // The tile whose name starts with "INCOME TAX" supplies the tileId used in every
@@ -358,6 +359,7 @@ namespace DorriRex.IncomeTaxNewSite
                                 });
                                 resp = http.PostJson(@"https://eportal.incometax.gov.in/iec/PaymentAPI/auth/challan/savedraft", js);
                                 var sta = JObject.Parse(resp.BodyStr).GetValue("successFlag").ToString();
+                                saved = sta.Equals("true", StringComparison.CurrentCultureIgnoreCase);
                                 // The success flag is compared as text ignoring case, so "True"
                                 // and "true" both count as success. Otherwise the portal's
                                 // messages and errors are shown.
@@ -375,7 +377,7 @@ namespace DorriRex.IncomeTaxNewSite
                     }
                 }
             }
-            MessageBox.Show(@"Challan is saved as draft. Kindly edit and continue with payment.");
+            MessageBox.Show(saved ? @"Challan is saved as draft. Kindly edit and continue with payment." : @"Challan is not saved as draft.");
             // After the draft step, a browser session is started with NormalLogin and sent to the
             // e-pay-tax dashboard where the draft can be continued.
             NormalLogin(userName, password, false, "", true);
@@ -440,6 +442,7 @@ namespace DorriRex.IncomeTaxNewSite
                 Environment.Exit(0);
             }
             var mjrMinor = JsonConvert.DeserializeObject<ChallanTiles>(resp.BodyStr);
+            var saved = false;
             if (mjrMinor != null)
             {
                 var tileId = mjrMinor.tileDetails.FirstOrDefault(c => c.tileName.StartsWith("INCOME TAX")).tileId;
@@ -535,6 +538,7 @@ namespace DorriRex.IncomeTaxNewSite
                                 // false success flag shows the portal's messages and errors.
                                 resp = http.PostJson(@"https://eportal.incometax.gov.in/iec/PaymentAPI/auth/challan/savedraft", js);
                                 var sta = JObject.Parse(resp.BodyStr).GetValue("successFlag").ToString();
+                                saved = sta.Equals("true", StringComparison.CurrentCultureIgnoreCase);
                                 if (!sta.Equals("true", StringComparison.CurrentCultureIgnoreCase))
                                 {
                                     var msg = JObject.Parse(resp.BodyStr).GetValue("messages").ToString();
@@ -549,7 +553,7 @@ namespace DorriRex.IncomeTaxNewSite
                     }
                 }
             }
-            MessageBox.Show(@"Challan is saved as draft. Kindly edit and continue with payment.");
+            MessageBox.Show(saved ? @"Challan is saved as draft. Kindly edit and continue with payment." : @"Challan is not saved as draft.");
             // As in the PAN path, the browser then logs in, opens the e-pay-tax dashboard and
             // closes the security-reason popup if it shows within 20 seconds.
             NormalLogin(userName, password, false, "", true);
