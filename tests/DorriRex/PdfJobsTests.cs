@@ -219,6 +219,11 @@ namespace Tests.DorriRex
             Assert.Contains("Line 80", pages[1]);
             Assert.Contains("Digitally signed by " + cert.Name, pages[1]);
             AssertSignedBy(pdf, cert.Name, 2);
+
+            // the picker cancelled: the user is told, and nothing is written
+            var cancelled = Path.Combine(_dir, "cancelled.pdf");
+            Assert.Equal(new[] { "Error: No certificate selected" }, Run("Cancel", "RtfToPdfSingle", rtf, cancelled, "TRUE"));
+            Assert.False(File.Exists(cancelled));
         }
 
         [Fact]
@@ -308,8 +313,11 @@ namespace Tests.DorriRex
             MakePdf(Path.Combine(dir2, "1234_annex.pdf"), null, "Annex 1234");
             MakePdf(Path.Combine(dir2, "5678_annex.pdf"), null, "Annex 5678");
             MakeRtf(Path.Combine(rtfs, "1234_main.rtf"), "Computation 1234");
+            MakePdf(Path.Combine(dir1, "9999_main.pdf"), null, "Main 9999");    // no annex
+            MakeRtf(Path.Combine(rtfs, "9999_main.rtf"), "Computation 9999");
 
             Assert.Empty(Run("OK", "PdfPdfRtfMergeFolder", dir1, dir2, rtfs, output, "false"));
+            Assert.Equal(new[] { "Main 9999", "Computation 9999" }, Pages(Path.Combine(output, "9999_main.pdf")));
             Assert.Equal(new[] { "Main 1234", "Annex 1234", "Computation 1234" }, Pages(Path.Combine(output, "1234_main.pdf")));
             Assert.Equal(new[] { "Main 5678", "Annex 5678" }, Pages(Path.Combine(output, "5678_main.pdf")));
             Assert.Empty(Signatures(Path.Combine(output, "1234_main.pdf")).SignedPages);

@@ -44,5 +44,15 @@ namespace Tests.Traces
                 OldPortalUser.WaitLogLine("PAYMENT draft user=BLRT07001A", 1000));
             Assert.NotNull(OldPortalUser.WaitLogLine("FOSERVICES dashboard/e-pay-tax/e-pay-tax-dashboard user=BLRT07001A", 5000));
         }
+
+        [Fact]
+        public async Task EtaxTanPayment_WithAMinorHeadThePortalDoesNotKnowSaysNoDraftWasSaved()
+        {
+            var r = await Start(150000, "EtaxTanPayment", "BLRT07002A", PortalJob.Password,
+                Param("BLRT07002A", "194C", "2025-26", "No Such Tax (999)", "2", "5000", "0", "0", "120", "0", "0", "5120"));
+            Assert.False(r.TimedOut, r.Output + AllMessages);
+            Assert.Contains("Challan is not saved as draft.", r.Output);
+            Assert.Null(OldPortalUser.WaitLogLine("PAYMENT draft user=BLRT07002A", 1000));
+        }
     }
 }
