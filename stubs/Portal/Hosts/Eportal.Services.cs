@@ -281,9 +281,10 @@ namespace Portal.Hosts
             if (itr?["ITR"] == null) errors.Add(new { errCd = "ITR0001", errFld = "formData", errCtg = "A", errDesc = "Invalid return file" });
             else if (h?.Str("ay") != null && !itr.ToJsonString().Contains("\"" + h.Str("ay") + "\""))
                 errors.Add(new { errCd = "ITR0002", errFld = "ay", errCtg = "A", errDesc = "Assessment year does not match the return" });
+            var blocked = errors.Count > 0;   // errors of category A: no ack
             var defect = Defect(itr);
             if (defect != null) errors.Add(defect);
-            if (errors.Count > (defect != null ? 1 : 0)) return Json.Reply(new { messages = new object[0], errors, arnNumber = (string)null });
+            if (blocked) return Json.Reply(new { messages = new object[0], errors, arnNumber = (string)null });
             var ack = Digits(c.User + h.Str("ay") + h.Str("formName") + h.Str("incomeTaxSecCd") + DateTime.UtcNow.Ticks, 13) + "71";
             lock (Gate) { Uploaded[ack] = h; if (defect != null) Defects[ack] = defect; }
             return Json.Reply(new { messages = new object[0], errors, arnNumber = ack, successFlag = true, transactionNo = (string)null });
